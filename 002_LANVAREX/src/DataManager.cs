@@ -23,6 +23,8 @@ public class DataManager : UnitySingleton<DataManager>
         NextPlay,
         StuffGetPlay,
         BossStagePlay,
+        Main,
+        Ready,
         None
     }
     public SelectResultButtonState resultButtonState = SelectResultButtonState.None;

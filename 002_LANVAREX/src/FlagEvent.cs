@@ -18,7 +18,7 @@ public class FlagEvent : MonoBehaviour
         private tk2dSpriteAttachPoint flagAttachPoint = null;
 
         private GameObject hitEffect = null;
-        private StageInfo stageInfo = null;
+        private StageInfo stageInfo;
         private StageSelectType mapType;
         #endregion
 

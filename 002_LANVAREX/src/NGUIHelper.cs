@@ -212,7 +212,7 @@ public class NGUIHelper : Singleton<NGUIHelper>
 
 
 	#region UIEventListener
-	public void UIEventListenerConfirm( GameObject go, UIEventListener.VoidDelegate action, bool isActionUse )
+	public void UIEventListenerConfirm( GameObject go, UIEventListener.VoidDelegate action, bool isActionUse = false )
 	{
 		// An existing listener is left untouched. The action runs immediately only if isActionUse
 		// is set.
@@ -333,7 +333,7 @@ public class NGUIHelper : Singleton<NGUIHelper>
 		}
 	}
    
-    public void ShakeEnding(CameraShakeType cameraShakeType, Transform target,bool isCustom, System.Action callBack = null, bool isLoop = false)
+    public void ShakeEnding(CameraShakeType cameraShakeType, Transform target,bool isCustom = false, System.Action callBack = null, bool isLoop = false)
     {
         if (target != null)
         {

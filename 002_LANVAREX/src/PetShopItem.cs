@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31KRPC;
 
 /// <summary>
 /// One pet row in the pet shop. Its buy, equip and equipped buttons are exclusive, and only the

@@ -79,8 +79,8 @@ public class PopupController : UnitySingleton<PopupController>
     public void ShowPopup(POPUP_BUTTON_TYPE popupButtonType,
                           UIEventListener.VoidDelegate ok,
                           UIEventListener.VoidDelegate cancel,
-                          int headerTextIndex,
-                          int bodyTextIndex,
+                          int id1 = 0,
+                          int id2 = 0,
                           string goodsIconName = "",
                           string goodsValue = "")
     {
@@ -93,8 +93,8 @@ public class PopupController : UnitySingleton<PopupController>
 		    if (popup)
 		    {
 		        DataManager dataManager = UnitySingleton<DataManager>.instance;
-		        string headerText = dataManager.GetText(headerTextIndex);
-		        string bodyText = dataManager.GetText(bodyTextIndex);
+		        string headerText = dataManager.GetText(id1);
+		        string bodyText = dataManager.GetText(id2);
 
                 switch (popupButtonType)
                 {
@@ -120,6 +120,20 @@ public class PopupController : UnitySingleton<PopupController>
                 }
             }
 		}
+    }
+
+    /// <summary>
+    /// A text id as the body under the default header (text 0), the body aligned as asked.
+    /// </summary>
+    public void ShowPopup(POPUP_BUTTON_TYPE popupButtonType,
+                          UIEventListener.VoidDelegate ok,
+                          UIEventListener.VoidDelegate cancel,
+                          TEXT_ALIGN_TYPE alignType,
+                          TEXT bodyText)
+    {
+        ShowPopup(popupButtonType, ok, cancel, 0, (int)bodyText);
+        if (popup)
+            popup.ExplanationLabel.alignment = (NGUIText.Alignment)alignType;
     }
 
     /// <summary>

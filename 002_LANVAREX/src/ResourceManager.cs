@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using CommonDefine.ObbDefine;
 
 /// <summary>
 /// 리소스 관련 매니저

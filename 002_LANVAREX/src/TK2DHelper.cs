@@ -734,7 +734,7 @@ public class TK2DHelper : UnitySingleton<TK2DHelper>
     /// The switch type is kept in a field, so a second call before the wait ends overrides the
     /// first. Starting by name allows StopCoroutine("TK2DCameraOnOff").
     /// </summary>
-    public void TK2DCameraController(LANVAREX.TK2DCameraSwitch cameraSwitchType, float waitTime)
+    public void TK2DCameraController(LANVAREX.TK2DCameraSwitch cameraSwitchType, float waitTime = 0f)
     {
         if (UnitySingleton<InGamePlayManager>.instance.GETCamera == null)
         {

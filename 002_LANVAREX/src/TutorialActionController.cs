@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonFx.Json;
 /// <summary>
 /// Holds the tutorial action number last confirmed and passes other tutorial lookups through to
 /// DataManager.

@@ -229,7 +229,7 @@ public class UIBuyCharacterPanel : UIPanelBase
 		UnitySingleton<AudioManager>.instance.StopBGM();
 		UnitySingleton<DataManager>.instance.GETGameMode = LANVAREX.GameMode.Experience;
 		// With no selection yet, the last trial character is left unchanged.
-		if (SelectCharacterType != LANVAREX.PlayerCharacterType.none)
+		if (SelectCharacterType != LANVAREX.PlayerCharacterType.None)
 		{
 			Singleton<PlayerAccountManager>.instance.ExperienceSelectChar = SelectCharacterType;
 		}

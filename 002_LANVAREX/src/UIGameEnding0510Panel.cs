@@ -460,12 +460,12 @@ public class UIGameEnding0510Panel : UIPanelBase
 						{
 						case CountryController.LanguageType.ENGLISH :
 						{
-						    cartoonsSpriteTable[target].mainTexture =  UnitySingleton<ResourceManager>.instance.LoadPrefabSpecial<Texture2D>( NGUIResourcesPath.NGUIAtlasPath + "Ending/5_10_comictext_01_en" );
+						    cartoonsSpriteTable[target].mainTexture =  UnitySingleton<ResourceManager>.instance.LoadPrefabSpecial<Texture2D>( NGUIResourcesPath.NGUIAtlasPath + "Ending/5_10_comictext_01_en" ) as Texture2D;
 						}
 						break;
 						case CountryController.LanguageType.KOREAN :
 						{
-							cartoonsSpriteTable[target].mainTexture =  UnitySingleton<ResourceManager>.instance.LoadPrefabSpecial<Texture2D>( NGUIResourcesPath.NGUIAtlasPath + "Ending/5_10_comictext_01_ko" );
+							cartoonsSpriteTable[target].mainTexture =  UnitySingleton<ResourceManager>.instance.LoadPrefabSpecial<Texture2D>( NGUIResourcesPath.NGUIAtlasPath + "Ending/5_10_comictext_01_ko" ) as Texture2D;
 						}
 						break;
 						}

@@ -24,7 +24,8 @@ public class UIGoodsPanelFlushCommand : Command
             goodsPanel.UpdateExternalGoods(action);
         }
         
-        return base.Excute(action);
+        // The panel runs the action once the goods are in, so the base is not handed it again.
+        return base.Excute();
     }
 
     public override bool Excute()

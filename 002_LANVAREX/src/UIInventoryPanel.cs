@@ -1,9 +1,5 @@
 using UnityEngine;
-using EntryType = LANVAREX.Entry_Type;
-using OwnType = LANVAREX.Own_Type;
 using InventoryType = LANVAREX.InventoryType;
-using EquipType = LANVAREX.Equip_Type;
-using UMEnum = UMEnumCollection;
 
 /// <summary>
 /// Re-runs the sort that matches the panel's current category filter; any other category does
@@ -138,6 +134,8 @@ public class InventoryItemCommand : Command {
 	}
 }
 
+// A second copy of UIGoodsPanelFlushCommand; the build keeps UIGoodsPanelFlushCommand.cs, the fuller one.
+#if UIGOODSPANELFLUSHCOMMAND_COPY
 /// <summary>
 /// Registered by UIGoodsPanel; Excute refreshes the goods, and Excute&lt;T&gt; returns the panel's
 /// GameObject.
@@ -165,3 +163,4 @@ public class UIGoodsPanelFlushCommand : Command
         return resourcePanel.gameObject;
     }
 }
+#endif

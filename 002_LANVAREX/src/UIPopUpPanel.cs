@@ -22,6 +22,8 @@ public class UIPopUpPanel : UIPanelBase {
 
         GoodsLack,
         Network,
+        YesOkOnly,
+        PurchaseResultOk,
         
         None
     }

@@ -64,31 +64,31 @@ public class UIWavePanel : UIPanelBase
 		switch (UnitySingleton<InGamePlayManager>.instance.GETCurrentInfinityWaveCount)
 		{
 		case 10:
-			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityDifficulty.NORMAL)
+			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityWarDifficulty.Normal)
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Infinity_D, true);
 			else
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Real_Infinity_D, true);
 			break;
 		case 30:
-			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityDifficulty.NORMAL)
+			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityWarDifficulty.Normal)
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Infinity_C, true);
 			else
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Real_Infinity_C, true);
 			break;
 		case 50:
-			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityDifficulty.NORMAL)
+			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityWarDifficulty.Normal)
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Infinity_B, true);
 			else
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Real_Infinity_B, true);
 			break;
 		case 70:
-			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityDifficulty.NORMAL)
+			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityWarDifficulty.Normal)
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Infinity_A, true);
 			else
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Real_Infinity_A, true);
 			break;
 		case 100:
-			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityDifficulty.NORMAL)
+			if (UnitySingleton<DataManager>.instance.GETInfinityDifficulty == (int)LANVAREX.InfinityWarDifficulty.Normal)
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Infinity_S, true);
 			else
 				UnitySingleton<SocialPlayController>.instance.QuestCheck(LANVAREX.GoogleAchievementKey.Achievement_Real_Infinity_S, true);

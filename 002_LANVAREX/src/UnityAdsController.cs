@@ -94,7 +94,7 @@ public class UnityAdsController : UnitySingleton<UnityAdsController>
         SetTimer();
     }
   
-    public void RunTimer( string type, UILabel targetNameLabel, UILabel targetRemainLabel, UISprite targetImage, System.Action callBack = null )
+    public void RunTimer( string type, UILabel targetNameLabel, UILabel targetRemainLabel, UISprite targetImage = null, System.Action callBack = null )
     {
         // A null callback keeps any earlier pending response instead of clearing it.
         if( callBack != null )

@@ -389,7 +389,7 @@ public sealed class UtilManager : UnitySingleton<UtilManager>
     /// <summary>
     /// Returns true if any element is null or empty. An empty array returns false.
     /// </summary>
-    public static bool StringNullCheck(string[] targetStrings)
+    public static bool StringNullCheck(params string[] targetStrings)
     {
         int count = targetStrings.Length;
 

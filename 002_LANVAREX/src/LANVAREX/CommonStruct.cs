@@ -331,8 +331,8 @@ namespace LANVAREX
 	public enum InventoryType
 	{
 		/// <summary>
-		/// Values are set explicitly, so reordering members keeps their numbers. 15 to 19 are
-		/// unassigned. A cast from any of those numbers still compiles but matches no named member.
+		/// Values are set explicitly, so reordering members keeps their numbers. A cast from a
+		/// number with no member still compiles but matches no named member.
 		/// </summary>
 		MONEY = 1,
 		CASH = 2,
@@ -353,12 +353,19 @@ namespace LANVAREX
 		CARD = 12,
 		STUFF = 13,
 		PET = 14,
+		BOSS_TICKET = 15,
+		GUERRILLA_TICKET = 16,
+		GOODS_TICKET = 17,
+		GOODS_TICKET2 = 18,
+		GOODS_TICKET3 = 19,
 		CLEAR_TICKET = 20,
 		/// <summary>
 		/// NONE is 21, not 0. A default(InventoryType) field is therefore 0, which is not a named
 		/// member and is not NONE.
 		/// </summary>
-		NONE = 21
+		NONE = 21,
+		GOODS_TICKET4 = 22,
+		GOODS_TICKET5 = 23
 	}
 	public enum ItemElementsType
 	{
@@ -564,7 +571,8 @@ namespace LANVAREX
 	public enum StatusCalcType
 	{
 		BASE,
-		EQUIP_PANEL
+		EQUIP_PANEL,
+		Current
 	}	
 	public enum EquippedArmorEffect
 	{
@@ -659,10 +667,14 @@ namespace LANVAREX
 		jangbi,
 		chosun,
 		/// <summary>
-		/// Keep MAX last. Adding a character after it would give the new member a number above the
-		/// marker.
+		/// Keep MAX the last implicitly numbered member; the CHARACTER_ ids after it are the
+		/// characters' char_id values.
 		/// </summary>
-		MAX
+		MAX,
+		CHARACTER_01 = 3010001,
+		CHARACTER_02 = 3020001,
+		CHARACTER_03 = 3030001,
+		CHARACTER_04 = 3040001
 	}
 	
 	
@@ -748,7 +760,8 @@ namespace LANVAREX
 	public enum StageSelectType
 	{
 		MONSTER_MAP,
-		BOSS_MAP
+		BOSS_MAP,
+		WORLD_MAP
 	}
 	public enum StageTextType
 	{

@@ -45,7 +45,8 @@ namespace LANVAREX
     {
         NO_BUY = 0,
         BUY = 1,
-        NONE = 2
+        NONE = 2,
+        BUY_POSSIBLE = 3
     }
 
     public enum BoostType

@@ -1,0 +1,7 @@
+public enum AdsCallBackType
+{
+	READYING,
+	SHOWING,
+	FINISHED,
+	NOFINISHED
+}

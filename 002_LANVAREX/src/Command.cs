@@ -1,0 +1,47 @@
+using System;
+
+/// <summary>
+/// A unit of work registered in CommandManager under a key. Each form is a leaf: the base ones
+/// only run the callback they are given and report that the command ran.
+/// </summary>
+public class Command
+{
+    public virtual bool Excute()
+    {
+        return true;
+    }
+
+    public virtual bool Excute(object arg)
+    {
+        return true;
+    }
+
+    public virtual bool Excute(Action action)
+    {
+        if (action != null)
+            action();
+        return true;
+    }
+
+    public virtual bool Excute(params object[] args)
+    {
+        return true;
+    }
+
+    public virtual bool Excute(NetworkPacketProtocol.json_recv_base recvResult, Action<string, string> callBack)
+    {
+        if (callBack != null)
+            callBack(recvResult.ret_code, recvResult.data);
+        return true;
+    }
+
+    public virtual object Excute<T>()
+    {
+        return default(T);
+    }
+
+    public virtual object Excute<T>(params object[] args)
+    {
+        return Excute<T>();
+    }
+}

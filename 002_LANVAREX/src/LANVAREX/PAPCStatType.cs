@@ -1,0 +1,9 @@
+namespace LANVAREX
+{
+	public enum PAPCStatType
+	{
+		ATTACK,
+		HP,
+		SP
+	}
+}

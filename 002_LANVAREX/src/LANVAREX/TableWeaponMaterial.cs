@@ -1,0 +1,10 @@
+namespace LANVAREX
+{
+	public struct TableWeaponMaterial
+	{
+		public int id;
+		public int weaponKey;
+		public int meterial;
+		public int materialValue;
+	}
+}

@@ -1,0 +1,8 @@
+namespace LANVAREX
+{
+	public enum TimerItemType
+	{
+		BOOSTER,
+		ADS
+	}
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using LANVAREX;
+
+/// <summary>
+/// The smithy's detail of the chosen item (icon, grade, star, level, name, text) and its create
+/// button, which asks the smithy to make it.
+/// </summary>
+public class UICreateEquipmentInfoPanel : UIPanelBase
+{
+	public static string EquipmentItemDetailButton = "EquipmentItemDetailButton";
+	public static string setEquipmentItemInfo = "setEquipmentItemInfo";
+
+	public GameObject detail;
+	public GameObject createItemButton;
+	public UISprite itemIcon;
+	public UISprite itemIconGrade;
+	public UISprite itemStarGrade;
+	public UILabel itemLevel;
+	public UILabel itemName;
+	public UILabel itemInfo;
+
+	private InventoryType invenType;
+	private int sendKey;
+
+	public override void Awake_Init()
+	{
+		base.Awake_Init();
+		Singleton<CommandManager>.instance.Add(EquipmentItemDetailButton, new PanelCommand(args => { detail.SetActive((bool)args[0]); return true; }));
+		Singleton<CommandManager>.instance.Add(setEquipmentItemInfo, new PanelCommand(SetInfo));
+		UIEventListener.Get(createItemButton).onClick = CreateClick;
+		detail.SetActive(false);
+	}
+
+	/// <summary>
+	/// args: type name, item id, send key, icon, grade and star sprites, level, name, text.
+	/// </summary>
+	bool SetInfo(object[] args)
+	{
+		invenType = (InventoryType)System.Enum.Parse(typeof(InventoryType), (string)args[0]);
+		sendKey = (int)args[2];
+		itemIcon.spriteName = (string)args[3];
+		itemIconGrade.spriteName = (string)args[4];
+		itemStarGrade.spriteName = (string)args[5];
+		itemLevel.text = (string)args[6];
+		itemName.text = (string)args[7];
+		itemInfo.text = (string)args[8];
+		return true;
+	}
+
+	void CreateClick(GameObject go)
+	{
+		if (!detail.activeSelf)
+			return;
+		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
+		GetComponentInParent<UICreateEquipmentPanel>().Create(invenType, sendKey);
+	}
+
+	public override void OnDestroy()
+	{
+		Singleton<CommandManager>.instance.Remove(EquipmentItemDetailButton);
+		Singleton<CommandManager>.instance.Remove(setEquipmentItemInfo);
+		base.OnDestroy();
+	}
+}

@@ -1,0 +1,137 @@
+// The program's start: it does the Unity player's part and no more. It starts the game-server
+// stand-in (unless GAME_SERVER_URL names a server), builds what the first scene holds (a GameStart
+// whose stateManager is a UIStateManager), runs the player loop in real time, and reads typed lines
+// that stand in for the touch screen: tap NAME, type NAME TEXT, back, wait SECONDS, screen, quit.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    const float FrameTime = 1f / 30f;
+
+    public static int Main(string[] args)
+    {
+        if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
+        {
+            int port = GameServer.Server.Start(0);
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        }
+
+        Scene.Build();
+
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+            lines.CompleteAdding();
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        Stopwatch clock = Stopwatch.StartNew();
+        double waitUntil = 0;
+        while (!Application.isQuitting)
+        {
+            long frameStart = clock.ElapsedMilliseconds;
+            if (clock.Elapsed.TotalSeconds >= waitUntil)
+            {
+                string line;
+                if (lines.TryTake(out line))
+                    waitUntil = clock.Elapsed.TotalSeconds + Scene.Command(line);
+                else if (lines.IsCompleted)
+                    Application.Quit();
+            }
+            PlayerLoop.Frame(FrameTime);
+            int rest = (int)(FrameTime * 1000) - (int)(clock.ElapsedMilliseconds - frameStart);
+            if (rest > 0) Thread.Sleep(rest);
+        }
+        return 0;
+    }
+}
+
+/// <summary>What the first scene holds, and the typed lines that stand in for the touch screen.</summary>
+public static class Scene
+{
+    public static GameStart Build()
+    {
+        UIStateManager stateManager = new GameObject("UIStateManager").AddComponent<UIStateManager>();
+        GameStart gameStart = new GameObject("GameStart").AddComponent<GameStart>();
+        gameStart.stateManager = stateManager;
+        return gameStart;
+    }
+
+    /// <summary>Runs one typed line; answers the seconds to wait before the next.</summary>
+    public static float Command(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return 0f;
+        Console.WriteLine("> " + line.Trim());
+        switch (words[0])
+        {
+            case "tap":
+                GameObject target = Active(words, 1);
+                if (target != null) UICamera.Tap(target);
+                break;
+            case "type":
+                GameObject field = Active(words, 1);
+                UIInput input = field != null ? field.GetComponent<UIInput>() : null;
+                if (input != null)
+                {
+                    input.value = words.Length > 2 ? words[2] : string.Empty;
+                    input.Submit();
+                }
+                else if (field != null) Console.WriteLine("no UIInput on " + words[1]);
+                break;
+            case "back":
+                Input.PressKey(KeyCode.Escape);
+                break;
+            case "wait":
+                float seconds;
+                if (words.Length > 1 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) return seconds;
+                break;
+            case "screen":
+                Console.Write(Screen());
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("unknown line: " + line);
+                break;
+        }
+        return 0f;
+    }
+
+    static GameObject Active(string[] words, int index)
+    {
+        GameObject found = words.Length > index ? GameObject.Find(words[index]) : null;
+        if (found == null) Console.WriteLine("no active object " + (words.Length > index ? words[index] : string.Empty));
+        return found;
+    }
+
+    /// <summary>The active objects under the UI root, with their labels' text and sprites' names.</summary>
+    public static string Screen()
+    {
+        StringBuilder text = new StringBuilder();
+        GameObject root = GameObject.Find("UIRoot");
+        if (root != null) Describe(root.transform, 0, text);
+        return text.ToString();
+    }
+
+    static void Describe(Transform node, int depth, StringBuilder text)
+    {
+        if (!node.gameObject.activeSelf) return;
+        text.Append(' ', depth * 2).Append(node.name);
+        UILabel label = node.GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(label.text)) text.Append(" \"").Append(label.text).Append('"');
+        UISprite sprite = node.GetComponent<UISprite>();
+        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(" [").Append(sprite.spriteName).Append(']');
+        text.Append('\n');
+        foreach (Transform child in node) Describe(child, depth + 1, text);
+    }
+}

@@ -1,0 +1,265 @@
+// Stand-in for UnityEngine.Resources and the asset types (TextAsset, Texture, Texture2D, Sprite, Material, Shader,
+// AudioClip, AnimationClip) (Unity engine): text assets and placeholder prefabs are read from <app folder>/Resources/;
+// art is a blank placeholder named after its path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly string[] textExts = { ".xml", ".txt", ".json", ".bytes" };
+        static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Type type = systemTypeInstance ?? typeof(Object);
+            string key = path + "|" + type.FullName;
+            Object o;
+            if (cache.TryGetValue(key, out o) && o) return o;
+            o = LoadNew(path, type);
+            if ((object)o != null) cache[key] = o;
+            return o;
+        }
+
+        static Object LoadNew(string path, Type type)
+        {
+            string file = Path.Combine(Root, path);
+            if ((type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && File.Exists(file + ".prefab"))
+            {
+                GameObject go = PlaceholderPrefab.Build(file + ".prefab");
+                return type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
+            }
+            if (type == typeof(Object) || type == typeof(TextAsset))
+                foreach (string ext in textExts)
+                    if (File.Exists(file + ext)) return new TextAsset(File.ReadAllBytes(file + ext)) { name = Path.GetFileName(path) };
+            if (type == typeof(Object) || type == typeof(GameObject) || type == typeof(TextAsset) || type.IsAbstract) return null;
+            string name = Path.GetFileName(path);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject holder = new GameObject(name, true);
+                return holder.AddComponent(type);
+            }
+            Object art = (Object)Activator.CreateInstance(type, true);
+            art.name = name;
+            return art;
+        }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+        public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            List<Object> found = new List<Object>();
+            string dir = Path.Combine(Root, path);
+            if (Directory.Exists(dir))
+                foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+                {
+                    string rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
+                    rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
+                    Object o = Load(rel, systemTypeInstance);
+                    if (o && !found.Contains(o)) found.Add(o);
+                }
+            return Typed(found, systemTypeInstance);
+        }
+
+        internal static Object[] Typed(List<Object> list, Type type)
+        {
+            Array a = Array.CreateInstance(type, list.Count);
+            for (int i = 0; i < list.Count; i++) a.SetValue(list[i], i);
+            return (Object[])a;
+        }
+
+        public static Object[] FindObjectsOfTypeAll(Type type) { return Typed(new List<Object>(Object.AllOfType(type)), type); }
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])FindObjectsOfTypeAll(typeof(T)); }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(cache))
+                if (ReferenceEquals(kv.Value, assetToUnload)) cache.Remove(kv.Key);
+        }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        internal static void ClearCache()
+        {
+            foreach (Object o in cache.Values) o.destroyed = true;
+            cache.Clear();
+        }
+    }
+
+    // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first.
+    static class PlaceholderPrefab
+    {
+        internal static GameObject Build(string file)
+        {
+            GameObject root = null;
+            Dictionary<string, GameObject> byPath = new Dictionary<string, GameObject>();
+            List<Component> listed = new List<Component>();
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                if (line == "" || line.StartsWith("#") || line.StartsWith("//")) continue;
+                int colon = line.IndexOf(':');
+                string path = (colon < 0 ? line : line.Substring(0, colon)).Trim().Trim('/');
+                GameObject go = Node(path, byPath);
+                if (root == null) root = go;
+                if (colon < 0) continue;
+                foreach (string comp in line.Substring(colon + 1).Split(','))
+                {
+                    string cn = comp.Trim();
+                    if (cn == "") continue;
+                    Type t = PlayerLoop.FindType(cn);
+                    if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("Prefab " + file + ": unknown component " + cn); continue; }
+                    listed.Add(go.AddComponent(t));
+                }
+            }
+            if (root == null) root = new GameObject(Path.GetFileNameWithoutExtension(file), true);
+            foreach (Component c in listed) Fill(c);
+            return root;
+        }
+
+        static GameObject Node(string path, Dictionary<string, GameObject> byPath)
+        {
+            GameObject go;
+            if (byPath.TryGetValue(path, out go)) return go;
+            int slash = path.LastIndexOf('/');
+            go = new GameObject(slash < 0 ? path : path.Substring(slash + 1), true);
+            if (slash >= 0) go.transform.SetParent(Node(path.Substring(0, slash), byPath).transform, false);
+            byPath[path] = go;
+            return go;
+        }
+
+        // Each serialized GameObject/Component field still null takes the direct child named after the field (its
+        // component of the field's type), or else a new blank child of that name.
+        static void Fill(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) || ft.IsAbstract) continue;
+                    if (!EngineCloner.Serialized(f) || f.Name.EndsWith(">k__BackingField") || f.IsDefined(typeof(HideInInspector), false)) continue;
+                    if ((object)f.GetValue(c) != null) continue;
+                    Transform listed = c.transform.children.Find(x => x.name == f.Name);
+                    GameObject child = listed != null ? listed.gameObject : new GameObject(f.Name, true);
+                    child.transform.SetParent(c.transform, false);
+                    f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(ft) ?? child.AddComponent(ft));
+                }
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+        public TextAsset() { data = new byte[0]; }
+        internal TextAsset(byte[] bytes) { data = bytes; }
+        public byte[] bytes { get { return (byte[])data.Clone(); } }
+        public string text
+        {
+            get
+            {
+                string s = Encoding.UTF8.GetString(data);
+                return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
+            }
+        }
+        public override string ToString() { return text; }
+    }
+
+    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        byte[] rgba;
+        public TextureFormat format { get; private set; }  // RGBA kept whatever the format
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        {
+            this.width = width; this.height = height; this.format = format;
+            rgba = new byte[width * height * 4];
+        }
+        internal Texture2D() : this(2, 2) { }
+        void SetPixel(int x, int y, Color c)
+        {
+            if (x < 0 || y < 0 || x >= width || y >= height) return;
+            float[] v = { c.r, c.g, c.b, c.a };
+            for (int i = 0; i < 4; i++) rgba[(y * width + x) * 4 + i] = (byte)Math.Round(Mathf.Clamp01(v[i]) * 255f);
+        }
+        public void Apply() { }
+        // Nothing is rendered, so the screen reads back as opaque black.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
+        }
+        public byte[] EncodeToPNG()
+        {
+            MemoryStream raw = new MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                raw.Write(rgba, y * width * 4, width * 4);
+            }
+            MemoryStream z = new MemoryStream();
+            using (System.IO.Compression.ZLibStream zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Fastest, true)) raw.WriteTo(zs);
+            MemoryStream png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            byte[] ihdr = new byte[13];
+            BigEndian(ihdr, 0, width); BigEndian(ihdr, 4, height); ihdr[8] = 8; ihdr[9] = 6;
+            Chunk(png, "IHDR", ihdr); Chunk(png, "IDAT", z.ToArray()); Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static void BigEndian(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            byte[] head = new byte[8]; BigEndian(head, 0, data.Length); Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
+            s.Write(head, 0, 8); s.Write(data, 0, data.Length);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8 + data.Length; i++)
+            {
+                crc ^= i < 8 ? head[i] : data[i - 8];
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            byte[] c = new byte[4]; BigEndian(c, 0, (int)~crc); s.Write(c, 0, 4);
+        }
+    }
+
+    public class Sprite : Object { }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
+        internal Material() { }
+        public Shader shader { get; set; }
+        public Texture mainTexture { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public WrapMode wrapMode { get; set; }
+    }
+}

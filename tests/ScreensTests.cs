@@ -1,0 +1,116 @@
+// Tests of the lobby screens written from their callers: the inventory, its equip info panel, the smithy.
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using LANVAREX;
+using NetworkPacketProtocol;
+using UnityEngine;
+using Xunit;
+
+public class ScreensTests
+{
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 1000 && !done(); i++)
+		{
+			PlayerLoop.Frame(0.1f);
+			Thread.Sleep(2);
+		}
+		Assert.True(done());
+	}
+
+	static CUserInvenList Item(string idx, string type, string id, string level, string amount = "1")
+	{
+		return new CUserInvenList { inven_idx = idx, inven_type = type, item_id = id, level = level, amount = amount, flag = "0" };
+	}
+
+	static void Tables()
+	{
+		PlayerLoop.Reset();
+		UnitySingleton<DataManager>.instance.TableLoadFromIntro();
+		UnitySingleton<DataManager>.instance.TableLoadFromTitle();
+		CustomPlayerPrefs.SetIntData(TutorialKey.TutorialAllClear, 1);
+	}
+
+	// The game-server stand-in (GAME_SERVER_URL set before the client first reads it) and a new player signed in.
+	static void SignedIn()
+	{
+		Tables();
+		string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		int port = GameServer.Server.Start(url == null ? 0 : new Uri(url).Port);
+		if (url == null)
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+		string device = Guid.NewGuid().ToString("N");
+		NetworkTableController net = Singleton<NetworkTableController>.instance;
+		foreach (Action<Action<string, string>> send in new Action<Action<string, string>>[] {
+			cb => net.UserJoin(device, string.Empty, "n" + device.Substring(0, 8), cb), cb => net.UserLogin(device, string.Empty, cb) })
+		{
+			string ret_code = null;
+			send((r, d) => ret_code = r);
+			Until(() => ret_code != null);
+			Assert.Equal("RET_OK", ret_code);
+		}
+	}
+
+	[Fact]
+	public void InventoryListsTheCachedItemsAndSortsACategoryAsItsSortSays()
+	{
+		Tables();
+		NetworkTableData data = Singleton<NetworkTableData>.instance;
+		data.user_inven_list.Clear();
+		data.user_inven_list.AddRange(new[] { Item("11", "10", "4010001", "1"), Item("12", "11", "5000001", "1"), Item("13", "10", "4010002", "3"), Item("14", "10", "4020001", "2"), Item("15", "13", "7300001", "1", "4") });
+		UIInventoryPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.INVENTORY_PANEL) as UIInventoryPanel;
+		PlayerLoop.Frame(0.1f);
+		Assert.Equal(new[] { 11, 12, 13, 14, 15 }, panel.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>().GETItemIndex));
+		Assert.Equal("4", panel.GetInventoryPanelItem("15").GETItemLevel.text);
+
+		UICamera.Tap(panel.weaponTab);
+		panel.inventorySlotTable.isUseAscendingSort = true;
+		Singleton<CommandManager>.instance.Excute(UIInventoryPanel.inventorySortFlush);
+		Assert.Equal(InventoryType.WEAPON, panel.GETSortInventoryState);
+		Assert.Equal(new[] { 13, 14, 11 }, panel.inventoryAllItemList.Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<InventoryItem>().GETItemIndex));
+	}
+
+	[Fact]
+	public void EquippingFromTheEquipInfoPanelSendsItsKeyAndMarksItEquipped()
+	{
+		SignedIn();
+		UIInventoryPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.INVENTORY_PANEL) as UIInventoryPanel;
+		PlayerLoop.Frame(0.1f);
+		InventoryItem armor = panel.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).First(s => s.GETItemInventoryType == InventoryType.ARMOR);
+		Assert.True(armor.GETIsEquiping);
+
+		UICamera.Tap(armor.gameObject);
+		Assert.True(panel.equipInfoPanel.gameObject.activeSelf);
+		UICamera.Tap(panel.equipInfoPanel.equipButton.gameObject);
+		Until(() => !armor.GETIsEquiping);
+		Assert.Equal("0", UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter().armor_idx);
+		UICamera.Tap(panel.equipInfoPanel.equipButton.gameObject);
+		Until(() => armor.GETIsEquiping);
+		Assert.Equal(armor.GETItemIndex.ToString(), UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter().armor_idx);
+	}
+
+	[Fact]
+	public void CraftingSendsTheCreateKeyWithTheChosenMaterials()
+	{
+		SignedIn();
+		UICreateEquipmentPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_PANEL) as UICreateEquipmentPanel;
+		NetworkManager network = UnitySingleton<NetworkManager>.instance;
+		ICollection queue = (ICollection)typeof(NetworkManager).GetField("networkMessageQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(network);
+		PlayerLoop.Frame(0.1f);
+		Until(() => queue.Count == 0 && !network.IsQueueCalcState);
+		Singleton<NetworkTableData>.instance.user_inven_list.Add(Item("950", "13", "7300001", "1", "1"));
+
+		UICamera.Tap(panel.equipmentListPanel.createEquipmentArmor);
+		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
+		object request = queue.Cast<object>().Single();
+		Assert.Equal("armor_create", request.GetType().GetField("url").GetValue(request));
+		Hashtable packet = (Hashtable)request.GetType().GetField("sendPacket").GetValue(request);
+		Assert.Equal("5000001", packet[NetworkDataKey.create_Idx]);
+		IDictionary materials = (IDictionary)packet[NetworkDataKey.indexs];
+		Assert.Equal(1, materials.Count);
+		Assert.Equal(950, materials[NetworkDataKey.index + "1"]);
+	}
+}
