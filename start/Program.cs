@@ -54,11 +54,16 @@ public static class Program
     }
 }
 
-/// <summary>What the first scene holds, and the typed lines that stand in for the touch screen.</summary>
+/// <summary>What the first scene holds (the UI root with the intro panel, the state manager, the
+/// GameStart), and the typed lines that stand in for the touch screen.</summary>
 public static class Scene
 {
     public static GameStart Build()
     {
+        GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(LANVAREX.NGUIResourcesPath.NGUIPath + "UIRoot"));
+        root.name = "UIRoot";
+        GameObject intro = NGUITools.AddChild(root.transform.Find("UICamera").gameObject, Resources.Load(LANVAREX.NGUIResourcesPath.NGUIPublicPanelPath + "UIIntroPanel") as GameObject);
+        intro.name = "UIIntroPanel";
         UIStateManager stateManager = new GameObject("UIStateManager").AddComponent<UIStateManager>();
         GameStart gameStart = new GameObject("GameStart").AddComponent<GameStart>();
         gameStart.stateManager = stateManager;

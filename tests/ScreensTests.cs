@@ -110,7 +110,7 @@ public class ScreensTests
 		Hashtable packet = (Hashtable)request.GetType().GetField("sendPacket").GetValue(request);
 		Assert.Equal("5000001", packet[NetworkDataKey.create_Idx]);
 		IDictionary materials = (IDictionary)packet[NetworkDataKey.indexs];
-		Assert.Equal(1, materials.Count);
+		Assert.Single(materials);
 		Assert.Equal(950, materials[NetworkDataKey.index + "1"]);
 	}
 }

@@ -2,8 +2,9 @@ using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// The smithy's detail of the chosen item (icon, grade, star, level, name, text) and its create
-/// button, which asks the smithy to make it.
+/// The smithy's detail of the chosen item (icon, grade, star, level, name, text), its create
+/// button, which asks the smithy to make it, and its info button, which lists what the making
+/// can give with each one's chance (UIEquipInfoPanel).
 /// </summary>
 public class UICreateEquipmentInfoPanel : UIPanelBase
 {
@@ -12,6 +13,7 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 
 	public GameObject detail;
 	public GameObject createItemButton;
+	public GameObject equipInfoButton;
 	public UISprite itemIcon;
 	public UISprite itemIconGrade;
 	public UISprite itemStarGrade;
@@ -20,6 +22,7 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 	public UILabel itemInfo;
 
 	private InventoryType invenType;
+	private int itemId;
 	private int sendKey;
 
 	public override void Awake_Init()
@@ -28,6 +31,7 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 		Singleton<CommandManager>.instance.Add(EquipmentItemDetailButton, new PanelCommand(args => { detail.SetActive((bool)args[0]); return true; }));
 		Singleton<CommandManager>.instance.Add(setEquipmentItemInfo, new PanelCommand(SetInfo));
 		UIEventListener.Get(createItemButton).onClick = CreateClick;
+		UIEventListener.Get(equipInfoButton).onClick = EquipInfoClick;
 		detail.SetActive(false);
 	}
 
@@ -37,6 +41,7 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 	bool SetInfo(object[] args)
 	{
 		invenType = (InventoryType)System.Enum.Parse(typeof(InventoryType), (string)args[0]);
+		itemId = (int)args[1];
 		sendKey = (int)args[2];
 		itemIcon.spriteName = (string)args[3];
 		itemIconGrade.spriteName = (string)args[4];
@@ -54,6 +59,20 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
 			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
 		GetComponentInParent<UICreateEquipmentPanel>().Create(invenType, sendKey);
+	}
+
+	void EquipInfoClick(GameObject go)
+	{
+		if (!detail.activeSelf)
+			return;
+		UIEquipInfoPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.EQUIP_INFO_PANEL, false) as UIEquipInfoPanel;
+		if (!panel)
+			return;
+		panel.SetItem(itemName.text, itemIcon.spriteName, itemIconGrade.spriteName, itemStarGrade.spriteName);
+		if (invenType == InventoryType.WEAPON)
+			panel.SetItemList(UnitySingleton<DataManager>.instance.GetTargetWeaponList(itemId));
+		else
+			panel.SetItemList(UnitySingleton<DataManager>.instance.GetTargetArmorList(itemId));
 	}
 
 	public override void OnDestroy()

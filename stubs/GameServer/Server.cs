@@ -68,7 +68,11 @@ namespace GameServer
 				HttpListenerContext context;
 				try { context = listener.GetContext(); }
 				catch (Exception) { return; }
-				ThreadPool.QueueUserWorkItem(_ => Serve(context));
+				ThreadPool.QueueUserWorkItem(_ =>
+				{
+					try { Serve(context); }
+					catch (Exception e) { Console.Error.WriteLine(context.Request.Url.AbsolutePath + ": " + e.Message); context.Response.Abort(); }
+				});
 			}
 		}
 
