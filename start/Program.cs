@@ -79,11 +79,11 @@ public static class Scene
         switch (words[0])
         {
             case "tap":
-                GameObject target = Active(words, 1);
+                GameObject target = Active(words.Length > 1 ? line.Trim().Substring(3).Trim() : null);
                 if (target != null) UICamera.Tap(target);
                 break;
             case "type":
-                GameObject field = Active(words, 1);
+                GameObject field = Active(words.Length > 1 ? words[1] : null);
                 UIInput input = field != null ? field.GetComponent<UIInput>() : null;
                 if (input != null)
                 {
@@ -112,10 +112,10 @@ public static class Scene
         return 0f;
     }
 
-    static GameObject Active(string[] words, int index)
+    static GameObject Active(string name)
     {
-        GameObject found = words.Length > index ? GameObject.Find(words[index]) : null;
-        if (found == null) Console.WriteLine("no active object " + (words.Length > index ? words[index] : string.Empty));
+        GameObject found = name != null ? GameObject.Find(name) : null;
+        if (found == null) Console.WriteLine("no active object " + name);
         return found;
     }
 

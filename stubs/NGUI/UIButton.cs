@@ -80,6 +80,7 @@ public class UIToggle : MonoBehaviour
 	public int group;
 	public UIWidget activeSprite;
 	public bool startsActive;
+	public bool instantTween;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mValue;
 	bool mStarted;
@@ -97,7 +98,10 @@ public class UIToggle : MonoBehaviour
 	{
 		mStarted = true;
 		mValue = !startsActive;
+		bool instant = instantTween;
+		instantTween = true;
 		Set(startsActive);
+		instantTween = instant;
 	}
 
 	void OnClick() { if (enabled) value = !value; }
@@ -110,7 +114,9 @@ public class UIToggle : MonoBehaviour
 			foreach (UIToggle t in list.ToArray())
 				if (t != null && t != this && t.group == group && t.mValue) t.Set(false);
 		mValue = state;
-		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+		// As NGUI: the check mark fades in 0.15 s, at once only while the toggle is inactive or instantTween is set.
+		if (activeSprite != null && (instantTween || !enabled || !gameObject.activeInHierarchy)) activeSprite.alpha = state ? 1f : 0f;
+		else if (activeSprite != null) TweenAlpha.Begin(activeSprite.gameObject, 0.15f, state ? 1f : 0f);
 		current = this;
 		EventDelegate.Execute(onChange);
 		current = null;

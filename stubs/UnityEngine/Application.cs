@@ -32,7 +32,6 @@ namespace UnityEngine
         }
 
         public static void LoadLevel(string name) { PlayerLoop.pendingLevel = name ?? ""; }
-        public static void LoadLevel(int index) { LoadLevel(index < levels.Count ? levels[index] : "Level" + index); }
         internal static void SetLevel(string name)
         {
             if (!levels.Contains(name)) levels.Add(name);

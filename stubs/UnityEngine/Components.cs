@@ -18,13 +18,13 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras { get { return Array.FindAll((Camera[])FindObjectsOfType(typeof(Camera)), c => c.enabled); } }
+        static Camera[] allCameras { get { return Array.FindAll((Camera[])FindObjectsOfType(typeof(Camera)), c => c.enabled); } }
         public float orthographicSize { get; set; } = 1f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
+        Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 
         float UnitsPerPixel { get { return 2f * orthographicSize / pixelRect.height; } }
         public Vector3 WorldToScreenPoint(Vector3 p)

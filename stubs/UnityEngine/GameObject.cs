@@ -152,13 +152,10 @@ namespace UnityEngine
         }
 
         // Unity 4 shortcuts.
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Light light { get { return GetComponent<Light>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         internal override void DestroyNow()

@@ -131,11 +131,11 @@ namespace UnityEngine
     // Finds and calls the engine's messages on behaviours by name, private ones included.
     static class EngineMessages
     {
-        static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> cache = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 
         internal static MethodInfo Find(Type type, string name, int args)
         {
-            string key = type.FullName + ":" + name + ":" + args;
+            Tuple<Type, string, int> key = Tuple.Create(type, name, args);
             MethodInfo found;
             lock (cache)
             {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object, Component, Behaviour, ScriptableObject and the engine's attributes and small enums
+// Stand-in for UnityEngine.Object, Component, Behaviour, the yield instructions and the engine's attributes and enums
 // (Unity engine): destroyed objects compare equal to null, Destroy runs at the end of the frame, Instantiate deep-copies.
 using System;
 using System.Collections;
@@ -18,7 +18,11 @@ namespace UnityEngine
         public Object()
         {
             id = --nextId;
-            lock (all) all.Add(new WeakReference<Object>(this));
+            lock (all)
+            {
+                if (all.Count % 4096 == 4095) all.RemoveAll(w => { Object o; return !w.TryGetTarget(out o); });
+                all.Add(new WeakReference<Object>(this));
+            }
         }
 
         public virtual string name { get { return objName; } set { objName = value ?? ""; } }
@@ -66,14 +70,6 @@ namespace UnityEngine
             o.name = original.name + "(Clone)";
             return o;
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiate(original);
-            Transform t = o is GameObject ? ((GameObject)o).transform : o is Component ? ((Component)o).transform : null;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         object MemberwiseCloneInternal()
         {
             Object o = (Object)MemberwiseClone();
@@ -143,13 +139,10 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
 
         // Unity 4 shortcuts.
-        public Rigidbody rigidbody { get { return go.rigidbody; } }
         public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
         public Collider collider { get { return go.collider; } }
         public Camera camera { get { return go.camera; } }
         public Light light { get { return go.light; } }
-        public Animation animation { get { return go.animation; } }
-        public AudioSource audio { get { return go.audio; } }
         public ParticleSystem particleSystem { get { return go.particleSystem; } }
 
         // Called when the object starts or stops taking part in the scene (active in hierarchy, not an asset).

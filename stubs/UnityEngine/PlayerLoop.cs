@@ -110,6 +110,7 @@ namespace UnityEngine
             Broadcast("OnLevelWasLoaded", Application.loadedLevel, true);
         }
 
+        // A component type by its name, in any loaded assembly.
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         internal static Type FindType(string name)
         {
@@ -119,9 +120,8 @@ namespace UnityEngine
                 if (types.TryGetValue(name, out t)) return t;
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    t = a.GetType(name);
-                    if (t == null)
-                        try { t = Array.Find(a.GetTypes(), x => x.Name == name); } catch (ReflectionTypeLoadException) { }
+                    try { t = Array.Find(a.GetTypes(), x => (x.FullName == name || x.Name == name) && typeof(Component).IsAssignableFrom(x)); }
+                    catch (ReflectionTypeLoadException) { }
                     if (t != null) break;
                 }
                 types[name] = t;

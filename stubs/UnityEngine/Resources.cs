@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources and the asset types (TextAsset, Texture, Texture2D, Sprite, Material, Shader,
-// AudioClip, AnimationClip) (Unity engine): text assets and placeholder prefabs are read from <app folder>/Resources/;
-// art is a blank placeholder named after its path.
+// AudioClip, AnimationClip) (Unity engine): text assets (.xml .txt .json .bytes) and placeholder prefabs are read from
+// <app folder>/Resources/; art is a blank placeholder named after its path (a .png/.jpg file there answers untyped loads).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,8 +39,10 @@ namespace UnityEngine
             if (type == typeof(Object) || type == typeof(TextAsset))
                 foreach (string ext in textExts)
                     if (File.Exists(file + ext)) return new TextAsset(File.ReadAllBytes(file + ext)) { name = Path.GetFileName(path) };
-            if (type == typeof(Object) || type == typeof(GameObject) || type == typeof(TextAsset) || type.IsAbstract) return null;
             string name = Path.GetFileName(path);
+            if (type == typeof(Object) && (File.Exists(file + ".png") || File.Exists(file + ".jpg"))) return new Texture2D(2, 2) { name = name };
+            if (type == typeof(Object) || type == typeof(GameObject) || type == typeof(TextAsset) || type.IsAbstract) return null;
+            if (type == typeof(Texture)) type = typeof(Texture2D);
             if (typeof(Component).IsAssignableFrom(type))
             {
                 GameObject holder = new GameObject(name, true);
@@ -60,9 +62,13 @@ namespace UnityEngine
             if (Directory.Exists(dir))
                 foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                 {
-                    string rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
-                    rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-                    Object o = Load(rel, systemTypeInstance);
+                    string ext = Path.GetExtension(f), rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
+                    rel = rel.Substring(0, rel.Length - ext.Length);
+                    Type natural = ext == ".prefab" ? typeof(GameObject) : Array.IndexOf(textExts, ext) >= 0 ? typeof(TextAsset)
+                        : ext == ".png" || ext == ".jpg" ? typeof(Texture2D) : null;
+                    if (natural == null) continue;
+                    Object o = systemTypeInstance.IsAssignableFrom(natural) ? Load(rel, natural)
+                        : natural == typeof(GameObject) && typeof(Component).IsAssignableFrom(systemTypeInstance) ? Load(rel, systemTypeInstance) : null;
                     if (o && !found.Contains(o)) found.Add(o);
                 }
             return Typed(found, systemTypeInstance);
@@ -92,7 +98,8 @@ namespace UnityEngine
         }
     }
 
-    // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first.
+    // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first; "Path/To/Obj/field = Other/Path"
+    // makes a field refer to another object of the prefab.
     static class PlaceholderPrefab
     {
         internal static GameObject Build(string file)
@@ -100,10 +107,13 @@ namespace UnityEngine
             GameObject root = null;
             Dictionary<string, GameObject> byPath = new Dictionary<string, GameObject>();
             List<Component> listed = new List<Component>();
+            List<string[]> refs = new List<string[]>();
             foreach (string raw in File.ReadAllLines(file))
             {
                 string line = raw.Trim();
                 if (line == "" || line.StartsWith("#") || line.StartsWith("//")) continue;
+                int eq = line.IndexOf('=');
+                if (eq > 0) { refs.Add(new[] { line.Substring(0, eq).Trim().Trim('/'), line.Substring(eq + 1).Trim().Trim('/') }); continue; }
                 int colon = line.IndexOf(':');
                 string path = (colon < 0 ? line : line.Substring(0, colon)).Trim().Trim('/');
                 GameObject go = Node(path, byPath);
@@ -119,8 +129,29 @@ namespace UnityEngine
                 }
             }
             if (root == null) root = new GameObject(Path.GetFileNameWithoutExtension(file), true);
+            foreach (string[] r in refs) Refer(r[0], r[1], byPath, listed, file);
             foreach (Component c in listed) Fill(c);
             return root;
+        }
+
+        // "Parent/field = Other/Path": the field of Parent's listed components refers to the object at Other/Path.
+        static void Refer(string left, string right, Dictionary<string, GameObject> byPath, List<Component> listed, string file)
+        {
+            int slash = left.LastIndexOf('/');
+            GameObject owner, target;
+            if (slash < 0 || !byPath.TryGetValue(left.Substring(0, slash), out owner) || !byPath.TryGetValue(right, out target))
+            { Debug.LogError("Prefab " + file + ": bad reference " + left + " = " + right); return; }
+            string field = left.Substring(slash + 1);
+            foreach (Component c in listed)
+                for (Type t = c.GetType(); c.gameObject == owner && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                    if (f == null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(GameObject)) f.SetValue(c, target);
+                    else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(c, target.GetComponent(ft) ?? (ft.IsAbstract ? null : target.AddComponent(ft)));
+                    break;
+                }
         }
 
         static GameObject Node(string path, Dictionary<string, GameObject> byPath)
@@ -142,14 +173,36 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     Type ft = f.FieldType;
-                    if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) || ft.IsAbstract) continue;
                     if (!EngineCloner.Serialized(f) || f.Name.EndsWith(">k__BackingField") || f.IsDefined(typeof(HideInInspector), false)) continue;
+                    Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                    if (et != null) { FillList(c, f, et); continue; }
+                    if (!(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) || ft.IsAbstract) continue;
                     if ((object)f.GetValue(c) != null) continue;
                     Transform listed = c.transform.children.Find(x => x.name == f.Name);
                     GameObject child = listed != null ? listed.gameObject : new GameObject(f.Name, true);
                     child.transform.SetParent(c.transform, false);
                     f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(ft) ?? child.AddComponent(ft));
                 }
+        }
+
+        // An array or List<T> field takes the listed direct children named "field[i]" as its element i; one still null
+        // becomes empty, as Unity never leaves a serialized array null.
+        static void FillList(Component c, FieldInfo f, Type et)
+        {
+            Dictionary<int, GameObject> items = new Dictionary<int, GameObject>();
+            int n = 0, i;
+            if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+                foreach (Transform t in c.transform.children)
+                    if (t.name.StartsWith(f.Name + "[") && t.name.EndsWith("]") && int.TryParse(t.name.Substring(f.Name.Length + 1, t.name.Length - f.Name.Length - 2), out i) && i >= 0)
+                    { items[i] = t.gameObject; n = Math.Max(n, i + 1); }
+            if (n == 0 && f.GetValue(c) != null) return;
+            Array a = Array.CreateInstance(et, n);
+            foreach (KeyValuePair<int, GameObject> kv in items)
+                a.SetValue(et == typeof(GameObject) ? (object)kv.Value : kv.Value.GetComponent(et) ?? (et.IsAbstract ? null : kv.Value.AddComponent(et)), kv.Key);
+            if (f.FieldType.IsArray) { f.SetValue(c, a); return; }
+            System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+            foreach (object o in a) list.Add(o);
+            f.SetValue(c, list);
         }
     }
 

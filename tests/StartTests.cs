@@ -1,0 +1,100 @@
+// The start's scene driven through the player loop in game time, with the game-server stand-in on loopback: a new player
+// from boot to the lobby (and to stage select and back), and a returning player from boot to the lobby with the saved sign-in.
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			PlayerLoop.Frame(0.1f);
+			Thread.Sleep(1);
+		}
+	}
+
+	// Lets the game run until the named object is active and listens for taps, then taps it.
+	static void Tap(string name)
+	{
+		for (int i = 0; i < 3000 && !Tappable(GameObject.Find(name)); i++) Frames(1);
+		Scene.Command("tap " + name);
+	}
+
+	static bool Tappable(GameObject go)
+	{
+		UIEventListener listener = go != null ? go.GetComponent<UIEventListener>() : null;
+		return listener != null && listener.onClick != null;
+	}
+
+	static UIGoodsPanel Lobby()
+	{
+		for (int i = 0; i < 3000 && (GameObject.Find("UILobbyPanel_New") == null || GameObject.Find("UIGoodsPanel") == null); i++) Frames(1);
+		Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, UnitySingleton<UIStateManager>.instance.GETCurrentState());
+		return GameObject.Find("UIGoodsPanel").GetComponent<UIGoodsPanel>();
+	}
+
+	// Answers the nickname, new for each player, as the server takes a name once.
+	static string NewPlayer()
+	{
+		string nickName = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		GameServer.Server.Start(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port);
+		PlayerLoop.Reset();
+		Scene.Build();
+		foreach (string name in new[] { "buttonEnglish", "OKButton", "gameLabel", "technoOkButton", "joinGalreLor", "firstGameStartButton", "regionFlagGrid/0", "countryButtonOk" })
+			Tap(name);
+		Scene.Command("type nickNameInput " + nickName);
+		foreach (string name in new[] { "nickNameOkButton", "touchScreen", "touchScreen", "touchScreen" })
+			Tap(name);
+		return nickName;
+	}
+
+	static void InOwnDataFolder(Action play)
+	{
+		string old = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N")));
+		try { play(); }
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", old);
+			PlayerLoop.Reset();
+		}
+	}
+
+	[Fact]
+	public void NewPlayerBootsThroughIntroTitleAndComicToTheLobbyAndStageSelect()
+	{
+		InOwnDataFolder(() =>
+		{
+			string nickName = NewPlayer();
+			Lobby();
+			Frames(20);
+			Tap("gameStartButton");
+			Tap("revertButton");
+			UIGoodsPanel goods = Lobby();
+			Assert.Equal("6", goods.mandoo.text);
+			Assert.Equal("0", goods.money.text);
+			Assert.Equal(nickName, GameObject.Find("nickNameName").GetComponent<UILabel>().text);
+		});
+	}
+
+	[Fact]
+	public void ReturningPlayerBootsToTheLobbyWithTheSavedSignIn()
+	{
+		InOwnDataFolder(() =>
+		{
+			string nickName = NewPlayer();
+			Lobby();
+			Scene.Command("quit");
+			PlayerLoop.Reset();
+			Scene.Build();
+			Tap("gameLabel");
+			UIGoodsPanel goods = Lobby();
+			Assert.Equal("6", goods.mandoo.text);
+			Assert.Equal(nickName, GameObject.Find("nickNameName").GetComponent<UILabel>().text);
+		});
+	}
+}
