@@ -76,11 +76,7 @@ public class EngineTests
         string third = Array.Find(lines, l => l.StartsWith("--------------> 3. ")).Substring(19).TrimEnd('\r');
         Assert.Equal(first, third);
         Assert.NotEqual(first, second);
-        // The game server's stand-in has its own EDCrypt, so the game's is taken from the game's assembly.
-        Type edCrypt = typeof(SampleCrypt).Assembly.GetType("EDCrypt");
-        Func<string, string> encrypt = (Func<string, string>)Delegate.CreateDelegate(typeof(Func<string, string>), edCrypt.GetMethod("EncryptedAES"));
-        Func<string, string> decrypt = (Func<string, string>)Delegate.CreateDelegate(typeof(Func<string, string>), edCrypt.GetMethod("DecryptedAES"));
         foreach (string text in new[] { "", "한글 テスト ✓ é" })
-            Assert.Equal(text, decrypt(encrypt(text)));
+            Assert.Equal(text, EDCrypt.DecryptedAES(EDCrypt.EncryptedAES(text)));
     }
 }

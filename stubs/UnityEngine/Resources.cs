@@ -99,7 +99,7 @@ namespace UnityEngine
     }
 
     // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first; "Path/To/Obj/field = Other/Path"
-    // makes a field refer to another object of the prefab.
+    // makes a field (or field[i]) refer to another object of the prefab, "Path/To/Obj/field = value" sets a value.
     static class PlaceholderPrefab
     {
         internal static GameObject Build(string file)
@@ -134,24 +134,52 @@ namespace UnityEngine
             return root;
         }
 
-        // "Parent/field = Other/Path": the field of Parent's listed components refers to the object at Other/Path.
+        // "Parent/field = Other/Path" (or "Parent/field[i] = Other/Path"): the field of Parent's listed components (or its
+        // element i) refers to the object at Other/Path; a right side that is no path is a value for a field or property.
         static void Refer(string left, string right, Dictionary<string, GameObject> byPath, List<Component> listed, string file)
         {
-            int slash = left.LastIndexOf('/');
+            int slash = left.LastIndexOf('/'), index = -1;
             GameObject owner, target;
-            if (slash < 0 || !byPath.TryGetValue(left.Substring(0, slash), out owner) || !byPath.TryGetValue(right, out target))
-            { Debug.LogError("Prefab " + file + ": bad reference " + left + " = " + right); return; }
-            string field = left.Substring(slash + 1);
-            foreach (Component c in listed)
-                for (Type t = c.GetType(); c.gameObject == owner && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            string member = slash < 0 ? "" : left.Substring(slash + 1);
+            int br = member.IndexOf('[');
+            if (br > 0 && member.EndsWith("]") && int.TryParse(member.Substring(br + 1, member.Length - br - 2), out index)) member = member.Substring(0, br);
+            byPath.TryGetValue(right, out target);
+            if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner))
+                foreach (Component c in listed)
                 {
-                    FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                    if (f == null) continue;
-                    Type ft = f.FieldType;
-                    if (ft == typeof(GameObject)) f.SetValue(c, target);
-                    else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(c, target.GetComponent(ft) ?? (ft.IsAbstract ? null : target.AddComponent(ft)));
-                    break;
+                    if (c.gameObject != owner) continue;
+                    FieldInfo f = null; PropertyInfo p = null;
+                    const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                    for (Type t = c.GetType(); t != null && f == null && p == null; t = t.BaseType)
+                    {
+                        f = t.GetField(member, flags);
+                        if (f == null) { p = t.GetProperty(member, flags); if (p != null && !p.CanWrite) p = null; }
+                    }
+                    Type mt = f != null ? f.FieldType : p != null ? p.PropertyType : null;
+                    if (mt == null) continue;
+                    object value;
+                    if (index >= 0 && target != null)
+                    {
+                        Type et = mt.IsArray ? mt.GetElementType() : mt.GetGenericArguments()[0];
+                        System.Collections.IList old = (System.Collections.IList)(f != null ? f.GetValue(c) : p.GetValue(c));
+                        System.Collections.IList l = mt.IsArray ? Array.CreateInstance(et, Math.Max(index + 1, old == null ? 0 : old.Count)) : old ?? (System.Collections.IList)Activator.CreateInstance(mt);
+                        for (int i = 0; mt.IsArray && old != null && i < old.Count; i++) l[i] = old[i];
+                        while (l.Count <= index) l.Add(null);
+                        l[index] = ObjectFor(target, et);
+                        value = l;
+                    }
+                    else if (target != null) value = ObjectFor(target, mt);
+                    else value = mt.IsEnum ? Enum.Parse(mt, right) : Convert.ChangeType(right, mt, System.Globalization.CultureInfo.InvariantCulture);
+                    if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
+                    return;
                 }
+            Debug.LogError("Prefab " + file + ": bad reference " + left + " = " + right);
+        }
+
+        static object ObjectFor(GameObject target, Type t)
+        {
+            if (t == typeof(GameObject)) return target;
+            return typeof(Component).IsAssignableFrom(t) ? target.GetComponent(t) ?? (t.IsAbstract ? null : target.AddComponent(t)) : null;
         }
 
         static GameObject Node(string path, Dictionary<string, GameObject> byPath)
