@@ -16,7 +16,7 @@ public abstract class UITweener : MonoBehaviour
 	public float delay;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	[System.NonSerialized] public GameObject eventReceiver;
+	[HideInInspector] public GameObject eventReceiver;
 	public string callWhenFinished;
 
 	bool mStarted;

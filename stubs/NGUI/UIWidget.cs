@@ -50,7 +50,7 @@ public class UISprite : UIWidget
 {
 	[SerializeField] string mSpriteName = "";
 	[SerializeField] float mFillAmount = 1f;
-	[System.NonSerialized] UIAtlas mAtlas;
+	[SerializeField, HideInInspector] UIAtlas mAtlas;
 
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
