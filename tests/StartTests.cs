@@ -8,7 +8,7 @@ using Xunit;
 
 public class StartTests
 {
-	static void Frames(int count)
+	internal static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
@@ -18,7 +18,7 @@ public class StartTests
 	}
 
 	// Lets the game run until the named object is active and listens for taps, then taps it.
-	static void Tap(string name)
+	internal static void Tap(string name)
 	{
 		for (int i = 0; i < 3000 && !Tappable(GameObject.Find(name)); i++) Frames(1);
 		Scene.Command("tap " + name);
@@ -30,7 +30,7 @@ public class StartTests
 		return listener != null && listener.onClick != null;
 	}
 
-	static UIGoodsPanel Lobby()
+	internal static UIGoodsPanel Lobby()
 	{
 		for (int i = 0; i < 3000 && (GameObject.Find("UILobbyPanel_New") == null || GameObject.Find("UIGoodsPanel") == null); i++) Frames(1);
 		Assert.Equal(UIStateManager.UI_STATE.STATE_LOBBY, UnitySingleton<UIStateManager>.instance.GETCurrentState());
@@ -38,7 +38,7 @@ public class StartTests
 	}
 
 	// Answers the nickname, new for each player, as the server takes a name once.
-	static string NewPlayer()
+	internal static string NewPlayer()
 	{
 		string nickName = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
 		GameServer.Server.Start(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port);
@@ -52,7 +52,7 @@ public class StartTests
 		return nickName;
 	}
 
-	static void InOwnDataFolder(Action play)
+	internal static void InOwnDataFolder(Action play)
 	{
 		string old = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N")));

@@ -28,8 +28,13 @@ namespace UnityEngine
             Time.Advance(deltaTime);
             Input.BeginFrame();
             if (refocus) { refocus = false; Broadcast("OnApplicationFocus", true, true); }
-            foreach (MonoBehaviour mb in Behaviours())
-                if (mb.running && !mb.started && !mb.destroyed) { mb.started = true; EngineMessages.Call(mb, "Start"); }
+            // As Unity, a behaviour made during another's Start also starts before this frame's Update.
+            for (bool more = true; more; )
+            {
+                more = false;
+                foreach (MonoBehaviour mb in Behaviours())
+                    if (mb.running && !mb.started && !mb.destroyed) { mb.started = more = true; EngineMessages.Call(mb, "Start"); }
+            }
             foreach (MonoBehaviour mb in Behaviours()) if (mb.running && mb.started && !mb.destroyed) EngineMessages.Call(mb, "Update");
             foreach (Invocation inv in invokes.ToArray())
             {

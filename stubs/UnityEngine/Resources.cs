@@ -99,7 +99,8 @@ namespace UnityEngine
     }
 
     // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first; "Path/To/Obj/field = Other/Path"
-    // makes a field (or field[i]) refer to another object of the prefab, "Path/To/Obj/field = value" sets a value.
+    // makes a field (or field[i]) refer to another object of the prefab, "Path/To/Obj/field = value" sets a value
+    // ("Path/To/Obj/m_IsActive = false", as Unity serializes it, makes the object inactive).
     static class PlaceholderPrefab
     {
         internal static GameObject Build(string file)
@@ -144,6 +145,7 @@ namespace UnityEngine
             int br = member.IndexOf('[');
             if (br > 0 && member.EndsWith("]") && int.TryParse(member.Substring(br + 1, member.Length - br - 2), out index)) member = member.Substring(0, br);
             byPath.TryGetValue(right, out target);
+            if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner) && member == "m_IsActive") { owner.SetActive(bool.Parse(right)); return; }
             if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner))
                 foreach (Component c in listed)
                 {
