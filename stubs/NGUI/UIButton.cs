@@ -149,7 +149,7 @@ public class UIProgressBar : MonoBehaviour
 
 public class UISlider : UIProgressBar { }
 
-public class UIScrollBar : UIProgressBar { }
+public class UIScrollBar : UISlider { }
 
 // Dragging is not simulated: the scroll view and its drag component only stand in the hierarchy.
 public class UIScrollView : MonoBehaviour { }

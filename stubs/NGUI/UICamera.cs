@@ -76,16 +76,33 @@ public class UIEventListener : MonoBehaviour
 	}
 }
 
+// Serialized as NGUI's: the target behaviour and the method's name (set in a prefab, or taken from a callback on a
+// behaviour), so that an instantiated copy calls the copy's behaviour.
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	public bool oneShot;
 	Callback mCallback;
 
-	public EventDelegate(Callback call) { mCallback = call; }
+	public EventDelegate() { }
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+		mTarget = call != null ? call.Target as MonoBehaviour : null;
+		if (mTarget != null) mMethodName = call.Method.Name;
+	}
+	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
-	public void Execute() { if (mCallback != null) mCallback(); }
+	public void Execute()
+	{
+		if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+			mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), mTarget, mMethodName, false, false);
+		if (mCallback != null) mCallback();
+	}
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
 	{

@@ -100,16 +100,20 @@ namespace UnityEngine
 
     // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first; "Path/To/Obj/field = Other/Path"
     // makes a field (or field[i]) refer to another object of the prefab, "Path/To/Obj/field = value" sets a value
-    // ("Path/To/Obj/m_IsActive = false", as Unity serializes it, makes the object inactive).
+    // ("Path/To/Obj/m_IsActive = false", as Unity serializes it, makes the object inactive), and
+    // "Path/To/Obj/onChange = Other/Path.Method" adds to an event list a delegate calling Method of Other/Path's behaviour.
     static class PlaceholderPrefab
     {
-        internal static GameObject Build(string file)
+        internal static GameObject Build(string file) { return Build(File.ReadAllLines(file), file); }
+
+        // Also the start's demo object: the one line "Name: Name".
+        internal static GameObject Build(string[] lines, string file)
         {
             GameObject root = null;
             Dictionary<string, GameObject> byPath = new Dictionary<string, GameObject>();
             List<Component> listed = new List<Component>();
             List<string[]> refs = new List<string[]>();
-            foreach (string raw in File.ReadAllLines(file))
+            foreach (string raw in lines)
             {
                 string line = raw.Trim();
                 if (line == "" || line.StartsWith("#") || line.StartsWith("//")) continue;
@@ -145,6 +149,11 @@ namespace UnityEngine
             int br = member.IndexOf('[');
             if (br > 0 && member.EndsWith("]") && int.TryParse(member.Substring(br + 1, member.Length - br - 2), out index)) member = member.Substring(0, br);
             byPath.TryGetValue(right, out target);
+            // "Path/list = Other/Path.Method": a delegate of the list calls Method of Other/Path's behaviour that has it.
+            int dot = right.LastIndexOf('.');
+            GameObject handlerObject;
+            Component handler = target == null && dot > 0 && byPath.TryGetValue(right.Substring(0, dot), out handlerObject)
+                ? listed.Find(h => h.gameObject == handlerObject && h.GetType().GetMethod(right.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) : null;
             if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner) && member == "m_IsActive") { owner.SetActive(bool.Parse(right)); return; }
             if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner))
                 foreach (Component c in listed)
@@ -160,7 +169,13 @@ namespace UnityEngine
                     Type mt = f != null ? f.FieldType : p != null ? p.PropertyType : null;
                     if (mt == null) continue;
                     object value;
-                    if (index >= 0 && target != null)
+                    if (handler != null)
+                    {
+                        System.Collections.IList l = (System.Collections.IList)(f != null ? f.GetValue(c) : p.GetValue(c)) ?? (System.Collections.IList)Activator.CreateInstance(mt);
+                        l.Add(Activator.CreateInstance(mt.GetGenericArguments()[0], handler, right.Substring(dot + 1)));
+                        value = l;
+                    }
+                    else if (index >= 0 && target != null)
                     {
                         Type et = mt.IsArray ? mt.GetElementType() : mt.GetGenericArguments()[0];
                         System.Collections.IList old = (System.Collections.IList)(f != null ? f.GetValue(c) : p.GetValue(c));
