@@ -1,9 +1,11 @@
 // The program's start: it does the Unity player's part and no more. It starts the game-server
 // stand-in (unless GAME_SERVER_URL names a server), builds what the first scene holds (a GameStart
-// whose stateManager is a UIStateManager), runs the player loop in real time, and reads typed lines
-// that stand in for the touch screen: tap NAME, type NAME TEXT, back, wait SECONDS, screen, quit.
+// whose stateManager is a UIStateManager), or with "demo NAME" an object holding the component NAME,
+// runs the player loop in real time, and reads typed lines that stand in for the touch screen:
+// tap NAME, type NAME TEXT, back, wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using System.Threading;
@@ -21,7 +23,8 @@ public static class Program
             System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
         }
 
-        Scene.Build();
+        if (args.Length > 1 && args[0] == "demo") { if (Scene.Demo(args[1]) == null) return 2; }
+        else Scene.Build();
 
         BlockingCollection<string> lines = new BlockingCollection<string>();
         Thread reader = new Thread(() =>
@@ -70,6 +73,16 @@ public static class Scene
         return gameStart;
     }
 
+    /// <summary>A plug-in demo's object: the component NAME, its object fields filled as a placeholder prefab's are.</summary>
+    public static GameObject Demo(string name)
+    {
+        GameObject demo = (GameObject)UnityEngine.Object.Instantiate(PlaceholderPrefab.Build(new[] { name + ": " + name }, name));
+        demo.name = name;
+        if (demo.GetComponents<MonoBehaviour>().Length > 0) return demo;
+        Console.WriteLine("no component " + name);
+        return null;
+    }
+
     /// <summary>Runs one typed line; answers the seconds to wait before the next.</summary>
     public static float Command(string line)
     {
@@ -79,18 +92,25 @@ public static class Scene
         switch (words[0])
         {
             case "tap":
-                GameObject target = Active(words.Length > 1 ? line.Trim().Substring(3).Trim() : null);
+                string tapped = words.Length > 1 ? line.Trim().Substring(3).Trim() : null;
+                if (tapped != null && GUI.Drew("button", tapped)) { GUI.Press(tapped); break; }
+                GameObject target = Active(tapped);
                 if (target != null) UICamera.Tap(target);
                 break;
             case "type":
+                if (words.Length > 1 && GUI.Drew("label", words[1])) { GUI.Fill(words[1], words.Length > 2 ? words[2] : string.Empty); break; }
                 GameObject field = Active(words.Length > 1 ? words[1] : null);
                 UIInput input = field != null ? field.GetComponent<UIInput>() : null;
+                UISlider slider = field != null ? field.GetComponent<UISlider>() : null;
+                float position;
                 if (input != null)
                 {
                     input.value = words.Length > 2 ? words[2] : string.Empty;
                     input.Submit();
                 }
-                else if (field != null) Console.WriteLine("no UIInput on " + words[1]);
+                else if (slider != null && words.Length > 2 && float.TryParse(words[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out position))
+                    slider.value = position;
+                else if (field != null) Console.WriteLine("no UIInput or UISlider on " + words[1]);
                 break;
             case "back":
                 Input.PressKey(KeyCode.Escape);
@@ -109,6 +129,7 @@ public static class Scene
                 Console.WriteLine("unknown line: " + line);
                 break;
         }
+        PlayerLoop.ApplyDestroys();
         return 0f;
     }
 
@@ -119,12 +140,14 @@ public static class Scene
         return found;
     }
 
-    /// <summary>The active objects under the UI root, with their labels' text and sprites' names.</summary>
+    /// <summary>The active objects under the UI root, with their labels' text, sprites' names and sliders' values; then what OnGUI drew.</summary>
     public static string Screen()
     {
         StringBuilder text = new StringBuilder();
         GameObject root = GameObject.Find("UIRoot");
         if (root != null) Describe(root.transform, 0, text);
+        if (GUI.drawn.Count > 0) text.Append("OnGUI\n");
+        foreach (KeyValuePair<string, string> d in GUI.drawn) text.Append("  ").Append(d.Key).Append(" \"").Append(d.Value).Append("\"\n");
         return text.ToString();
     }
 
@@ -136,6 +159,8 @@ public static class Scene
         if (label != null && !string.IsNullOrEmpty(label.text)) text.Append(" \"").Append(label.text).Append('"');
         UISprite sprite = node.GetComponent<UISprite>();
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(" [").Append(sprite.spriteName).Append(']');
+        UISlider slider = node.GetComponent<UISlider>();
+        if (slider != null) text.Append(" (").Append(slider.value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)).Append(')');
         text.Append('\n');
         foreach (Transform child in node) Describe(child, depth + 1, text);
     }

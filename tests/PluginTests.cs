@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,29 +48,28 @@ public class PluginTests
         Assert.Null(XJsonHelper.Deserialize<NetworkPacketProtocol.CUserLogin>("<html>not json"));
     }
 
+    // The dynamic SQLite demo, started as `demo NAME` and driven by typed lines through its OnGUI: two rows in, a row
+    // with an empty stock refused under the demo's own message, then the first row deleted.
     [Fact]
-    public void SqliteDemoRowsComeBackFromItsDatabase()
+    public void SqliteDemoInsertsRefusesAndDeletesFromTypedLines()
     {
-        PlayerLoop.Reset();
-        GameObject go = new GameObject("SQLiteDemo");
-        EasySQLiteManager db = go.AddComponent<EasySQLiteManager>();
-        db.databaseName = "demo-" + Guid.NewGuid().ToString("N") + ".db";
-        DemoEasySQLiteDynamicController demo = go.AddComponent<DemoEasySQLiteDynamicController>();
-        demo.dynamicDB = db;
-        PlayerLoop.Run(1);
+        StartTests.InOwnDataFolder(() =>
+        {
+            PlayerLoop.Reset();
+            Assert.NotNull(Scene.Demo("DemoEasySQLiteDynamicController"));
+            Action<string[]> typed = lines => { foreach (string line in lines) { PlayerLoop.Frame(1 / 30f); Scene.Command(line); } PlayerLoop.Run(2); };
+            typed(new[] { "type Id: 7", "type ItemName: apple", "type Stock 3", "tap Insert", "type Id: 8", "type ItemName: pear", "type Stock 4", "tap Insert", "type Id: 9" });
+            string refused = Scene.Screen();
+            typed(new[] { "tap Insert" });
+            Assert.Contains("label \"apple\"", Scene.Screen());
+            typed(new[] { "tap Delete" });
+            string left = Scene.Screen();
 
-        BindingFlags f = BindingFlags.NonPublic | BindingFlags.Instance;
-        Type t = typeof(DemoEasySQLiteDynamicController);
-        t.GetField("id", f).SetValue(demo, "7");
-        t.GetField("itemName", f).SetValue(demo, "apple");
-        t.GetField("count", f).SetValue(demo, "3");
-        t.GetMethod("InsertRecord", f).Invoke(demo, null);
-        IList rows = (IList)t.GetMethod("QueryRecord", f).Invoke(demo, null);
-
-        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, db.databaseName)));
-        object row = Assert.Single(rows.Cast<object>());
-        Assert.Equal(7, row.GetType().GetProperty("id").GetValue(row));
-        Assert.Equal("apple", row.GetType().GetProperty("name").GetValue(row));
-        Assert.Equal(3, row.GetType().GetProperty("count").GetValue(row));
+            Assert.Contains("label \"pear\"", refused);
+            Assert.Contains("box \"Please input all fields\"", refused);
+            Assert.DoesNotContain("apple", left);
+            Assert.Contains("label \"pear\"", left);
+            Assert.DoesNotContain("label \"9\"", left);
+        });
     }
 }

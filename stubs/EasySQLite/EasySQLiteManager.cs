@@ -1,5 +1,6 @@
 // Stand-in for EasySQLiteManager (EasySQLite plug-in): a component over one SQLite file under Application.persistentDataPath,
-// through Microsoft.Data.Sqlite. Rows map onto a class's properties by column name; a table is named after its class.
+// through Microsoft.Data.Sqlite; a database shipped as Resources/<name>.bytes is copied there on first use. Rows map onto
+// a class's properties by column name; a table is named after its class.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +31,10 @@ public class EasySQLiteManager : MonoBehaviour
     SqliteConnection Open()
     {
         Directory.CreateDirectory(Application.persistentDataPath);
-        SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(Application.persistentDataPath, databaseName));
+        string file = Path.Combine(Application.persistentDataPath, databaseName);
+        TextAsset shipped = File.Exists(file) ? null : Resources.Load<TextAsset>(Path.GetFileNameWithoutExtension(databaseName));
+        if (shipped != null) File.WriteAllBytes(file, shipped.bytes);
+        SqliteConnection connection = new SqliteConnection("Data Source=" + file);
         connection.Open();
         return connection;
     }

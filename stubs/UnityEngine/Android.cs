@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AndroidJavaClass / AndroidJavaObject (Unity engine): the device.
 // com.unity3d.player.UnityPlayer's static currentActivity answers the game's Android bridge: storage permission granted,
-// clipboard kept in memory, store and mail calls logged, an app installed only where GAME_INSTALLED_APPS names it.
+// clipboard kept in memory, store and mail calls logged (the store leaves the app and comes back), an app installed only where GAME_INSTALLED_APPS names it.
 using System;
 
 namespace UnityEngine
@@ -36,6 +36,7 @@ namespace UnityEngine
                     case "GoPlayStore":
                     case "QASendEmail":
                         Debug.Log("[Android] " + method + "(" + string.Join(", ", args) + ")");
+                        if (method == "GoPlayStore") Application.LeaveAndReturn();
                         return null;
                 }
             throw new Exception("java.lang.NoSuchMethodError: " + className + "." + method);

@@ -3,6 +3,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Start")]
 
 namespace UnityEngine
 {
@@ -47,14 +50,19 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        // The device leaves for the link and comes back: focus is lost now and regained at the next frame.
         public static void OpenURL(string url)
         {
             Debug.Log("[Application.OpenURL] " + url);
+            LeaveAndReturn();
+        }
+
+        // The device leaves for another app (a link, the store) and comes back: focus is lost now and regained at the next frame.
+        internal static void LeaveAndReturn()
+        {
             PlayerLoop.Broadcast("OnApplicationFocus", false, true);
             PlayerLoop.refocus = true;
         }
-        internal static void ResetState() { isQuitting = false; loadedLevelName = ""; loadedLevel = 0; }
+        internal static void ResetState() { isQuitting = false; loadedLevelName = ""; loadedLevel = 0; GUI.BeginFrame(); GUI.EndFrame(); }
     }
 
     public static class Debug
@@ -162,14 +170,42 @@ namespace UnityEngine
         internal static void Unload() { values = null; }
     }
 
-    // Immediate-mode GUI: nothing is drawn here; a button is never pressed.
+    // Immediate-mode GUI: nothing is drawn. The labels, boxes, text areas and buttons of the frame's OnGUI calls are
+    // kept (drawn); a button pressed by Press answers true at the next OnGUI, and the text area drawn right after the
+    // label named by Fill answers the filled text there.
     public static class GUI
     {
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
-        public static bool Button(Rect position, string text) { return false; }
-        public static string TextArea(Rect position, string text) { return text; }
-        public static string TextArea(Rect position, string text, int maxLength) { return text; }
+        internal static List<KeyValuePair<string, string>> drawn = new List<KeyValuePair<string, string>>();
+        static List<KeyValuePair<string, string>> frame = new List<KeyValuePair<string, string>>();
+        static string pressed, fillLabel, fillText;
+
+        internal static void Press(string text) { pressed = text; }
+        internal static void Fill(string label, string text) { fillLabel = label; fillText = text; }
+        internal static bool Drew(string kind, string text) { return drawn.Exists(d => d.Key == kind && d.Value.Trim() == text); }
+        internal static void BeginFrame() { frame = new List<KeyValuePair<string, string>>(); }
+        internal static void EndFrame() { drawn = frame; pressed = fillLabel = null; }
+        static void Keep(string kind, string text) { frame.Add(new KeyValuePair<string, string>(kind, text ?? "")); }
+
+        public static void Label(Rect position, string text) { Keep("label", text); }
+        public static void Box(Rect position, string text) { Keep("box", text); }
+        public static bool Button(Rect position, string text)
+        {
+            Keep("button", text);
+            if (pressed == null || pressed != (text ?? "").Trim()) return false;
+            pressed = null;
+            return true;
+        }
+        public static string TextArea(Rect position, string text) { return TextArea(position, text, -1); }
+        public static string TextArea(Rect position, string text, int maxLength)
+        {
+            if (fillLabel != null && frame.Count > 0 && frame[frame.Count - 1].Key == "label" && frame[frame.Count - 1].Value.Trim() == fillLabel)
+            {
+                text = maxLength >= 0 && fillText.Length > maxLength ? fillText.Substring(0, maxLength) : fillText;
+                fillLabel = null;
+            }
+            Keep("text area", text);
+            return text;
+        }
         public static void BeginGroup(Rect position) { }
         public static void EndGroup() { }
     }

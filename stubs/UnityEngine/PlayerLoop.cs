@@ -45,10 +45,19 @@ namespace UnityEngine
             }
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in Behaviours()) if (mb.running && mb.started && !mb.destroyed) EngineMessages.Call(mb, "LateUpdate");
+            GUI.BeginFrame();
+            foreach (MonoBehaviour mb in Behaviours()) if (mb.running && mb.started && !mb.destroyed) EngineMessages.Call(mb, "OnGUI");
+            GUI.EndFrame();
             ResumeCoroutines(true);
+            ApplyDestroys();
+            if (pendingLevel != null) LoadLevelNow();
+        }
+
+        // The destroys that are due: at the end of a frame, and after a typed line (which Unity handles inside a frame).
+        public static void ApplyDestroys()
+        {
             foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
                 if (d.Value <= Time.time) { destroyQueue.Remove(d); if (d.Key) d.Key.DestroyNow(); }
-            if (pendingLevel != null) LoadLevelNow();
         }
 
         // Destroys every scene object (without messages) and clears time, assets, prefs and pending work.
