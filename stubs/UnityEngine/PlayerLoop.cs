@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's frame loop and UnityEngine.Time (Unity engine): PlayerLoop.Frame runs one frame
-// (Start, Update, Invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys, level loads); Reset clears all.
+// (Start, Update, Invokes, coroutines, LateUpdate, OnGUI, end-of-frame coroutines, destroys, level loads); Reset clears all.
 // Also the copy that Object.Instantiate makes.
 using System;
 using System.Collections;
