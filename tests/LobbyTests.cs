@@ -47,7 +47,7 @@ public class LobbyTests
 			NewPlayer();
 			Lobby();
 			Panel<UIQuestPanel>("qeustButton");
-			Assert.Equal("#24000001", GameObject.Find("table/0").GetComponent<UIQuestBar>().questInfo.text);
+			Assert.Equal("#24000006", GameObject.Find("table/0").GetComponent<UIQuestBar>().questInfo.text);
 		});
 	}
 
