@@ -1,5 +1,6 @@
-// Lobby jobs through the start's scene (StartTests' helpers): a new player opens attendance, skill info and quests; a player
-// brought in by device transfer (the game's own way past the tutorial) buys a character booster.
+// Lobby jobs through the start's scene (StartTests' helpers): a new player opens attendance, skill info and quests, draws a
+// card and closes its result, and ends the tutorial from its last saved step; a player brought in by device transfer (the
+// game's own way past the tutorial) buys a character booster.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -81,6 +82,53 @@ public class LobbyTests
 				for (int i = 0; i < 3000 && goods.cash.text != "20"; i++) Frames(1);
 				Assert.Equal("20", goods.cash.text);
 			});
+		});
+	}
+
+	[Fact]
+	public void CardDrawReachesTheResultAndBothPanelsClose()
+	{
+		InOwnDataFolder(() =>
+		{
+			NewPlayer();
+			Lobby();
+			CustomPlayerPrefs.SetIntData(LANVAREX.TutorialKey.TutorialAllClear, 1);
+			Panel<UIEquipItemPickPanel>("gachaButton");
+			foreach (string name in new[] { "tapCardNormal", "buttonCardBase/Sprite_Button", "UIPopUpPanel/OKButton", "BlurTexture", "UIEquipItemPickInfoPanel/closeButton" })
+				Tap(name);
+			Frames(20);
+			Assert.Null(Object.FindObjectOfType<UICardResultPanel>());
+			Assert.Null(Object.FindObjectOfType<UIGachaResultPanel>());
+		});
+	}
+
+	[Fact]
+	public void TutorialsLastStepsSendUserTutorialAndARestartSkipsIt()
+	{
+		InOwnDataFolder(() =>
+		{
+			NewPlayer();
+			Lobby();
+			CustomPlayerPrefs.SetIntData(LANVAREX.TutorialKey.TutorialLatestPlayTextID, 99);
+			Scene.Command("quit");
+			PlayerLoop.Reset();
+			Scene.Build();
+			Tap("gameLabel");
+			Lobby();
+			for (int i = 0; i < 100 && Object.FindObjectOfType<UIAttendancePanel>() == null; i++)
+			{
+				Frames(8);
+				GameObject ground = GameObject.Find("tutorialNoTouchGround") ?? GameObject.Find("tutorialBackGround");
+				if (ground != null) UICamera.Tap(ground);
+			}
+			Assert.NotNull(Object.FindObjectOfType<UIAttendancePanel>());
+			Scene.Command("quit");
+			PlayerLoop.Reset();
+			Scene.Build();
+			Tap("gameLabel");
+			Lobby();
+			Frames(40);
+			Assert.Null(GameObject.Find("UITutorial"));
 		});
 	}
 }
