@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's built-in components (Camera, colliders, rigidbodies, ParticleSystem, the legacy
+// Stand-in for the Unity engine's built-in components (Camera, 3D colliders and rigidbodies (2D ones: Physics2D.cs), ParticleSystem, the legacy
 // ParticleEmitter/ParticleAnimator, Animation, AudioSource, Light). Nothing is rendered, simulated or heard: the
 // components hold their values, and timed ones (particles, animations, sounds) run their length.
 using System;
@@ -49,7 +49,6 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
         public Vector3 center { get; set; }
     }
-    public class Collider2D : Behaviour { }
 
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
@@ -66,13 +65,6 @@ namespace UnityEngine
             float f = explosionRadius > 0f ? explosionForce * (1f - dist / explosionRadius) : explosionForce;
             velocity += (d.normalized + Vector3.up * upwardsModifier).normalized * f * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1f);
         }
-    }
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
-        public bool isKinematic { get; set; }
-        public bool fixedAngle { get; set; }
     }
 
     // Plays on activation for duration (or until stopped, when looping); its particles then live startLifetime more.

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's frame loop and UnityEngine.Time (Unity engine): PlayerLoop.Frame runs one frame
-// (Start, Update, Invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys, level loads); Reset clears all.
+// (Start, FixedUpdate steps, Update, Invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys, level loads); Reset clears all.
 // Also the copy that Object.Instantiate makes.
 using System;
 using System.Collections;
@@ -35,6 +35,7 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in Behaviours())
                     if (mb.running && !mb.started && !mb.destroyed) { mb.started = more = true; EngineMessages.Call(mb, "Start"); }
             }
+            FixedStep.Run(Behaviours());
             foreach (MonoBehaviour mb in Behaviours()) if (mb.running && mb.started && !mb.destroyed) EngineMessages.Call(mb, "Update");
             foreach (Invocation inv in invokes.ToArray())
             {
@@ -62,6 +63,7 @@ namespace UnityEngine
             scene.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             pendingLevel = null;
             refocus = false;
+            FixedStep.Reset();
             Time.Clear();
             Input.Clear();
             Resources.ClearCache();
@@ -139,7 +141,7 @@ namespace UnityEngine
     {
         static float scale = 1f;
         public static float time { get; private set; }
-        public static float deltaTime { get; private set; }
+        public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }

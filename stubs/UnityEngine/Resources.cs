@@ -100,7 +100,8 @@ namespace UnityEngine
 
     // Placeholder prefab: one line an object, "Path/To/Obj: Comp1, Comp2", the root first; "Path/To/Obj/field = Other/Path"
     // makes a field (or field[i]) refer to another object of the prefab, "Path/To/Obj/field = value" sets a value
-    // ("Path/To/Obj/m_IsActive = false", as Unity serializes it, makes the object inactive).
+    // ("Path/To/Obj/m_IsActive = false", as Unity serializes it, makes the object inactive; "Path/To/Obj/layer = 9" sets its
+    // layer; a Vector2 or Vector3 value is written "x, y" or "x, y, z").
     static class PlaceholderPrefab
     {
         internal static GameObject Build(string file)
@@ -146,6 +147,7 @@ namespace UnityEngine
             if (br > 0 && member.EndsWith("]") && int.TryParse(member.Substring(br + 1, member.Length - br - 2), out index)) member = member.Substring(0, br);
             byPath.TryGetValue(right, out target);
             if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner) && member == "m_IsActive") { owner.SetActive(bool.Parse(right)); return; }
+            if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner) && member == "layer") { owner.layer = int.Parse(right); return; }
             if (slash >= 0 && byPath.TryGetValue(left.Substring(0, slash), out owner))
                 foreach (Component c in listed)
                 {
@@ -171,11 +173,20 @@ namespace UnityEngine
                         value = l;
                     }
                     else if (target != null) value = ObjectFor(target, mt);
-                    else value = mt.IsEnum ? Enum.Parse(mt, right) : Convert.ChangeType(right, mt, System.Globalization.CultureInfo.InvariantCulture);
+                    else value = mt.IsEnum ? Enum.Parse(mt, right) : mt == typeof(Vector2) || mt == typeof(Vector3) ? VectorValue(right, mt)
+                        : Convert.ChangeType(right, mt, System.Globalization.CultureInfo.InvariantCulture);
                     if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
                     return;
                 }
             Debug.LogError("Prefab " + file + ": bad reference " + left + " = " + right);
+        }
+
+        // "x, y" or "x, y, z" (a collider's size, an offset).
+        static object VectorValue(string text, Type t)
+        {
+            float[] v = Array.ConvertAll(text.Trim('(', ')').Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+            Vector3 p = new Vector3(v[0], v.Length > 1 ? v[1] : 0f, v.Length > 2 ? v[2] : 0f);
+            return t == typeof(Vector2) ? (object)(Vector2)p : p;
         }
 
         static object ObjectFor(GameObject target, Type t)

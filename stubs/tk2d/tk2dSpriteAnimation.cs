@@ -1,6 +1,6 @@
 // Stand-in for tk2dSpriteAnimation, tk2dSpriteAnimationClip and tk2dSpriteAnimationFrame (2D Toolkit): a library of clips, each
 // a list of frames played at its fps. A library that holds no clips of its own (a placeholder from a blank prefab) answers a
-// one-frame clip for any name, so that the game's animations complete.
+// one-frame clip for any name, so that the game's animations complete (longer where its eventFrames marks a trigger frame).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -59,6 +59,9 @@ public class tk2dSpriteAnimationClip
 public class tk2dSpriteAnimation : MonoBehaviour
 {
     public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
+    // A placeholder's trigger frames, as its prefab writes them: "clip:frame:eventInfo" entries separated by ';'. Such a
+    // clip gets frames up to that one, which fires AnimationEventTriggered with its eventInfo when it plays.
+    public string eventFrames = "";
 
     // The clips that the game plays through TK2DHelper, which looks a clip up as "<animator name>_<clip>" in the library's
     // list before playing it: the clips its characters name (a character's action ACTION_RUN plays "RUN") and the ones its
@@ -80,6 +83,17 @@ public class tk2dSpriteAnimation : MonoBehaviour
         tk2dSpriteAnimationClip made = new tk2dSpriteAnimationClip { name = name, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once, placeholder = true };
         made.frames = new tk2dSpriteAnimationFrame[] { new tk2dSpriteAnimationFrame { spriteCollection = collection } };
         if (collection != null) made.frames[0].spriteId = collection.GetSpriteIdByName(name);
+        foreach (string entry in (eventFrames ?? "").Split(';'))
+        {
+            string[] part = entry.Trim().Split(':');
+            int at;
+            if (part.Length < 2 || part[0] != name || !int.TryParse(part[1], out at) || at < 0) continue;
+            List<tk2dSpriteAnimationFrame> frames = new List<tk2dSpriteAnimationFrame>(made.frames);
+            while (frames.Count <= at) { tk2dSpriteAnimationFrame blank = new tk2dSpriteAnimationFrame(); blank.CopyFrom(frames[0]); blank.triggerEvent = false; frames.Add(blank); }
+            frames[at].triggerEvent = true;
+            frames[at].eventInfo = part.Length > 2 ? part[2] : "";
+            made.frames = frames.ToArray();
+        }
         List<tk2dSpriteAnimationClip> list = new List<tk2dSpriteAnimationClip>(clips ?? new tk2dSpriteAnimationClip[0]);
         list.Add(made);
         clips = list.ToArray();
