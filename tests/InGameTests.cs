@@ -87,6 +87,25 @@ public class InGameTests
     }
 
     [Fact]
+    public void RedBirdRevivesThePlayerOnceBeforeADefeat()
+    {
+        PCBehavior player = NewPlayer();
+        Singleton<NetworkTableData>.instance.user_pet_list.Clear();
+        Singleton<NetworkTableData>.instance.user_pet_list.Add(new CPetList { pet_id = "P03", level = "1", use_chk = "1" });
+        Object.Instantiate(Resources.Load(TK2DResourcesPath.CharacterPath + "Pet/P03"));
+        PlayerLoop.Run(2);
+
+        player.TakeDamaged(100);
+        Assert.True(player.DieConfirm());
+        PlayerLoop.Run(10 * 30);
+        Assert.Equal(100, player.GETStatInfo.GetHealth);
+        Assert.Equal(GameResult.None, UnitySingleton<InGamePlayManager>.instance.GETGameResult);
+        PlayerLoop.Run(30);
+        player.TakeDamaged(100);
+        Assert.Equal(GameResult.Fail, UnitySingleton<InGamePlayManager>.instance.GETGameResult);
+    }
+
+    [Fact]
     public void PoisonTakesHealthEachTickAndNeverKills()
     {
         PCBehavior player = NewPlayer();

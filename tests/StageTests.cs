@@ -1,5 +1,5 @@
-// Stages played from stage select through the start's scene. Play itself needs physics (monsters' hits, the end flag's
-// trigger), so the run's end is reached the way its hosts call it: FlagEvent's victory walk, or a monster's hits.
+// Stages played from stage select through the start's scene: the tutorial stage's end is reached the way its host calls
+// it (FlagEvent's victory walk), a normal stage is played to its flag by taps and lost by waiting while monsters strike.
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +9,14 @@ public class StageTests
 
 	static InGamePlayManager Game { get { return UnitySingleton<InGamePlayManager>.instance; } }
 
-	static void Until(System.Func<bool> done)
+	static void Until(System.Func<bool> done, int frames = 300)
 	{
-		for (int i = 0; i < 300 && !done(); i++) StartTests.Frames(1);
+		for (int i = 0; i < frames && !done(); i++) StartTests.Frames(1);
+	}
+
+	static int Gold()
+	{
+		return int.Parse(GameObject.Find("UIGoodsPanel").GetComponent<UIGoodsPanel>().money.text, System.Globalization.NumberStyles.AllowThousands);
 	}
 
 	// tutorialCleared: as the tutorial's end saves it, with stage 1-1 open.
@@ -69,12 +74,41 @@ public class StageTests
 			Assert.NotNull(GameObject.Find("exitButton"));
 			StartTests.Tap("rePlayButton");
 			Until(() => Time.timeScale > 0f);
-			Game.GetPlayer.TakeDamaged(Game.GetPlayer.GETStatInfo.GetMaxHealth);
-			Until(() => GameObject.Find("resultSpriteName") != null && GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName == "text_defeat_en");
+			Until(() => GameObject.Find("resultSpriteName") != null && GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName == "text_defeat_en", 600);
+			Assert.True(Game.GetPlayer.DieConfirm());
 			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
 			Assert.Equal("text_defeat_en", GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName);
 			StartTests.Tap("resultMainMoveButton");
 			StartTests.Lobby();
+		});
+	}
+
+	[Fact]
+	public void NormalStageIsPlayedByTapsToItsFlagAndItsGoldReachesTheGoods()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			ToStageSelect(true);
+			int goods = Gold();
+			StartTests.Tap("rightButton");
+			StartTests.Frames(10);
+			StartTests.Tap("slowDungeonButton");
+			StartTests.Frames(10);
+			StartTests.Tap("gameStartButton");
+			Until(() => Game.GETAllGameStateRun);
+			for (int i = 0; i < 600 && State == UIStateManager.UI_STATE.STATE_MAINGAME; i++)
+			{
+				if (i % 3 == 0) Scene.Command("tap touchArea");
+				StartTests.Frames(1);
+			}
+			Assert.Equal(LANVAREX.GameResult.Victory, Game.GETGameResult);
+			Assert.True(Game.GetScore() > 0 && Game.GetMoney() > 0);
+			int money = Game.GetMoney();
+			Until(() => GameObject.Find("resultMainMoveButton") != null);
+			StartTests.Tap("resultMainMoveButton");
+			StartTests.Lobby();
+			Until(() => Gold() == goods + money);
+			Assert.Equal(goods + money, Gold());
 		});
 	}
 }

@@ -35,6 +35,8 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 	int score;
 	int money;
 	bool isGameEnd = false;
+	bool allGameStateRun;
+	bool isPetOut;
 
 	public PCBehavior GetPlayer
 	{
@@ -125,12 +127,37 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 	public StageInfo GETCurrentStageInfo { get { return UnitySingleton<DataManager>.instance.CurrentStageInfo().GetValueOrDefault(); } }
 
 	/// <summary>
-	/// The tutorial is chapter 0.
+	/// A tutorial run: a chapter 0 stage played while the tutorial is not all cleared (it shows the tutorial
+	/// panel and ends in the Tutorial result). Chapter 0 played again after the tutorial is a normal run
+	/// that shows the stage's in-game tutorial pages.
 	/// </summary>
-	public bool GETIsTutorial { get { return UnitySingleton<DataManager>.instance.Chapter == 0; } }
+	public bool GETIsTutorial
+	{
+		get
+		{
+			return UnitySingleton<DataManager>.instance.Chapter == 0
+				&& CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == (int)TutorialAllClear.ONGOING;
+		}
+	}
 
 	public GameResult GETGameResult { get; set; }
-	public bool GETAllGameStateRun { get; set; }
+
+	/// <summary>
+	/// True while the run goes on. Its first start (the map name's end) brings out the used pet.
+	/// </summary>
+	public bool GETAllGameStateRun
+	{
+		get { return allGameStateRun; }
+		set
+		{
+			allGameStateRun = value;
+			if (value && !isPetOut)
+			{
+				isPetOut = true;
+				StartCoroutine(PetOut());
+			}
+		}
+	}
 	public bool GETIsSuperAttackState { get; set; }
 	public bool GETIsPlayerFlagEvent { get; set; }
 	public bool GETGameClearEvent { get; set; }
@@ -180,6 +207,27 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 	}
 	#endregion
 
+	/// <summary>
+	/// The used pet (TK2DResourcesPath.CharacterPath + "Pet/" + its pet id) comes out at its place and
+	/// starts once its Start has run.
+	/// </summary>
+	System.Collections.IEnumerator PetOut()
+	{
+		NetworkPacketProtocol.CPetList used = UnitySingleton<NetworkTableHelper>.instance.GetUsedPet();
+		GameObject prefab = used != null ? Resources.Load(TK2DResourcesPath.CharacterPath + "Pet/" + used.pet_id) as GameObject : null;
+		if (prefab == null || GETPet != null)
+		{
+			yield break;
+		}
+		GameObject pet = Instantiate(prefab) as GameObject;
+		pet.name = used.pet_id;
+		yield return null;
+		if (pet != null)
+		{
+			pet.GetComponent<PetBehavior>().Play();
+		}
+	}
+
 	#region Run end
 	/// <summary>
 	/// Ends the run once: a clear is a Victory (Tutorial in the tutorial), a death a Fail; an
@@ -223,6 +271,11 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		Groups groups = Singleton<Groups>.instance;
 		Destroy(groups.GETPCGroup);
 		Destroy(groups.GETNPCGroup);
+		Destroy(groups.GETMapGroup);
+		if (GETPet != null)
+		{
+			Destroy(GETPet);
+		}
 		if (bossBehavior != null)
 		{
 			Destroy(bossBehavior.gameObject);
@@ -242,6 +295,7 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		bossBehavior = null;
 		mainGamePanel = null;
 		isGameEnd = false;
+		isPetOut = false;
 		thumBoosterList.Clear();
 		GETThumBoosterHorseEvent = false;
 		GETThumBoosterAttackX2 = false;

@@ -1,11 +1,16 @@
 using UnityEngine;
+using LANVAREX;
 
 /// <summary>
 /// An object placed on the map (an item, a box): ShowObject shows it with its full colour again
-/// after it was taken from its pool.
+/// after it was taken from its pool. An item (Item_&lt;name&gt;, "Item_Drink (2)" too, with a
+/// Table_Item row for its name) is taken when the player's body touches it: its itemType gets the
+/// row's value, and it goes back to its pool.
 /// </summary>
 public class MapObjectInfo : MonoBehaviour
 {
+	public InGameItemType itemType;
+
 	public void ShowObject()
 	{
 		gameObject.SetActive(true);
@@ -14,5 +19,21 @@ public class MapObjectInfo : MonoBehaviour
 		{
 			sprite.color = Color.white;
 		}
+	}
+
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		string itemName = name.Split(' ')[0];
+		if (other.gameObject.layer != LayerNumber.PCBodyLayer || !itemName.StartsWith("Item_"))
+		{
+			return;
+		}
+		ItemInfo info = UnitySingleton<DataManager>.instance.GetItemInfo(itemName.Substring("Item_".Length));
+		if (info == null)
+		{
+			return;
+		}
+		UnitySingleton<ItemManager>.instance.AcquisitionItem(itemType, info.miValue[1]);
+		ResourceManager.HidePoolItem(gameObject);
 	}
 }

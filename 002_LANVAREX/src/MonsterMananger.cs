@@ -4,7 +4,9 @@ using LANVAREX;
 
 /// <summary>
 /// Pool of the stage's monsters. In a normal stage the layout Stage{chapter}_{stage}_Monster
-/// places them: one monster (named after its child) at each child's position.
+/// places them: one monster at each child's position, named after the child (up to a space, so
+/// "Rusher (2)" is a Rusher). Monsters in play are children of the NPC group, which moves with the
+/// stage's flow.
 /// </summary>
 public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 {
@@ -21,6 +23,12 @@ public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 		defaultPoolCount = 5;
 		CreatePool(TK2DResourcesPath.CharacterNpcForStagesPath, -1);
 
+		GameObject group = Singleton<Groups>.instance.GETNPCGroup;
+		if (group.GetComponent<FlowScroll>() == null)
+		{
+			group.AddComponent<FlowScroll>();
+		}
+
 		DataManager dataManager = UnitySingleton<DataManager>.instance;
 		if (dataManager.GETGameMode != GameMode.Normal)
 		{
@@ -32,8 +40,17 @@ public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 			GetCreatePosition(layout.transform);
 			foreach (Transform place in layout.transform)
 			{
-				ActiveObject(GetBreaksObject(place.name), place.localPosition);
+				ActiveObject(GetBreaksObject(place.name.Split(' ')[0]), place.localPosition);
 			}
+		}
+	}
+
+	public override void ActiveObject(PoolItem item, Vector3 pos)
+	{
+		base.ActiveObject(item, pos);
+		if (item != null)
+		{
+			item.transform.parent = Singleton<Groups>.instance.GETNPCGroup.transform;
 		}
 	}
 

@@ -1,9 +1,13 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// The player character: its body and weapon sprites, its hits (a short invincible spell after
-/// each), the horse booster run and the end of the run (death or the victory walk).
+/// The player character: its body and weapon sprites, its attacks (the normal combo, the skills and
+/// the super attack), its hits (a short invincible spell after each), the horse booster run and the
+/// end of the run (death, with the red bird's revival first, or the victory walk). The weapon's
+/// collider is on while an attack clip plays.
 /// </summary>
 public class PCBehavior : CharacterBehavior
 {
@@ -15,12 +19,19 @@ public class PCBehavior : CharacterBehavior
 	public PCWeapon weapon = new PCWeapon();
 	public float invincibleTime = 1f;
 	public float horseTimeScale = 1.5f;
+	/// <summary>A tap within this many seconds of the last attack goes on with the combo.</summary>
+	public float comboTime = 1f;
+	/// <summary>How far in front of the player a skill's damage effect shows.</summary>
+	public float skillEffectDistance = 3f;
 
 	bool isActionSwitch = true;
 	bool isDamagedSwitch = false;
 	bool isHorseEvent = false;
 	int currentPlaySoundIndex = 0;
 	float groundPosY;
+	int comboStep = 0;
+	float lastAttackTime = -100f;
+	int specialDamage;
 
 	public Vector3 Position { get { return transform.position; } }
 	public bool SetIsActionSwitch { set { isActionSwitch = value; } }
@@ -40,6 +51,27 @@ public class PCBehavior : CharacterBehavior
 	public tk2dSprite GETWeaponSprite { get { return WeaponTransform.GetComponent<tk2dSprite>(); } }
 	public tk2dSpriteAnimator GETWeaponAnimator { get { return WeaponTransform.GetComponent<tk2dSpriteAnimator>(); } }
 
+	/// <summary>
+	/// A normal hit's damage: the attack, doubled by the attack booster or the x2 item.
+	/// </summary>
+	public int GETAttackDamage
+	{
+		get
+		{
+			InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+			return GETStatInfo.GetAttack * (manager.GETThumBoosterAttackX2 || manager.GETSkillAttackX2 ? 2 : 1);
+		}
+	}
+
+	bool IsActionPossible
+	{
+		get
+		{
+			InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+			return isActionSwitch && !DieConfirm() && manager.GETAllGameStateRun && !manager.GETIsSuperAttackState && !manager.GETIsPlayerFlagEvent;
+		}
+	}
+
 	void Start()
 	{
 		groundPosY = transform.position.y;
@@ -50,13 +82,38 @@ public class PCBehavior : CharacterBehavior
 			if (boxed != null)
 			{
 				GETStatInfo.SetStat(stat.health, stat.mana, stat.damage1);
+				specialDamage = stat.specialDamage;
 			}
 		}
+		SetWeapon(false);
+		CommandManager commands = Singleton<CommandManager>.instance;
+		commands.Add(Common.PCStartSuperAttackEffectCommandString, new PanelCommand(args => { SuperAttackEffect(); return true; }));
+		commands.Add(Common.PCSuperAttackCommandString, new PanelCommand(args => { SuperAttackHit(); return true; }));
 	}
 
+	void OnDestroy()
+	{
+		Singleton<CommandManager>.instance.Remove(Common.PCStartSuperAttackEffectCommandString);
+		Singleton<CommandManager>.instance.Remove(Common.PCSuperAttackCommandString);
+	}
+
+	/// <summary>
+	/// Each clip starts the weapon afresh: on for an attack clip (so each attack hits anew), off otherwise.
+	/// </summary>
 	protected override void PlayActionAnimation(string clipName)
 	{
+		SetWeapon(false);
+		SetWeapon(clipName.Contains("ATTACK"));
 		TK2DHelper.PlayOnlyPCAnimation(gameObject, clipName);
+	}
+
+	void SetWeapon(bool isOn)
+	{
+		Collider2D weaponCollider = WeaponTransform.GetComponent<Collider2D>();
+		if (weaponCollider != null)
+		{
+			weaponCollider.enabled = isOn;
+		}
 	}
 
 	public void PlayRunAnimation()
@@ -68,6 +125,141 @@ public class PCBehavior : CharacterBehavior
 	{
 		UnitySingleton<AudioManager>.instance.PlaySound(string.Format("Attack{0:D2}", currentPlaySoundIndex));
 	}
+
+	#region Attack
+	/// <summary>
+	/// A tap on the game's touch area: the next of ATTACK1 to ATTACK3 while taps come within comboTime,
+	/// else ATTACK1; back to the run when its clip ends.
+	/// </summary>
+	public void NormalAttack()
+	{
+		if (!IsActionPossible)
+		{
+			return;
+		}
+		comboStep = Time.time - lastAttackTime <= comboTime && comboStep < 3 ? comboStep + 1 : 1;
+		lastAttackTime = Time.time;
+		currentPlaySoundIndex = comboStep - 1;
+		AttackSound();
+		Action(CharacterAction.ACTION_ATTACK1 + (comboStep - 1), ActionComplete);
+	}
+
+	void ActionComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		if (!DieConfirm() && isActionSwitch)
+		{
+			PlayRunAnimation();
+		}
+	}
+
+	/// <summary>
+	/// Sent by name (the flag's scene): the combo starts again and the weapon is off.
+	/// </summary>
+	void ResetAttack()
+	{
+		comboStep = 0;
+		lastAttackTime = -100f;
+		SetWeapon(false);
+	}
+
+	/// <summary>
+	/// A skill button (Skill_N uses the hero's skill N): when it is ready and the mana is there, the
+	/// skill's SP is spent, its cooldown starts and its damage effect shows in front of the player,
+	/// hurting what it touches by the attack times the skill's damage.
+	/// </summary>
+	public void SkillAttack(UISkillAttackButton button)
+	{
+		if (!IsActionPossible || !button.IsAvailable())
+		{
+			return;
+		}
+		DataManager data = UnitySingleton<DataManager>.instance;
+		List<SkillInfo> skills = data.GetSkillInfoList(data.GETGameMode == GameMode.Experience ? Singleton<PlayerAccountManager>.instance.ExperienceSelectChar : Singleton<PlayerAccountManager>.instance.selectChar);
+		string[] nameParts = button.name.Split('_');
+		int slot = System.Convert.ToInt32(nameParts[nameParts.Length - 1]);
+		if (skills == null || slot < 1 || slot > skills.Count || GETStatInfo.GetMANA < skills[slot - 1].UseSP)
+		{
+			return;
+		}
+		SkillInfo skill = skills[slot - 1];
+		GETStatInfo.GetMANA -= skill.UseSP;
+		button.CoolDownEventStart();
+		ResetAttack();
+		Action(CharacterAction.ACTION_SKILLATTACK, ActionComplete);
+
+		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+		EffectDamageBase effect = UnitySingleton<EffectManager>.instance.ShowDamageEffect(skill.DamageEffect, Position + Vector3.right * skillEffectDistance);
+		if (effect != null)
+		{
+			effect.SetDamage((int)(GETStatInfo.GetAttack * skill.DamageMultiply) * (manager.GETSkillAttackX2 || manager.GETThumBoosterAttackX2 ? 2 : 1));
+			StartCoroutine(HideLater(effect.gameObject, 0.5f));
+		}
+		if (skill.CameraShake && manager.GETCamera != null)
+		{
+			NGUIShakeObject shake = manager.GETCamera.GetComponent<NGUIShakeObject>();
+			(shake != null ? shake : manager.GETCamera.gameObject.AddComponent<NGUIShakeObject>()).ShakeObject(CameraShakeType.Vertical, false, null);
+		}
+	}
+
+	IEnumerator HideLater(GameObject effect, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		effect.SetActive(false);
+	}
+
+	/// <summary>
+	/// The super attack button: when its cooldown allows, the cooldown starts and the cut-in shows;
+	/// the cut-in runs the two super attack commands below.
+	/// </summary>
+	public void SuperAttack()
+	{
+		CommandManager commands = Singleton<CommandManager>.instance;
+		if (!IsActionPossible || !commands.Excute(UISuperAttackButton.mStringAvailable))
+		{
+			return;
+		}
+		commands.Excute(UISuperAttackButton.mStringActiveAttack);
+		UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.SUPERATTACK_PANEL, false);
+	}
+
+	void SuperAttackEffect()
+	{
+		ResetAttack();
+		Action(CharacterAction.ACTION_SUPERATTACK);
+	}
+
+	/// <summary>
+	/// The cut-in's end: every monster in play and the boss take the special damage, the frozen
+	/// animations go on, and the player runs again.
+	/// </summary>
+	void SuperAttackHit()
+	{
+		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+		foreach (PoolItem monster in UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().ToArray())
+		{
+			if (monster != null && monster.gameObject.activeInHierarchy)
+			{
+				UtilManager.CallFunctionFromTarget(monster.gameObject, "TakeDamaged", specialDamage);
+			}
+		}
+		if (manager.GETBoss)
+		{
+			UtilManager.CallFunctionFromTarget(manager.GETBoss, "TakeDamaged", specialDamage);
+			UtilManager.CallFunctionFromTarget(manager.GETBoss, "receiveSuperAttack", Color.white);
+		}
+		UnitySingleton<MonsterMananger>.instance.AllAnimationStart();
+		if (UnitySingleton<DataManager>.instance.GETGameMode != GameMode.Infinity)
+		{
+			UnitySingleton<BarricadeManager>.instance.AllAnimationStart();
+		}
+		UnitySingleton<ItemManager>.instance.AllAnimationStart();
+		manager.GETIsSuperAttackState = false;
+		if (!DieConfirm() && isActionSwitch)
+		{
+			PlayRunAnimation();
+		}
+	}
+	#endregion
 
 	#region Damage
 	/// <summary>
@@ -81,6 +273,7 @@ public class PCBehavior : CharacterBehavior
 		}
 		base.TakeDamaged(damage);
 		ShowDamageTexture();
+		TakeDamagedSound();
 		if (!DieConfirm())
 		{
 			StartInvincible();
@@ -126,10 +319,29 @@ public class PCBehavior : CharacterBehavior
 		GETSprite.color = Color.white;
 	}
 
+	/// <summary>
+	/// Sent by name on each hit (poison too): the hero's hurt voice.
+	/// </summary>
+	void TakeDamagedSound()
+	{
+		UnitySingleton<AudioManager>.instance.PlaySound(string.Format("{0}_Damaged", name));
+	}
+
+	/// <summary>
+	/// A death: the red bird, when it is out and has not yet revived the player, revives; else the
+	/// run is lost.
+	/// </summary>
 	protected override void DieEventStart()
 	{
 		isActionSwitch = false;
 		Action(CharacterAction.ACTION_DIE);
+		GameObject pet = UnitySingleton<InGamePlayManager>.instance.GETPet;
+		PetRedBirdBehavior redBird = pet != null ? pet.GetComponent<PetRedBirdBehavior>() : null;
+		if (redBird != null && redBird.GETIsResurrectionPossible)
+		{
+			redBird.StartPlayerResurrection();
+			return;
+		}
 		UnitySingleton<InGamePlayManager>.instance.GameEnd(false);
 	}
 
@@ -156,6 +368,19 @@ public class PCBehavior : CharacterBehavior
 		Action(CharacterAction.ACTION_HORSERUN);
 		UnitySingleton<AudioManager>.instance.PlaySound("HorseHoofSound", true, 0);
 		ExternalCallHorseSpeedControll(true);
+	}
+
+	/// <summary>
+	/// Sent by name when the magnet booster starts: the magnet's aura (the effect "Magnet") goes with
+	/// the player while ItemMagnetEvent draws the items in.
+	/// </summary>
+	void ExternalMagnetEventStart()
+	{
+		GameObject magnet = UnitySingleton<EffectManager>.instance.ShowEffect("Magnet", Position);
+		if (magnet != null)
+		{
+			magnet.transform.parent = transform;
+		}
 	}
 
 	/// <summary>

@@ -3,8 +3,10 @@ using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// Loads a run: the player character of the mode's hero into the PC group, then the monster,
-/// barricade and item pools; then the state machine moves on to the game.
+/// Loads a run: the tk2d camera (made once and kept, as the game scene kept it), the player
+/// character of the mode's hero into the PC group, the stage's field (its map objects and the end
+/// flag) into the map group, then the monster, barricade and item pools and the run's quests; the
+/// world waits until the run starts its flow. Then the state machine moves on to the game.
 /// </summary>
 public class ResourcesLoad : UnitySingleton<ResourcesLoad>
 {
@@ -16,8 +18,17 @@ public class ResourcesLoad : UnitySingleton<ResourcesLoad>
 
 	IEnumerator LoadAll()
 	{
+		if (UnitySingleton<InGamePlayManager>.instance.GETTK2DCamera == null)
+		{
+			GameObject camera = Instantiate(Resources.Load(TK2DResourcesPath.MapPath + "GameCamera")) as GameObject;
+			camera.name = "GameCamera";
+			DontDestroyOnLoad(camera);
+		}
+		UnitySingleton<UtilManager>.instance.GameBackGroundFlowStop(true);
+
 		PlayerAccountManager account = Singleton<PlayerAccountManager>.instance;
-		PlayerCharacterType hero = UnitySingleton<DataManager>.instance.GETGameMode == GameMode.Experience ? account.ExperienceSelectChar : account.selectChar;
+		DataManager data = UnitySingleton<DataManager>.instance;
+		PlayerCharacterType hero = data.GETGameMode == GameMode.Experience ? account.ExperienceSelectChar : account.selectChar;
 		GameObject prefab = Resources.Load(TK2DResourcesPath.CharacterPCPath + hero) as GameObject;
 		if (prefab != null)
 		{
@@ -29,6 +40,15 @@ public class ResourcesLoad : UnitySingleton<ResourcesLoad>
 		{
 			Debug.LogError("Player character not found : " + hero);
 		}
+
+		if (data.GETGameMode == GameMode.Normal)
+		{
+			GameObject field = Resources.Load(string.Format("{0}Stage{1}_{2}_Field", TK2DResourcesPath.FieldsInfoForStagesPath, data.Chapter, data.Stage)) as GameObject;
+			if (field != null)
+			{
+				(Instantiate(field) as GameObject).transform.parent = Singleton<Groups>.instance.GETMapGroup.transform;
+			}
+		}
 		yield return null;
 
 		UnitySingleton<InGamePlayManager>.instance.GETGameResult = GameResult.None;
@@ -36,6 +56,7 @@ public class ResourcesLoad : UnitySingleton<ResourcesLoad>
 		MonoBehaviour[] pools = { UnitySingleton<MonsterMananger>.instance, UnitySingleton<BarricadeManager>.instance, UnitySingleton<ItemManager>.instance };
 		yield return null;
 
+		Singleton<QuestManager>.instance.Initialization();
 		UnitySingleton<UIStateManager>.instance.ActionEvent(UIStateManager.UI_ACTION.ACTION_NEXT);
 	}
 }

@@ -4,13 +4,20 @@ using LANVAREX;
 
 /// <summary>
 /// The in-game HUD panel: it opens the pause panel beside it, shows the bought boosters (children
-/// of BoosterItems named after their ThumBoosterType), the X mark and the global quest's progress.
+/// of BoosterItems named after their ThumBoosterType), the X mark, the global quest's progress, the
+/// run's score and gold, and the HP and SP bars (their StateBarControllers). A tap on the touch area
+/// is the player's normal attack; the super attack button and the skill buttons (Skill_N) attack too.
 /// </summary>
 public class UIMainGamePanel : UIPanelBase
 {
 	public GameObject xMark;
 	public UILabel questAchieveLabel;
 	public GameObject questCompleteMark;
+	public GameObject touchArea;
+	public UISuperAttackButton superAttackButton;
+	public UISkillAttackButton[] skillButtons;
+	public UILabel scoreLabel;
+	public UILabel moneyLabel;
 
 	Transform boosterItemRoot { get { return transform.Find("BoosterItems"); } }
 
@@ -29,6 +36,30 @@ public class UIMainGamePanel : UIPanelBase
 		{
 			item.gameObject.SetActive(Enum.IsDefined(typeof(ThumBoosterType), item.name) && boosters.Contains((ThumBoosterType)Enum.Parse(typeof(ThumBoosterType), item.name)));
 		}
+
+		UIEventListener.Get(touchArea).onClick = go => Player(player => player.NormalAttack());
+		UIEventListener.Get(superAttackButton.gameObject).onClick = go => Player(player => player.SuperAttack());
+		foreach (UISkillAttackButton skill in skillButtons)
+		{
+			UISkillAttackButton button = skill;
+			UIEventListener.Get(button.gameObject).onClick = go => Player(player => player.SkillAttack(button));
+		}
+	}
+
+	static void Player(Action<PCBehavior> act)
+	{
+		PCBehavior player = UnitySingleton<InGamePlayManager>.instance.GetPlayer;
+		if (player != null)
+		{
+			act(player);
+		}
+	}
+
+	void Update()
+	{
+		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+		scoreLabel.text = manager.GetScore().ToString();
+		moneyLabel.text = manager.GetMoney().ToString();
 	}
 
 	public void BoosterItemDeActive(string itemName)

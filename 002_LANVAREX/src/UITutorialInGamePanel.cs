@@ -3,7 +3,7 @@ using LANVAREX;
 
 /// <summary>
 /// The in-game tutorial pages: each texture with its info text, the next button turning the page.
-/// After the last page the panel closes, and starts the run when it has not started yet (the
+/// After the last page the panel closes, and starts the run when its flow has not started yet (the
 /// tutorial stage waits for it).
 /// </summary>
 public class UITutorialInGamePanel : UIPanelBase
@@ -35,7 +35,7 @@ public class UITutorialInGamePanel : UIPanelBase
 		if (page >= textures.Length)
 		{
 			InGamePlayManager game = UnitySingleton<InGamePlayManager>.instance;
-			if (!game.GETAllGameStateRun)
+			if (LANVAREX.FlowSpeed.flowSpeedMultiple <= 0f)
 			{
 				UnitySingleton<UtilManager>.instance.GameBackGroundFlowStart(true, 1f);
 				game.GetPlayer.PlayRunAnimation();
