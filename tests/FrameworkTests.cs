@@ -50,16 +50,19 @@ public class FrameworkTests
         Assert.True(commands.Excute("probe"));
         Assert.True(commands.Excute("probe", 7));
         Assert.True(commands.Excute("probe", 1, "two", 3f));
-        Assert.Equal(new[] { "none", "one 7", "many 3" }, probe.log);
+        // A command that takes only Excute(object) gets an action handed to it; the base form runs none.
+        bool ran = false;
+        Action act = () => ran = true;
+        Assert.True(commands.Excute("probe", act));
+        Assert.Equal(new[] { "none", "one 7", "many 3", "one " + act }, probe.log);
         Assert.Equal("typed", commands.Excute<string>("probe"));
         Assert.Equal("typed", commands.Excute<string>("probe", new object[] { "x" }));
 
         string reply = null;
-        bool ran = false;
         commands.Add("plain", new Command());
-        Assert.True(commands.Excute("plain", () => ran = true));
+        Assert.True(commands.Excute("plain", act));
         Assert.True(commands.Excute("plain", new NetworkPacketProtocol.json_recv_base { ret_code = "RET_OK", data = "d" }, (code, data) => reply = code + data));
-        Assert.True(ran);
+        Assert.False(ran);
         Assert.Equal("RET_OKd", reply);
 
         commands.Remove("probe");

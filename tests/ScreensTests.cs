@@ -105,6 +105,8 @@ public class ScreensTests
 
 		UICamera.Tap(panel.equipmentListPanel.createEquipmentArmor);
 		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
+		Assert.Empty(queue);
+		UICamera.Tap(Singleton<LobbyController>.instance.GETPopupPanel.OKButton.gameObject);
 		object request = queue.Cast<object>().Single();
 		Assert.Equal("armor_create", request.GetType().GetField("url").GetValue(request));
 		Hashtable packet = (Hashtable)request.GetType().GetField("sendPacket").GetValue(request);

@@ -1,8 +1,9 @@
 using System;
 
 /// <summary>
-/// A unit of work registered in CommandManager under a key. Each form is a leaf: the base ones
-/// only run the callback they are given and report that the command ran.
+/// A unit of work registered in CommandManager under a key. The base forms run nothing and report
+/// that the command ran, except that Excute(Action) hands the action on to Excute(object) and the
+/// reply form runs its callback.
 /// </summary>
 public class Command
 {
@@ -18,9 +19,7 @@ public class Command
 
     public virtual bool Excute(Action action)
     {
-        if (action != null)
-            action();
-        return true;
+        return Excute((object)action);
     }
 
     public virtual bool Excute(params object[] args)

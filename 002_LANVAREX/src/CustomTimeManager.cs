@@ -3,15 +3,16 @@ using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// The game's speed: GameSpeed steps by half a time scale (X0 stops, X1 is normal, X2 double;
-/// the negative steps stop too), and slow motion for a while in real time.
+/// The game's speed: each GameSpeed is the time scale its name says (X0 stops, X1 is normal,
+/// X1_5 half as fast again … X4; the negative steps stop too), and slow motion for a while in
+/// real time.
 /// </summary>
 public class CustomTimeManager : UnitySingleton<CustomTimeManager>
 {
 	public void SetGameSpeed(GameSpeed speed)
 	{
 		StopAllCoroutines();
-		Time.timeScale = Mathf.Max(0f, ((int)speed - (int)GameSpeed.X0) * 0.5f);
+		Time.timeScale = speed <= GameSpeed.X0 ? 0f : ((int)speed - (int)GameSpeed.X0 + 1) * 0.5f;
 	}
 
 	/// <summary>

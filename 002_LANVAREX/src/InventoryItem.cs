@@ -72,11 +72,17 @@ public class InventoryItem : MonoBehaviour
 		UIEventListener.Get(gameObject).onClick = ItemClick;
 	}
 
+	/// <summary>
+	/// An empty label keeps the prefab's equipped text and colour.
+	/// </summary>
 	public void SetItemEquiping(bool equiping, string label, Color color)
 	{
 		isEquiping = equiping;
-		equipingLabel.text = label;
-		equipingLabel.color = color;
+		if (!string.IsNullOrEmpty(label))
+		{
+			equipingLabel.text = label;
+			equipingLabel.color = color;
+		}
 		equipingLabel.gameObject.SetActive(equiping);
 	}
 

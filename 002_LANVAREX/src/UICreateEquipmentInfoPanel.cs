@@ -56,9 +56,11 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 	{
 		if (!detail.activeSelf)
 			return;
+		// As the gacha does: the game's popup asks first, then the tutorial points at its OK.
+		UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.DOUBLE, ok => GetComponentInParent<UICreateEquipmentPanel>().Create(invenType, sendKey), null,
+			UnitySingleton<DataManager>.instance.GetText(13100057), itemName.text);
 		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
 			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
-		GetComponentInParent<UICreateEquipmentPanel>().Create(invenType, sendKey);
 	}
 
 	void EquipInfoClick(GameObject go)

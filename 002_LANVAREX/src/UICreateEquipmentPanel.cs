@@ -54,6 +54,7 @@ public class UICreateEquipmentPanel : UIPanelBase
 			}
 		}
 		ShowStuff();
+		UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentItemIndexs(stuffIds.ToArray(), stuffNeeds.ToArray());
 		return true;
 	}
 
@@ -93,13 +94,20 @@ public class UICreateEquipmentPanel : UIPanelBase
 		if (ret_code != "RET_OK")
 		{
 			Singleton<LobbyController>.instance.GETIsCreateEquipState = false;
+			// As the card merge shows a refusal: a money shortage offers the money shop.
+			if (data.Contains("E_MONEY_LACK"))
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.DOUBLE, go => Singleton<LobbyController>.instance.OpenCashShop(MarketItemType.MONEY), null, 13000054, 13000013);
+			else
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.SINGLE, null, null, 0, 13000273);
 			return;
 		}
 		Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
-		ShowStuff();
+		Singleton<NetworkTableController>.instance.UserInvenMerging((r, d) => ShowStuff());
 		equipmentEventPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_EVENT_PANLL, false) as UICreateEquipmentEventPanel;
 		if (equipmentEventPanel)
 			equipmentEventPanel.Play(UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentEquipResult);
+		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
 	}
 
 	public override void OnDestroy()

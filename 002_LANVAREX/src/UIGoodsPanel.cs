@@ -299,7 +299,7 @@ public class UIGoodsPanel : UIPanelBase {
         bool get = UnitySingleton<UIManager>.instance.PanelActiveSelf(UI_PANEL.CHARACTERINFO_PANEL);
         if (get)
         {
-            Singleton<CommandManager>.instance.Excute(UIBuyCharacterPanel.characterChange, (object)new System.Action(ShowMessageBox));
+            Singleton<CommandManager>.instance.Excute(UIBuyCharacterPanel.characterChange, new System.Action(ShowMessageBox));
         }
         else
         {

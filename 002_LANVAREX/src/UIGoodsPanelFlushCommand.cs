@@ -24,8 +24,7 @@ public class UIGoodsPanelFlushCommand : Command
             goodsPanel.UpdateExternalGoods(action);
         }
         
-        // The panel runs the action once the goods are in, so the base is not handed it again.
-        return base.Excute();
+        return base.Excute(action);
     }
 
     public override bool Excute()

@@ -136,8 +136,17 @@ public class UIInventoryEquipInfoPanel : UIPanelBase
 
 	void LevelUpCallBack(string ret_code, string data)
 	{
+		// Refusals as the pet shop shows them.
 		if (ret_code != "RET_OK")
+		{
+			if (data == "E_MAX_LEVEL")
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.SINGLE, null, null, 0, 15000053);
+			else if (data == "E_UP_STONE_LACK")
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.DOUBLE, go => Singleton<LobbyController>.instance.OpenCashShop(MarketItemType.UPSTONE), null, 13005100, 13000102);
+			else if (data == "E_MONEY_LACK")
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.DOUBLE, go => Singleton<LobbyController>.instance.OpenCashShop(MarketItemType.MONEY), null, 13000054, 13000013);
 			return;
+		}
 		string index = selectItem.GETItemIndex.ToString();
 		bool success = UnitySingleton<NetworkTableHelper>.instance.GetEquipmentLevelUpResult();
 		if (success)
@@ -147,6 +156,7 @@ public class UIInventoryEquipInfoPanel : UIPanelBase
 		CustomPlayerPrefs.DeleteRegistKey(string.Format(DataKey.UpgradeAdsItem, index));
 		CustomPlayerPrefs.DeleteRegistKey(string.Format(DataKey.UpgradeItemAdsConfirm, index));
 		Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
+		Singleton<CommandManager>.instance.Excute(UILobbyPanelNew.lobbyPanelInventoryListFlush);
 		Singleton<LobbyController>.instance.GETIsUpgradeState = true;
 		UIInventoryUpgradePanel upgradePanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.UPGRADE_PANEL, false) as UIInventoryUpgradePanel;
 		if (upgradePanel)

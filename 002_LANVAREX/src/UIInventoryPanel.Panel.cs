@@ -27,6 +27,8 @@ public class UIInventoryPanel : UIPanelBase
 	public GameObject armorTab;
 	public GameObject cardTab;
 	public GameObject stuffTab;
+	public GameObject slotAddButton;
+	public UILabel slotCount;
 	public List<Transform> inventoryAllItemList = new List<Transform>();
 
 	private string slotPath = NGUIResourcesPath.NGUILobbyPanelPath + "InventoryItem";
@@ -47,6 +49,25 @@ public class UIInventoryPanel : UIPanelBase
 		UIEventListener.Get(armorTab).onClick = go => SortSlots(InventoryType.ARMOR);
 		UIEventListener.Get(cardTab).onClick = go => SortSlots(InventoryType.CARD);
 		UIEventListener.Get(stuffTab).onClick = go => SortSlots(InventoryType.STUFF);
+		UIEventListener.Get(slotAddButton).onClick = go => Singleton<NetworkTableController>.instance.UserInventorySlotAdd(MarketProductType.service_001.ToString(), SlotAddCallBack);
+	}
+
+	/// <summary>
+	/// The bag widened (market_buy_service) or, short of jewels, the offer of the jewel shop as the cash shop makes it.
+	/// </summary>
+	void SlotAddCallBack(string ret_code, string data)
+	{
+		if (ret_code != "RET_OK" && data.Contains("E_CASH_LACK"))
+			UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.DOUBLE, go => Singleton<LobbyController>.instance.OpenCashShop(MarketItemType.JEWEL), null, 13100100, 13000014);
+		ShowSlotCount();
+	}
+
+	/// <summary>
+	/// The bag's items and its size ("count/size").
+	/// </summary>
+	void ShowSlotCount()
+	{
+		slotCount.text = string.Format("{0}/{1}", UnitySingleton<NetworkTableHelper>.instance.GetInventoryMinSize(), UnitySingleton<NetworkTableHelper>.instance.GetInventoryMaxSize());
 	}
 
 	/// <summary>
@@ -153,6 +174,7 @@ public class UIInventoryPanel : UIPanelBase
 			inventoryAllItemList[i].SetSiblingIndex(i);
 		}
 		inventorySlotTable.Reposition();
+		ShowSlotCount();
 	}
 
 	int CompareSlots(Transform a, Transform b)

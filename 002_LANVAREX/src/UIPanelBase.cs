@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Base of every NGUI panel that UIManager shows. Awake_Init runs at Awake and Init at Start (after
 /// the caller of ShowPanel has set the panel up). A popup panel (isPopUpPanel set before
-/// base.Awake_Init) gets a dark background, and a tap on it closes the panel through PopupClose
-/// unless a panel event is playing. AnimationEndSuccess ends the panel.
+/// base.Awake_Init) gets a dark background if its prefab has none; a tap on the background (the
+/// prefab's or that one) closes the panel through PopupClose unless a panel event is playing.
+/// AnimationEndSuccess ends the panel.
 /// </summary>
 public class UIPanelBase : MonoBehaviour
 {
@@ -34,7 +35,9 @@ public class UIPanelBase : MonoBehaviour
     public virtual void Awake_Init()
     {
         if (isPopUpPanel)
-            UIEventListener.Get(SetBG(0.6f, -1)).onClick = PopupClose;
+            SetBG(0.6f, -1);
+        if (popUpBlackTexture != null)
+            UIEventListener.Get(popUpBlackTexture).onClick = PopupClose;
     }
 
     public virtual void Init()

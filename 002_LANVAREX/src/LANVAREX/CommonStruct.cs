@@ -331,8 +331,8 @@ namespace LANVAREX
 	public enum InventoryType
 	{
 		/// <summary>
-		/// Values are set explicitly, so reordering members keeps their numbers. A cast from a
-		/// number with no member still compiles but matches no named member.
+		/// Values are set explicitly, so reordering members keeps their numbers. 15 to 19 are
+		/// unassigned. A cast from any of those numbers still compiles but matches no named member.
 		/// </summary>
 		MONEY = 1,
 		CASH = 2,
@@ -353,19 +353,19 @@ namespace LANVAREX
 		CARD = 12,
 		STUFF = 13,
 		PET = 14,
-		BOSS_TICKET = 15,
-		GUERRILLA_TICKET = 16,
-		GOODS_TICKET = 17,
-		GOODS_TICKET2 = 18,
-		GOODS_TICKET3 = 19,
 		CLEAR_TICKET = 20,
 		/// <summary>
 		/// NONE is 21, not 0. A default(InventoryType) field is therefore 0, which is not a named
 		/// member and is not NONE.
 		/// </summary>
 		NONE = 21,
-		GOODS_TICKET4 = 22,
-		GOODS_TICKET5 = 23
+		BOSS_TICKET = 22,
+		GUERRILLA_TICKET = 23,
+		GOODS_TICKET = 24,
+		GOODS_TICKET2 = 25,
+		GOODS_TICKET3 = 26,
+		GOODS_TICKET4 = 27,
+		GOODS_TICKET5 = 28
 	}
 	public enum ItemElementsType
 	{

@@ -46,7 +46,7 @@ namespace LANVAREX
         NO_BUY = 0,
         BUY = 1,
         NONE = 2,
-        BUY_POSSIBLE = 3
+        BUY_POSSIBLE = NO_BUY
     }
 
     public enum BoostType
