@@ -17,7 +17,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void AttendanceShowsTheHalfMonthOfRewards()
+	public void AttendanceShowsTheHalfMonthOfRewardsAndItsBackgroundClosesIt()
 	{
 		InOwnDataFolder(() =>
 		{
@@ -25,6 +25,9 @@ public class LobbyTests
 			Lobby();
 			UIAttendancePanel panel = Panel<UIAttendancePanel>("AttendanceButton");
 			Assert.Equal(15, panel.attendanceRewardItems.Count(x => x.GetComponent<UISprite>().spriteName == "Mandoo"));
+			// Its background closes it, once today's check has played.
+			for (int i = 0; i < 100 && panel != null; i++, Frames(10)) Scene.Command("tap UIAttendancePanel/popUpBlackTexture");
+			Assert.True(panel == null);
 		});
 	}
 
@@ -75,12 +78,61 @@ public class LobbyTests
 				Assert.Equal("30", goods.cash.text);
 				Panel<UICharacterBoosterPanel>("characterBoosterButton");
 				Frames(20);
+				Assert.Equal("10", GameObject.Find("characterBoosterPackages[1]/boostPriceOrAdsLabel").GetComponent<UILabel>().text);
 				Tap("characterBoosterPackages[1]/buyButton");
 				Frames(20);
 				Tap("UIPopUpPanel/OKButton");
 				for (int i = 0; i < 3000 && goods.cash.text != "20"; i++) Frames(1);
 				Assert.Equal("20", goods.cash.text);
 			});
+		});
+	}
+
+	[Fact]
+	public void LevelUpsBringTheInventoryDataUpToDateUntilARefusalShowsItsMessage()
+	{
+		InOwnDataFolder(() =>
+		{
+			NewPlayer();
+			Lobby();
+			UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
+			// The first goods refresh past the tutorial signs in again for the day's quests; its attendance panel shows it done.
+			Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
+			for (int i = 0; i < 3000 && Object.FindObjectOfType<UIAttendancePanel>() == null; i++) Frames(1);
+			UIInventoryPanel inventory = Panel<UIInventoryPanel>("inventoryButton");
+			UICamera.Tap(inventory.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).First(s => s.GETItemInventoryType == LANVAREX.InventoryType.WEAPON).gameObject);
+			NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
+			System.Func<string> level = () => helper.GetInventoryItem(helper.GetUseCharacter().weapon_idx).level;
+			// Until the server refuses (the top level, or the gold or stones run out), each level up's result reaches the inventory data.
+			System.Func<UIPopUpPanel> refusal = () => Object.FindObjectsOfType<UIPopUpPanel>().FirstOrDefault(p => p.ExplanationLabel.text != string.Empty);
+			for (int i = 0, panels = 0; i < 12 && refusal() == null; i++)
+			{
+				string before = level();
+				Tap("upGradeButton");
+				Tap("UIInventoryPopupPanel/okButton");
+				for (int j = 0; j < 3000 && refusal() == null && Object.FindObjectsOfType<UIInventoryUpgradePanel>().Length == panels; j++) Frames(1);
+				if (refusal() != null) break;
+				panels++;
+				string after = (System.Convert.ToInt32(before) + (helper.GetEquipmentLevelUpResult() ? 1 : 0)).ToString();
+				for (int j = 0; j < 3000 && level() != after; j++) Frames(1);
+				Assert.Equal(after, level());
+			}
+			Assert.Contains(refusal().ExplanationLabel.text, new[] { "#15000053", "#13000102", "#13000013" });
+		});
+	}
+
+	[Fact]
+	public void ARunLeftByPauseLeavesTheLobbyAtNormalSpeed()
+	{
+		InOwnDataFolder(() =>
+		{
+			StageTests.ToStageSelect(true);
+			foreach (string name in new[] { "rightButton", "slowDungeonButton", "gameStartButton" }) Tap(name);
+			for (int i = 0; i < 3000 && !UnitySingleton<InGamePlayManager>.instance.GETAllGameStateRun; i++) Frames(1);
+			Tap("pauseButton");
+			Tap("exitButton");
+			Lobby();
+			Assert.Equal(1f, Time.timeScale);
 		});
 	}
 }

@@ -54,6 +54,16 @@ public class ScreensTests
 		}
 	}
 
+	// Gives the signed-in player's record in the game-server stand-in an item, as the server's own rewards do.
+	static void ServerGives(long invenType, string id, long amount)
+	{
+		Type handlers = typeof(GameServer.Server).Assembly.GetType("GameServer.Handlers");
+		string idx = CustomPlayerPrefs.GetStringData(NetworkDataKey.user_idx);
+		object user = ((IEnumerable)handlers.GetField("users", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Cast<object>()
+			.Single(u => (string)u.GetType().GetField("idx").GetValue(u) == idx);
+		handlers.GetMethod("Give", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { user, invenType, id, amount });
+	}
+
 	[Fact]
 	public void InventoryListsTheCachedItemsAndSortsACategoryAsItsSortSays()
 	{
@@ -114,5 +124,24 @@ public class ScreensTests
 		IDictionary materials = (IDictionary)packet[NetworkDataKey.indexs];
 		Assert.Single(materials);
 		Assert.Equal(950, materials[NetworkDataKey.index + "1"]);
+	}
+
+	[Fact]
+	public void ACraftLowersTheMaterialCountAndARefusedCraftShowsItsMessage()
+	{
+		SignedIn();
+		ServerGives(13, "7300001", 1);
+		UICreateEquipmentPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_PANEL) as UICreateEquipmentPanel;
+		PlayerLoop.Frame(0.1f);
+		UICamera.Tap(panel.equipmentListPanel.createEquipmentArmor);
+		Until(() => panel.stuffInfo.text.Contains(" 1/1"));
+		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
+		UICamera.Tap(Singleton<LobbyController>.instance.GETPopupPanel.OKButton.gameObject);
+		Until(() => panel.stuffInfo.text.Contains(" 0/1"));
+
+		UnitySingleton<UIManager>.instance.HidePanel(UI_PANEL.CREATE_EQUIP_POPUP_PANEL);
+		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
+		UICamera.Tap(Singleton<LobbyController>.instance.GETPopupPanel.OKButton.gameObject);
+		Until(() => Singleton<LobbyController>.instance.GETPopupPanel != null && Singleton<LobbyController>.instance.GETPopupPanel.ExplanationLabel.text == "#13000273");
 	}
 }

@@ -15,7 +15,7 @@ public class StageTests
 	}
 
 	// tutorialCleared: as the tutorial's end saves it, with stage 1-1 open.
-	static void ToStageSelect(bool tutorialCleared)
+	internal static void ToStageSelect(bool tutorialCleared)
 	{
 		StartTests.NewPlayer();
 		StartTests.Lobby();
