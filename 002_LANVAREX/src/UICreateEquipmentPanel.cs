@@ -6,8 +6,9 @@ using NetworkPacketProtocol;
 /// <summary>
 /// The smithy: the list of weapons and armors to make, the chosen one's info with its create
 /// button, and in the centre the materials it needs (owned / needed). Opening merges the stuff
-/// stacks (user_inven_merging), so each material is one stack; making sends weapon_create or
-/// armor_create with those stacks, then the event panel shows what was made.
+/// stacks (user_inven_merging), and choosing an item merges its materials' stacks (user_inven_plus),
+/// so each material is one stack; making sends weapon_create or armor_create with those stacks, then
+/// the event panel shows what was made and the materials are read again.
 /// </summary>
 public class UICreateEquipmentPanel : UIPanelBase
 {
@@ -106,6 +107,7 @@ public class UICreateEquipmentPanel : UIPanelBase
 		equipmentEventPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_EVENT_PANLL, false) as UICreateEquipmentEventPanel;
 		if (equipmentEventPanel)
 			equipmentEventPanel.Play(UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentEquipResult);
+		// The tutorial's next step points at the result's OK.
 		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
 			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
 	}

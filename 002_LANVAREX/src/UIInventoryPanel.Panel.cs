@@ -7,7 +7,8 @@ using NetworkPacketProtocol;
 /// <summary>
 /// The inventory: one slot per item of the inventory cache, shown by category (all, weapon,
 /// armor, card, stuff). A tap on a slot opens the equip info panel in place of the character
-/// info panel (or, while the card merge panel is open, picks the destination card). The
+/// info panel (or, while the card merge panel is open, picks the destination card). slotAddButton
+/// buys a wider bag (service_001), and slotCount shows the items and the bag's size. The
 /// commands of UIInventoryPanel.cs reach it through its keys while it exists.
 /// </summary>
 public class UIInventoryPanel : UIPanelBase
