@@ -6,8 +6,9 @@ using NetworkPacketProtocol;
 /// <summary>
 /// The smithy: the list of weapons and armors to make, the chosen one's info with its create
 /// button, and in the centre the materials it needs (owned / needed). Opening merges the stuff
-/// stacks (user_inven_merging), so each material is one stack; making sends weapon_create or
-/// armor_create with those stacks, then the event panel shows what was made.
+/// stacks (user_inven_merging), and choosing an item merges its materials' stacks (user_inven_plus),
+/// so each material is one stack; making sends weapon_create or armor_create with those stacks, then
+/// the event panel shows what was made and the materials are read again.
 /// </summary>
 public class UICreateEquipmentPanel : UIPanelBase
 {
@@ -54,6 +55,7 @@ public class UICreateEquipmentPanel : UIPanelBase
 			}
 		}
 		ShowStuff();
+		UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentItemIndexs(stuffIds.ToArray(), stuffNeeds.ToArray());
 		return true;
 	}
 
@@ -93,13 +95,21 @@ public class UICreateEquipmentPanel : UIPanelBase
 		if (ret_code != "RET_OK")
 		{
 			Singleton<LobbyController>.instance.GETIsCreateEquipState = false;
+			// As the card merge shows a refusal: a money shortage offers the money shop.
+			if (data.Contains("E_MONEY_LACK"))
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.DOUBLE, go => Singleton<LobbyController>.instance.OpenCashShop(MarketItemType.MONEY), null, 13000054, 13000013);
+			else
+				UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.SINGLE, null, null, 0, 13000273);
 			return;
 		}
 		Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
-		ShowStuff();
+		Singleton<NetworkTableController>.instance.UserInvenMerging((r, d) => ShowStuff());
 		equipmentEventPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_EVENT_PANLL, false) as UICreateEquipmentEventPanel;
 		if (equipmentEventPanel)
 			equipmentEventPanel.Play(UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentEquipResult);
+		// The tutorial's next step points at the result's OK.
+		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
 	}
 
 	public override void OnDestroy()
