@@ -71,15 +71,15 @@ public class LobbyTests
 				foreach (string name in new[] { "changeDeviceOkButton", "touchScreen", "touchScreen", "touchScreen" }) Tap(name);
 				UIGoodsPanel goods = Lobby();
 				Assert.Equal(1, CustomPlayerPrefs.GetIntData(LANVAREX.TutorialKey.TutorialAllClear));
-				for (int i = 0; i < 3000 && goods.cash.text != "30"; i++) Frames(1);
-				Assert.Equal("30", goods.cash.text);
+				for (int i = 0; i < 3000 && goods.cash.text != "700"; i++) Frames(1);
+				Assert.Equal("700", goods.cash.text);
 				Panel<UICharacterBoosterPanel>("characterBoosterButton");
 				Frames(20);
 				Tap("characterBoosterPackages[1]/buyButton");
 				Frames(20);
 				Tap("UIPopUpPanel/OKButton");
-				for (int i = 0; i < 3000 && goods.cash.text != "20"; i++) Frames(1);
-				Assert.Equal("20", goods.cash.text);
+				for (int i = 0; i < 3000 && goods.cash.text != "690"; i++) Frames(1);
+				Assert.Equal("690", goods.cash.text);
 			});
 		});
 	}

@@ -101,7 +101,7 @@ public class ScreensTests
 		ICollection queue = (ICollection)typeof(NetworkManager).GetField("networkMessageQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(network);
 		PlayerLoop.Frame(0.1f);
 		Until(() => queue.Count == 0 && !network.IsQueueCalcState);
-		Singleton<NetworkTableData>.instance.user_inven_list.Add(Item("950", "13", "7300001", "1", "1"));
+		string stack = Singleton<NetworkTableData>.instance.user_inven_list.First(i => i.item_id == "7300001").inven_idx;
 
 		UICamera.Tap(panel.equipmentListPanel.createEquipmentArmor);
 		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
@@ -111,6 +111,6 @@ public class ScreensTests
 		Assert.Equal("5000001", packet[NetworkDataKey.create_Idx]);
 		IDictionary materials = (IDictionary)packet[NetworkDataKey.indexs];
 		Assert.Single(materials);
-		Assert.Equal(950, materials[NetworkDataKey.index + "1"]);
+		Assert.Equal(Convert.ToInt32(stack), materials[NetworkDataKey.index + "1"]);
 	}
 }

@@ -86,11 +86,12 @@ public class ServerTests
 		Serve();
 		SignUpAndIn(Guid.NewGuid().ToString("N"));
 		NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
+		// The starting 700 jewels buy character003 and pet P03 (300 each); character002 (200) then costs more than is left.
+		Assert.Equal("RET_OK", Call(cb => Singleton<NetworkTableController>.instance.UserCharacterBuy("character003", cb)));
+		Assert.Equal("RET_OK", Call(cb => Singleton<NetworkTableController>.instance.PetBuy("P03", cb)));
 		string cash = helper.GetGoods().cash, money = helper.GetGoods().money;
 		int characters = Singleton<NetworkTableData>.instance.user_char_list.Count;
-
-		// character003 costs more jewels than a new player holds.
-		Assert.Equal("E_CASH_LACK", Call(cb => Singleton<NetworkTableController>.instance.UserCharacterBuy("character003", cb)));
+		Assert.Equal("E_CASH_LACK", Call(cb => Singleton<NetworkTableController>.instance.UserCharacterBuy("character002", cb)));
 		Assert.Equal(cash, helper.GetGoods().cash);
 		Assert.Equal(characters, Singleton<NetworkTableData>.instance.user_char_list.Count);
 

@@ -16,7 +16,7 @@ namespace GameServer
 
 	class User
 	{
-		public string idx, user_key, session = "", nick, country, device, fb, otp, game, infinityFlag, lastDay = "", lastLogin;
+		public string idx, user_key, session = "", nick, country, device, fb, otp, game, infinityFlag, lastDay = "", lastLogin, half;
 		public int days, monthDays;
 		public long booster;
 		public Dictionary<string, long> g = new Dictionary<string, long>();
@@ -28,11 +28,14 @@ namespace GameServer
 
 	static class Handlers
 	{
-		// What a new player starts with: goods, and the character, weapon, armor and card ids of the shipped tables (tools/DATA_IDS.md).
-		static readonly Dictionary<string, long> StartGoods = new Dictionary<string, long> { { "money", 1000 }, { "cash", 30 }, { "coin", 6 }, { "plus_coin", 0 }, { "up_stone", 10 }, { "clear_ticket", 3 }, { "max_inven", 30 }, { "max_coin", 6 }, { "tutorial", 0 }, { "send_friend", 0 }, { "del_friend", 0 } };
+		// What a new player starts with: goods, and the character, weapon, armor and card ids of the shipped tables (002_LANVAREX/Resources/Table);
+		// beside them (item id, level, amount) a level-3 card, a second card of its star and the material that card merge and crafting take.
+		static readonly Dictionary<string, long> StartGoods = new Dictionary<string, long> { { "money", 10000 }, { "cash", 700 }, { "coin", 6 }, { "plus_coin", 0 }, { "up_stone", 10 }, { "clear_ticket", 3 }, { "max_inven", 30 }, { "max_coin", 6 }, { "tutorial", 0 }, { "send_friend", 0 }, { "del_friend", 0 } };
 		const string StartCharacter = "3010001", StartWeapon = "4010001", StartArmor = "5000001", StartCard = "6000001";
-		// Stand-in amounts where no table names one: (inven_type, amount) of a daily login, a friend gift, an SNS post, a free gift.
-		static readonly long[] LoginReward = { 3, 1 }, FriendGift = { 3, 1 }, SnsReward = { 2, 1 }, FreeGift = { 1, 100 };
+		static readonly string[][] StartItems = { new[] { "6000001", "3", "1" }, new[] { "6000003", "1", "1" }, new[] { "7300001", "1", "10" } };
+		// Stand-in amounts where no table names one: (inven_type, amount) of a daily login, a friend gift, an SNS post, a free gift, the
+		// bonus for all three daily quests; and the mandu of an infinity run (normal, hard) as its panel shows them.
+		static readonly long[] LoginReward = { 3, 1 }, FriendGift = { 3, 1 }, SnsReward = { 2, 1 }, FreeGift = { 1, 100 }, DayQuestBonus = { 2, 10 }, InfinityMandu = { 2, 3 };
 		const long CoinSeconds = 360, Cooldown = 1800, MaxFriends = 50;
 
 		static readonly List<User> users = new List<User>();
@@ -105,6 +108,30 @@ namespace GameServer
 			u.g[goods] -= amount;
 		}
 
+		/// <summary>Checks each cost (goods, amount, error in turn) before any is spent.</summary>
+		static void Pay(User u, params object[] costs)
+		{
+			Refill(u);
+			for (int i = 0; i < costs.Length; i += 3)
+				if (Convert.ToInt64(costs[i + 1]) > ((string)costs[i] == "coin" ? u.g["coin"] + u.g["plus_coin"] : u.g[(string)costs[i]])) throw new Fail((string)costs[i + 2]);
+			for (int i = 0; i < costs.Length; i += 3) Spend(u, (string)costs[i], Convert.ToInt64(costs[i + 1]), (string)costs[i + 2]);
+		}
+
+		static long Stuff(User u, string id) { return u.inven.Where(x => x["item_id"] == id).Sum(x => N(x["amount"])); }
+
+		/// <summary>Takes an amount of a stackable item (Give's stacks) from the inventory.</summary>
+		static void Take(User u, string id, long need)
+		{
+			if (Stuff(u, id) < need) throw new Fail("E_STUFF_LACK");
+			foreach (Row stack in u.inven.Where(x => x["item_id"] == id).ToList())
+			{
+				long take = Math.Min(need, N(stack["amount"]));
+				stack["amount"] = (N(stack["amount"]) - take).ToString();
+				need -= take;
+				if (stack["amount"] == "0") u.inven.Remove(stack);
+			}
+		}
+
 		static void Refill(User u)
 		{
 			long now = Now();
@@ -154,9 +181,9 @@ namespace GameServer
 			}
 			else if (inven_type >= 10 && inven_type <= 13)
 			{
+				if (u.inven.Count + (inven_type == 13 ? 1 : amount) > u.g["max_inven"]) throw new Fail("E_MAX_INVEN");
 				for (long i = 0; i < (inven_type == 13 ? 1 : amount); i++)
 				{
-					if (u.inven.Count >= u.g["max_inven"]) throw new Fail("E_MAX_INVEN");
 					Row item = R("inven_idx", Next(), "user_idx", u.idx, "inven_type", inven_type, "item_id", id, "level", 1, "amount", inven_type == 13 ? amount : 1, "max_amount", inven_type == 13 ? 999 : 1, "flag", 0, "fail_count", 0);
 					u.inven.Add(item);
 					changed.Add(item);
@@ -182,12 +209,7 @@ namespace GameServer
 		{
 			Row p = Tables.Row("Table_Market", "product_code", product_code);
 			if (p == null) throw new Fail("E_NOT_PRODUCT");
-			if (u.g["cash"] < Tables.Num(p, "cash")) throw new Fail("E_CASH_LACK");
-			if (u.g["money"] < Tables.Num(p, "money")) throw new Fail("E_MONEY_LACK");
-			if (u.g["up_stone"] < Tables.Num(p, "up_stone")) throw new Fail("E_UP_STONE_LACK");
-			Spend(u, "cash", Tables.Num(p, "cash"), "E_CASH_LACK");
-			Spend(u, "money", Tables.Num(p, "money"), "E_MONEY_LACK");
-			Spend(u, "up_stone", Tables.Num(p, "up_stone"), "E_UP_STONE_LACK");
+			Pay(u, "cash", Tables.Num(p, "cash"), "E_CASH_LACK", "money", Tables.Num(p, "money"), "E_MONEY_LACK", "up_stone", Tables.Num(p, "up_stone"), "E_UP_STONE_LACK");
 			return p;
 		}
 
@@ -231,29 +253,25 @@ namespace GameServer
 			u.cool[contents_type] = Now() + Cooldown;
 		}
 
-		/// <summary>Levels up an item or pet from its table rows (Id/pet_code and Level): ManaStone and LevelUpCoin paid, LevelUpProbability in percent.</summary>
-		static string LevelUp(User u, Row item, string tableName, string idColumn, string id, bool free)
+		/// <summary>Levels up an item or pet from its table rows (Id/pet_code and Level): ManaStone and LevelUpCoin paid, success in percent
+		/// as the level-up popup shows it: LevelUpProbability, 5 more for each failure since the last success, 10 more after an ad (ads).</summary>
+		static string LevelUp(User u, Row item, string tableName, string idColumn, string id, bool ads)
 		{
 			long level = N(item["level"]);
 			Row now = Tables.Row(tableName, idColumn, id, "Level", level.ToString());
 			if (now == null || Tables.Row(tableName, idColumn, id, "Level", (level + 1).ToString()) == null) throw new Fail("E_MAX_LEVEL");
-			if (!free)
-			{
-				if (u.g["up_stone"] < Tables.Num(now, "ManaStone")) throw new Fail("E_UP_STONE_LACK");
-				Spend(u, "money", Tables.Num(now, "LevelUpCoin"), "E_MONEY_LACK");
-				Spend(u, "up_stone", Tables.Num(now, "ManaStone"), "E_UP_STONE_LACK");
-			}
-			bool success = random.Next(100) < Tables.Num(now, "LevelUpProbability");
+			Pay(u, "up_stone", Tables.Num(now, "ManaStone"), "E_UP_STONE_LACK", "money", Tables.Num(now, "LevelUpCoin"), "E_MONEY_LACK");
+			bool success = random.Next(100) < Tables.Num(now, "LevelUpProbability") + 5 * N(item["fail_count"]) + (ads ? 10 : 0);
 			if (success) item["level"] = (level + 1).ToString();
-			else item["fail_count"] = (N(item["fail_count"]) + 1).ToString();
+			item["fail_count"] = success ? "0" : (N(item["fail_count"]) + 1).ToString();
 			return success ? "1" : "0";
 		}
 
-		static string ItemLevelUp(User u, string index, bool free)
+		static string ItemLevelUp(User u, string index, bool ads)
 		{
 			Row item = Item(u, index);
 			if (item["inven_type"] == "13") throw new Fail("E_NOT_ITEM");
-			return LevelUp(u, item, TableOf(item["inven_type"]), "Id", item["item_id"], free);
+			return LevelUp(u, item, TableOf(item["inven_type"]), "Id", item["item_id"], ads);
 		}
 
 		static object StageEnd(User u, JObject q, string[] stageTables, bool infinity)
@@ -265,7 +283,10 @@ namespace GameServer
 			u.g["money"] += N(S(q, "money"));
 			Row c = UseChar(u);
 			c["exp"] = (N(c["exp"]) + N(S(q, "exp"))).ToString();
-			List<Row> prize = new List<Row>(), items = new List<Row>();
+			// The level rises while the experience reaches the next Table_PCStat row's Exp (the sum of the NextExp before it).
+			for (Row next; (next = Tables.Row("Table_PCStat", "Id", c["char_id"], "Level", (N(c["level"]) + 1).ToString())) != null && N(c["exp"]) >= Tables.Num(next, "Exp"); )
+				c["level"] = next["Level"];
+			List<Row> prize = new List<Row>(), items = new List<Row>(), mails = new List<Row>();
 			Row stage = stageTables.Select(t => Tables.Row(t, "ID", stage_idx)).FirstOrDefault(r => r != null);
 			for (int i = 1; victory && stage != null && i <= 3; i++)
 			{
@@ -273,7 +294,7 @@ namespace GameServer
 				if (id == "0" || random.Next(100) >= Tables.Num(stage, "Probability" + i)) continue;
 				string type = TypeOf(id);
 				if (type == "0") continue;
-				items.AddRange(Give(u, N(type), id, Math.Max(1, Tables.Num(stage, "Reward" + i + "_Amount"))));
+				GiveOrMail(u, N(type), id, Math.Max(1, Tables.Num(stage, "Reward" + i + "_Amount")), items, mails);
 				prize.Add(R("reward", id, "inven_type", type));
 			}
 			string scoreKey = (infinity ? "infinity_" : string.Empty) + stage_idx;
@@ -286,16 +307,27 @@ namespace GameServer
 				s["star"] = Math.Max(N(s["star"]), star).ToString();
 				s["log_date"] = Date();
 			}
-			return new Dictionary<string, object> { { "drop_clear_ticket", "0" }, { "stage_prize", prize }, { "resources", Res(u) }, { "msg_list", new Row[0] }, { "user_inven_list", items }, { "user_char_list", u.chars } };
+			return new Dictionary<string, object> { { "drop_clear_ticket", "0" }, { "stage_prize", prize }, { "resources", Res(u) }, { "msg_list", mails }, { "user_inven_list", items }, { "user_char_list", u.chars } };
 		}
 
-		static object StageStart(User u, string stage_idx, string[] stageTables, bool ticket)
+		/// <summary>Gives an item, or with the bag full sends it to the mailbox and lists that mail.</summary>
+		static void GiveOrMail(User u, long type, string id, long amount, List<Row> items, List<Row> mails)
+		{
+			try { items.AddRange(Give(u, type, id, amount)); }
+			catch (Fail f) when (f.Message == "E_MAX_INVEN") { mails.Add(Msg(u, "stage", type, id, amount)); }
+		}
+
+		/// <summary>A run's start: the stage's mandu, the boosters chosen (Table_Market prices) and, for a quick clear (ticket) of a stage
+		/// with all its stars, one clear ticket.</summary>
+		static object StageStart(User u, string stage_idx, string[] stageTables, bool ticket, List<string> boosters = null)
 		{
 			Row stage = stageTables.Select(t => Tables.Row(t, "ID", stage_idx)).FirstOrDefault(r => r != null);
 			if (stage == null) throw new Fail("E_NOT_STAGE");
 			if (N(UseChar(u)["level"]) < Tables.Num(stage, "OpenLevel")) throw new Fail("E_CHAR_LEVEL");
-			if (ticket) Spend(u, "clear_ticket", 1, "E_TICKET_LACK");
-			else Spend(u, "coin", Tables.Num(stage, "Mandu"), "E_COIN_LACK");
+			if (ticket && !u.stages.Any(x => x["stage_idx"] == stage_idx && N(x["star"]) >= 4)) throw new Fail("E_NO_ALL_STAR");
+			List<Row> items = (boosters ?? new List<string>()).Select(b => Tables.Row("Table_Market", "product_code", b) ?? throw new Fail("E_NOT_PRODUCT")).ToList();
+			Pay(u, "clear_ticket", ticket ? 1 : 0, "E_TICKET_LACK", "coin", Tables.Num(stage, "Mandu"), "E_COIN_LACK",
+				"money", items.Sum(b => Tables.Num(b, "money")), "E_MONEY_LACK", "cash", items.Sum(b => Tables.Num(b, "cash")), "E_CASH_LACK");
 			u.game = Next() + "_" + stage_idx;
 			return new { index = u.game, resources = Res(u) };
 		}
@@ -335,16 +367,20 @@ namespace GameServer
 		static void Login(User u)
 		{
 			u.session = Guid.NewGuid().ToString("N");
-			u.lastLogin = Date();
+			u.lastLogin = Now().ToString();
 			if (u.lastDay == Today()) return;
 			u.lastDay = Today();
-			u.days++;
+			// Days of attendance in this half of the month, as the attendance board counts them.
+			string half = DateTime.UtcNow.ToString("yyyyMM") + (DateTime.UtcNow.Day <= 15 ? "1" : "2");
+			u.days = u.half == half ? u.days + 1 : 1;
+			u.half = half;
 			u.prized.Clear();
 			u.eventCount.Clear();
-			Msg(u, "attendance", LoginReward[0], "0", LoginReward[1]);
+			u.sns.Clear();
+			Msg(u, "MSG_LOGIN_BONUS", LoginReward[0], "0", LoginReward[1]);
 			if (u.monthDays > 0) u.monthDays--;
-			List<Row> quests = Tables.Rows("Table_TodayQuest").OrderBy(x => random.Next()).Take(3).ToList();
-			u.dayQuests = quests.Select(x => R("user_idx", u.idx, "day_id", Today(), "quest_id", x["ID"], "step", 0, "log_date", Date())).ToList();
+			// The daily quests cleared today: the game picks its own three (DataManager.CreateTodayQuest).
+			u.dayQuests = new List<Row>();
 		}
 
 		static Handlers()
@@ -363,6 +399,7 @@ namespace GameServer
 				users.Add(u);
 				string weapon = Give(u, 10, StartWeapon, 1)[0]["inven_idx"], armor = Give(u, 11, StartArmor, 1)[0]["inven_idx"], card = Give(u, 12, StartCard, 1)[0]["inven_idx"];
 				u.inven.ForEach(i => i["flag"] = "1");
+				foreach (string[] item in StartItems) Give(u, N(TypeOf(item[0])), item[0], N(item[2]))[0]["level"] = item[1];
 				AddChar(u, StartCharacter, weapon, armor, true);
 				u.chars[0]["card_idx"] = card;
 				return new { data = u.idx };
@@ -380,11 +417,11 @@ namespace GameServer
 					{ "reward_list", Enumerable.Range(1, 15).Select(d => R("yy", DateTime.UtcNow.Year, "mm", DateTime.UtcNow.Month, "part", half, "count", d, "inven_type", LoginReward[0], "amount", LoginReward[1], "prize", 0, "message", "attendance")) },
 					{ "friend_day_prize", u.prized.Select(f => R("friend_idx", f)) },
 					{ "user_char_list", u.chars }, { "user_inven_list", u.inven }, { "stage_list", u.stages }, { "user_end_quest", u.endQuests },
-					{ "new_msg", u.msgs.Count.ToString() }, { "day_count", ((u.days - 1) % 15 + 1).ToString() }, { "day_prize", firstToday ? "1" : "0" },
+					{ "new_msg", u.msgs.Count.ToString() }, { "day_count", u.days.ToString() }, { "day_prize", firstToday ? "1" : "0" },
 					{ "day_quest", u.dayQuests }, { "free_contents_time", FreeTimes(u) }, { "day_dungeon", new Row[0] },
 					{ "char_booster_remain", R("user_idx", u.idx, "remain_time", Math.Max(0, u.booster - Now())) },
 					{ "first_cash", u.firstCash.Select(p => R("product_code", p)) },
-					{ "month_prize", firstToday && u.monthDays > 0 ? "1" : "0" }, { "month_remain_day", R("remain_day", u.monthDays) },
+					{ "month_prize", firstToday && u.monthDays > 0 ? "1" : "0" }, { "month_remain_day", R("remain_day", u.monthDays > 0 ? u.monthDays.ToString() : "") },
 					{ "user_pet_list", u.pets }
 				};
 			};
@@ -440,7 +477,7 @@ namespace GameServer
 				table[kind + "_equip"] = equip;
 				table[kind + "_sell"] = sell;
 				table[kind + "_levelup"] = levelup;
-				table["free_" + kind + "_levelup"] = (q, u) => { Free(u, "4"); return new { success = ItemLevelUp(u, S(q, "index"), true), resources = Res(u), free_contents_time = FreeTimes(u) }; };
+				table["free_" + kind + "_levelup"] = (q, u) => new { success = ItemLevelUp(u, S(q, "index"), true), resources = Res(u), free_contents_time = FreeTimes(u) };
 			}
 			table["user_inven_sell"] = (q, u) =>
 			{
@@ -486,31 +523,30 @@ namespace GameServer
 					if (made == null) throw new Fail("E_NOT_ITEM");
 					List<Row> materials = Tables.Rows(tableName + "Material").Where(m => m.ContainsKey("WeaponKey") && m["WeaponKey"] == id).ToList();
 					foreach (Row m in materials)
-						if (u.inven.Where(x => x["item_id"] == m["Material"]).Sum(x => N(x["amount"])) < Tables.Num(m, "MaterialValue")) throw new Fail("E_STUFF_LACK");
+						if (Stuff(u, m["Material"]) < Tables.Num(m, "MaterialValue")) throw new Fail("E_STUFF_LACK");
 					if (u.inven.Count >= u.g["max_inven"]) throw new Fail("E_MAX_INVEN");
 					Spend(u, "money", Tables.Num(made, "MakeCoin"), "E_MONEY_LACK");
-					foreach (Row m in materials)
-					{
-						long need = Tables.Num(m, "MaterialValue");
-						foreach (Row stack in u.inven.Where(x => x["item_id"] == m["Material"]).ToList())
-						{
-							long take = Math.Min(need, N(stack["amount"]));
-							stack["amount"] = (N(stack["amount"]) - take).ToString();
-							need -= take;
-							if (stack["amount"] == "0") u.inven.Remove(stack);
-						}
-					}
+					foreach (Row m in materials) Take(u, m["Material"], Tables.Num(m, "MaterialValue"));
 					return new { resources = Res(u), msg_list = new Row[0], user_inven_list = Give(u, kind == "Armor" ? 11 : 10, id, 1) };
 				};
 			}
 			table["card_evol"] = (q, u) =>
 			{
+				// A card at its top level (Table_Card) with another card of its star, the material and the gold of Table_CardUpgrade; it
+				// becomes the After card at level 1, as the merge panel shows it.
 				Row card = Item(u, S(q, "index")), material = Item(u, S(q, "index2"));
 				Row up = Tables.Row("Table_CardUpgrade", "Before", card["item_id"]);
-				if (card == material || up == null) throw new Fail("E_NOT_ITEM");
+				if (card == material || card["inven_type"] != "12" || material["inven_type"] != "12") throw new Fail("E_NO_CARD");
+				if (up == null) throw new Fail("E_NO_EVOL");
+				if (Tables.Row("Table_Card", "Id", card["item_id"], "Level", (N(card["level"]) + 1).ToString()) != null) throw new Fail("E_LEVEL_LACK");
+				if (Tables.Row("Table_Card", "Id", card["item_id"])["GradeStar"] != Tables.Row("Table_Card", "Id", material["item_id"])["GradeStar"]) throw new Fail("E_CARD_LACK");
+				if (material["flag"] == "1") throw new Fail("E_EQUIP_ITEM");
+				if (Stuff(u, up["ReMaterial"]) < Tables.Num(up, "MaterialValue")) throw new Fail("E_MATERIAL_LACK");
 				Spend(u, "money", Tables.Num(up, "ReMoney"), "E_MONEY_LACK");
+				Take(u, up["ReMaterial"], Tables.Num(up, "MaterialValue"));
 				u.inven.Remove(material);
 				card["item_id"] = up["After"];
+				card["level"] = "1";
 				return new { resources = Res(u) };
 			};
 
@@ -526,9 +562,13 @@ namespace GameServer
 				if (n < 1 || n > 6) throw new Fail("E_NOT_PRODUCT");
 				string char_id = MarketCharacters[(n - 1) % 3];
 				if (u.chars.Any(c => c["char_id"] == char_id)) throw new Fail("E_HAVE_CHARACTER");
+				if (u.inven.Count + 2 > u.g["max_inven"]) throw new Fail("E_MAX_INVEN");
 				Buy(u, code);
-				AddChar(u, char_id, "0", "0", false);
-				return new { resources = Res(u), user_inven_list = new Row[0], user_char_list = u.chars };
+				// The hero comes with its own weapon (4x0001 for hero 3x0001, as in EquipItemManager) and the starting armor, on.
+				List<Row> items = Give(u, 10, "4" + char_id.Substring(1), 1).Concat(Give(u, 11, StartArmor, 1)).ToList();
+				items.ForEach(i => i["flag"] = "1");
+				AddChar(u, char_id, items[0]["inven_idx"], items[1]["inven_idx"], false);
+				return new { resources = Res(u), user_inven_list = items, user_char_list = u.chars };
 			};
 			table["market_buy_pet"] = (q, u) =>
 			{
@@ -540,8 +580,9 @@ namespace GameServer
 			};
 			table["market_buy_character_booster"] = (q, u) =>
 			{
+				if (u.booster > Now()) throw new Fail("E_HAVE_BOOSTER");
 				long seconds = Tables.Num(Buy(u, S(q, "product_code")), "amount") * 60;
-				u.booster = Math.Max(u.booster, Now()) + seconds;
+				u.booster = Now() + seconds;
 				return new { resources = Res(u), char_booster_remain = R("user_idx", u.idx, "remain_time", u.booster - Now()) };
 			};
 			table["market_buy_google"] = (q, u) => { u.g["cash"] += Tables.Num(StoreBuy(q, u, true), "amount"); return new { resources = Res(u) }; };
@@ -566,6 +607,7 @@ namespace GameServer
 			table["user_msg_get"] = (q, u) =>
 			{
 				List<Row> items = new List<Row>();
+				int taken = 0;
 				foreach (string idx in Indexs(q))
 				{
 					Row m = u.msgs.FirstOrDefault(x => x["msg_idx"] == idx);
@@ -573,8 +615,10 @@ namespace GameServer
 					if (N(m["inven_type"]) >= 5 && N(m["inven_type"]) <= 8) continue;
 					items.AddRange(Give(u, N(m["inven_type"]), m["prize"], N(m["amount"])));
 					u.msgs.Remove(m);
+					taken++;
 				}
-				return new { msg_count = u.msgs.Count.ToString(), resources = Res(u), user_inven_list = items };
+				// msg_count: the mails taken by this call, as the mailbox compares it with the mails it sent.
+				return new { msg_count = taken.ToString(), resources = Res(u), user_inven_list = items };
 			};
 			table["user_msg_booster"] = (q, u) =>
 			{
@@ -604,8 +648,9 @@ namespace GameServer
 				User f = Other(u, q);
 				if (!u.asks.Contains(f.idx)) throw new Fail("E_NO_SEND_FRIEND");
 				u.asks.Remove(f.idx);
-				string flag = u.friends.Count >= MaxFriends ? "0" : f.friends.Count >= MaxFriends ? "2" : "1";
-				if (flag == "1") { u.friends.Add(f.idx); f.friends.Add(u.idx); }
+				// flag: "0" friends now, "1" this player's list is full, "2" the other's (the texts UIFriendItemController shows for each).
+				string flag = u.friends.Count >= MaxFriends ? "1" : f.friends.Count >= MaxFriends ? "2" : "0";
+				if (flag == "0") { u.friends.Add(f.idx); f.friends.Add(u.idx); }
 				return new { request_friend_list = u.asks.Select(a => FriendInfo(u, a)), friend_list = u.friends.Select(x => R("user_idx", u.idx, "friend_idx", x, "flag", 1, "send_date", Date(), "log_date", Date())), flag };
 			};
 			table["user_friend_del"] = (q, u) =>
@@ -623,7 +668,7 @@ namespace GameServer
 				if (u.prized.Contains(f.idx)) throw new Fail("E_DAY_FULL");
 				u.prized.Add(f.idx);
 				u.g["send_friend"]++;
-				Msg(f, u.nick, FriendGift[0], "0", FriendGift[1]);
+				Msg(f, "MSG_FRIEND_COIN/" + u.nick, FriendGift[0], "0", FriendGift[1]);
 				return new { friend_day_prize = u.prized.Select(x => R("friend_idx", x)) };
 			};
 			table["stage_friend_ranking"] = (q, u) =>
@@ -657,29 +702,35 @@ namespace GameServer
 				Row quest = Tables.Row("Table_Quest", "ID", S(q, "index"));
 				if (quest == null) throw new Fail("E_NOT_QUEST");
 				if (u.endQuests.Any(x => x["quest_id"] == S(q, "index"))) throw new Fail("E_END_QUEST");
-				string reward = quest.ContainsKey("Reward") ? quest["Reward"] : "0";
-				long type = N(reward) < 100 ? N(reward) : N(TypeOf(reward));
-				List<Row> items = Give(u, type, reward, Math.Max(1, Tables.Num(quest, "amount")));
+				// The reward is a Table_Stuff row paid as the goods of its Type, its Value times the quest's amount (as the quest bar shows it).
+				Row stuff = Tables.Row("Table_Stuff", "Id", quest.ContainsKey("Reward") ? quest["Reward"] : "0");
+				if (stuff == null) throw new Fail("E_REWARD_TYPE");
+				List<Row> items = Give(u, Tables.Num(stuff, "Type"), "0", Tables.Num(stuff, "Value") * Math.Max(1, Tables.Num(quest, "amount")));
 				u.endQuests.Add(R("user_idx", u.idx, "quest_id", S(q, "index"), "log_date", Date()));
+				// With every quest ended the list comes back empty, and the game starts the chain again.
+				if (Tables.Rows("Table_Quest").All(x => u.endQuests.Any(e => e["quest_id"] == x["ID"]))) u.endQuests.Clear();
 				return new { resources = Res(u), msg_list = new Row[0], user_inven_list = items, user_end_quest = u.endQuests };
 			};
 			table["user_day_quest_clear"] = (q, u) =>
 			{
-				Row quest = u.dayQuests.FirstOrDefault(x => x["quest_id"] == S(q, "index"));
+				// Any daily quest not cleared today; day_quest answers those cleared, and the third also pays the all-clear bonus.
 				Row info = Tables.Row("Table_TodayQuest", "ID", S(q, "index"));
-				if (quest == null || info == null) throw new Fail("E_NOT_QUEST");
-				if (quest["step"] == "1") throw new Fail("E_END_QUEST");
-				quest["step"] = "1";
+				if (info == null) throw new Fail("E_NOT_QUEST");
+				if (u.dayQuests.Any(x => x["quest_id"] == S(q, "index"))) throw new Fail("E_END_QUEST");
+				if (u.dayQuests.Count >= 3) throw new Fail("E_QUEST_CLEAR_OVER");
+				u.dayQuests.Add(R("user_idx", u.idx, "day_id", Today(), "quest_id", S(q, "index"), "step", 1, "log_date", Date()));
 				Give(u, Tables.Num(info, "RewardType"), "0", Tables.Num(info, "Amount"));
-				return new { day_quest = u.dayQuests, resources = Res(u) };
+				long[] bonus = u.dayQuests.Count == 3 ? DayQuestBonus : new long[] { 0, 0 };
+				Give(u, bonus[0], "0", bonus[1]);
+				return new { day_quest = u.dayQuests, resources = Res(u), bonus_reward = R("reward_type", bonus[0], "amount", bonus[1]) };
 			};
 			table["user_tutorial"] = (q, u) => { u.g["tutorial"] = 1; return new { resources = Res(u) }; };
 
 			// Stages, infinity, event dungeons
 			string[] normal = { "Table_NormalStage" };
-			table["stage_start"] = (q, u) => StageStart(u, S(q, "stage_idx"), normal, S(q, "use_chk") == "1");
+			table["stage_start"] = (q, u) => StageStart(u, S(q, "stage_idx"), normal, S(q, "use_chk") == "1", Indexs(q));
 			table["stage_end"] = (q, u) => StageEnd(u, q, normal, false);
-			table["infinity_stage_start"] = (q, u) => { u.infinityFlag = S(q, "flag"); u.game = Next() + "_" + u.infinityFlag; return new { index = u.game, resources = Res(u) }; };
+			table["infinity_stage_start"] = (q, u) => { Pay(u, "coin", InfinityMandu[S(q, "flag") == "1" ? 1 : 0], "E_COIN_LACK"); u.infinityFlag = S(q, "flag"); u.game = Next() + "_" + u.infinityFlag; return new { index = u.game, resources = Res(u) }; };
 			table["infinity_stage_end"] = (q, u) =>
 			{
 				string flag = u.infinityFlag ?? "1";
@@ -694,15 +745,17 @@ namespace GameServer
 				{
 					string stage = u.game == null ? string.Empty : u.game.Split('_')[1];
 					Dictionary<string, object> end = (Dictionary<string, object>)StageEnd(u, q, EventTables(kind), false);
-					long count = u.eventCount[stage] = (u.eventCount.ContainsKey(stage) ? u.eventCount[stage] : 0) + 1;
-					Row prize = Tables.Row("Table_EventDungeonReward", "stage", stage, "game_count", count.ToString());
-					if (prize != null) Give(u, Tables.Num(prize, "inven_type"), prize["prize"], Tables.Num(prize, "amount"));
+					// The day's count is of cleared runs (flag "1").
+					long count = u.eventCount[stage] = (u.eventCount.ContainsKey(stage) ? u.eventCount[stage] : 0) + (S(q, "flag") == "1" ? 1 : 0);
+					Row prize = S(q, "flag") == "1" ? Tables.Row("Table_EventDungeonReward", "stage", stage, "game_count", count.ToString()) : null;
+					if (prize != null) GiveOrMail(u, Tables.Num(prize, "inven_type"), prize["prize"], Tables.Num(prize, "amount"), (List<Row>)end["user_inven_list"], (List<Row>)end["msg_list"]);
 					end["day_prize"] = R("cnt", count, "inven_type", prize == null ? "0" : prize["inven_type"], "amount", prize == null ? "0" : prize["amount"], "prize", prize == null ? "0" : prize["prize"]);
 					end["game_count"] = count.ToString();
 					end["resources"] = Res(u);
 					return end;
 				};
-				table["stage_" + kind + "_count"] = (q, u) => new { day_stage_count = u.eventCount.Where(c => EventTables(kind).Any(t => Tables.Row(t, "ID", c.Key) != null)).Select(c => R("user_idx", u.idx, "day_id", Today(), "stage", c.Key, "game_count", c.Value)) };
+				// stage: the stage's number in its chapter (from 1), as the event panel indexes its buttons.
+				table["stage_" + kind + "_count"] = (q, u) => new { day_stage_count = u.eventCount.Select(c => new { c, row = Tables.Row(EventTables(kind)[0], "ID", c.Key) }).Where(x => x.row != null).Select(x => R("user_idx", u.idx, "day_id", Today(), "stage", x.row["Stage"], "game_count", x.c.Value)) };
 			}
 
 			// Pets
@@ -716,7 +769,7 @@ namespace GameServer
 				return new { user_pet_list = u.pets };
 			};
 			table["pet_levelup"] = (q, u) => new { success = LevelUp(u, Pet(u, S(q, "pet_id")), "Table_PetStat", "pet_code", S(q, "pet_id"), false), resources = Res(u), user_pet_list = u.pets };
-			table["free_pet_levelup"] = (q, u) => { Free(u, "7"); string success = LevelUp(u, Pet(u, S(q, "pet_id")), "Table_PetStat", "pet_code", S(q, "pet_id"), true); return new { success, resources = Res(u), free_contents_time = FreeTimes(u), user_pet_list = u.pets }; };
+			table["free_pet_levelup"] = (q, u) => new { success = LevelUp(u, Pet(u, S(q, "pet_id")), "Table_PetStat", "pet_code", S(q, "pet_id"), true), resources = Res(u), free_contents_time = FreeTimes(u), user_pet_list = u.pets };
 		}
 
 		static User ByAccount(JObject q)
