@@ -1,5 +1,7 @@
 // Lobby jobs through the start's scene (StartTests' helpers): a new player opens attendance, skill info and quests; a player
-// brought in by device transfer (the game's own way past the tutorial) buys a character booster.
+// brought in by device transfer (the game's own way past the tutorial) buys a character booster; a player back after the
+// tutorial (its save point set) has a day of daily quests and the monthly-pass offer, takes mails, buys a hero and pets, and
+// makes, gifts and deletes a friend.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,6 +16,147 @@ public class LobbyTests
 		Tap(button);
 		for (int i = 0; i < 3000 && Object.FindObjectOfType<T>() == null; i++) Frames(1);
 		return Object.FindObjectOfType<T>();
+	}
+
+	// A new player whose tutorial is saved as cleared, back with the saved sign-in: the lobby with the server's goods.
+	static UIGoodsPanel PastTheTutorial()
+	{
+		NewPlayer();
+		Lobby();
+		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
+		return Back();
+	}
+
+	static UIGoodsPanel Back()
+	{
+		Scene.Command("quit");
+		PlayerLoop.Reset();
+		Scene.Build();
+		Tap("gameLabel");
+		UIGoodsPanel goods = Lobby();
+		for (int i = 0; i < 3000 && goods.money.text != "10,000"; i++) Frames(1);
+		Frames(300);
+		return goods;
+	}
+
+	// The popup's text once it shows (the text expected, when given), closed with its OK button.
+	static string PopupText(string expected = null)
+	{
+		UILabel label = null;
+		for (int i = 0; i < 3000 && (label == null || (expected != null && label.text != expected)); i++, Frames(1)) label = GameObject.Find("UIPopUpPanel/ExplanationLabel")?.GetComponent<UILabel>();
+		Tap("UIPopUpPanel/OKButton");
+		return label.text;
+	}
+
+	[Fact]
+	public void ADayOpensWithNoDailyQuestDoneTheFirstClaimPaysOnceAndTheBannerOffersTheMonthlyPass()
+	{
+		InOwnDataFolder(() =>
+		{
+			UIGoodsPanel goods = PastTheTutorial();
+			UITodayQuestPanel quests = Object.FindObjectOfType<UITodayQuestPanel>();
+			Assert.StartsWith("#25", quests.questInfoLabel.text);
+			Assert.NotNull(GameObject.Find("firstJewelPerMonthBuy"));
+			int quest = CustomPlayerPrefs.GetIntData(LANVAREX.TodayQuestKey.todayPlayingQuestID);
+			UnitySingleton<TodayQuestController>.instance.QuestStateCheck(quest, 99);
+			Tap("getButton");
+			for (int i = 0; i < 3000 && goods.money.text != "10,100"; i++) Frames(1);
+			string ret_code = null;
+			Singleton<NetworkTableController>.instance.UserTodayQuestClear(quest.ToString(), (r, d) => ret_code = d);
+			for (int i = 0; i < 3000 && ret_code == null; i++) Frames(1);
+			Assert.Equal("E_END_QUEST", ret_code);
+			Assert.Equal("10,100", goods.money.text);
+		});
+	}
+
+	[Fact]
+	public void MailsTakenOneByOneAndTheRestAllAtOnceLeaveTheBoxEmpty()
+	{
+		InOwnDataFolder(() =>
+		{
+			PastTheTutorial();
+			int answers = 0;
+			foreach (string network in new[] { "1", "2" }) Singleton<NetworkTableController>.instance.UserSnsReward(network, (r, d) => answers++);
+			for (int i = 0; i < 3000 && answers < 2; i++) Frames(1);
+			UIPostBoxPanel box = Panel<UIPostBoxPanel>("messageButton");
+			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount < 3; i++) Frames(1);
+			Tap("postBoxItem1/rewardGet");
+			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount != 2; i++) Frames(1);
+			Tap("allRewardGetButton");
+			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount != 0; i++) Frames(1);
+			Assert.Equal(0, box.postBoxGrid.transform.childCount);
+			Assert.Null(GameObject.Find("UIPopUpPanel/ExplanationLabel"));
+		});
+	}
+
+	[Fact]
+	public void AHeroAndTwoPetsAreBoughtFromTheStartingJewelsAndTheHeroIsUsed()
+	{
+		InOwnDataFolder(() =>
+		{
+			UIGoodsPanel goods = PastTheTutorial();
+			Panel<UICashShopPanel>("shopButton");
+			Tap("CharacterTap");
+			Buy(goods, "LobbyShop_Item/buyButton", "600");
+			Tap("UICashShopPanel/closeButton");
+			// The hero select's own steps (UIBuyCharacterPanel.UserCharacterChange and its answer).
+			string ret_code = null;
+			Singleton<NetworkTableController>.instance.UserCharacterChange("3020001", (r, d) => ret_code = r);
+			for (int i = 0; i < 3000 && ret_code == null; i++) Frames(1);
+			Singleton<PlayerAccountManager>.instance.selectChar = LANVAREX.PlayerCharacterType.kuwan;
+			NetworkPacketProtocol.CUserCharList hero = UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter();
+			Assert.Equal("4020001", UnitySingleton<NetworkTableHelper>.instance.GetInventoryItem(hero.weapon_idx).item_id);
+			Panel<UIPetShopPanel>("eggButton");
+			Buy(goods, "petBuyRoot", "500");
+			Buy(goods, "petBuyRoot", "300");
+			Assert.Equal(2, UnitySingleton<NetworkTableHelper>.instance.GetUserPetList().Length);
+		});
+	}
+
+	[Fact]
+	public void AFriendRequestFromAnotherDeviceIsAcceptedGiftedAndDeleted()
+	{
+		InOwnDataFolder(() =>
+		{
+			string hero = NewPlayer();
+			Lobby();
+			Scene.Command("quit");
+			InOwnDataFolder(() =>
+			{
+				NewPlayer();
+				Lobby();
+				Panel<UIFriendPanel>("friendButton").friendIDLabel.text = hero;
+				Tap("friendIDSearchButton");
+				for (int i = 0; i < 3000 && GameObject.Find("friendNickName")?.GetComponent<UILabel>().text != hero; i++) Frames(1);
+				Tap("rightFriendButton");
+				Assert.Equal("#13000288", PopupText("#13000288"));
+			});
+			Scene.Build();
+			Tap("gameLabel");
+			Lobby();
+			Panel<UIFriendPanel>("friendButton");
+			// Accepted ("0": the friend-made text), a gift of mandu sent, the friend deleted after the confirm.
+			Tap("friendAccept");
+			Tap("leftFriendButton");
+			Assert.Equal("#13000284", PopupText("#13000284"));
+			Tap("friendList");
+			Tap("leftFriendButton");
+			Assert.Equal("#13000289", PopupText("#13000289"));
+			Tap("rightFriendButton");
+			PopupText("#13001301");
+			Assert.Equal("#13000287", PopupText("#13000287"));
+		});
+	}
+
+	// Buy, confirm, wait for the jewels left, and close the notice.
+	static void Buy(UIGoodsPanel goods, string button, string cashLeft)
+	{
+		Tap(button);
+		Tap("UIPopUpPanel/OKButton");
+		for (int i = 0; i < 3000 && goods.cash.text != cashLeft; i++) Frames(1);
+		Assert.Equal(cashLeft, goods.cash.text);
+		PopupText();
+		Frames(20);
 	}
 
 	[Fact]

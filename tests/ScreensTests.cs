@@ -1,4 +1,4 @@
-// Tests of the lobby screens written from their callers: the inventory, its equip info panel, the smithy.
+// Tests of the lobby screens written from their callers: the inventory, its equip info panel, card merge, the smithy.
 using System;
 using System.Collections;
 using System.Linq;
@@ -112,5 +112,28 @@ public class ScreensTests
 		IDictionary materials = (IDictionary)packet[NetworkDataKey.indexs];
 		Assert.Single(materials);
 		Assert.Equal(Convert.ToInt32(stack), materials[NetworkDataKey.index + "1"]);
+		Until(() => queue.Count == 0 && !network.IsQueueCalcState);
+		Assert.Equal(2, Singleton<NetworkTableData>.instance.user_inven_list.Count(i => i.item_id == "5000001"));
+		Assert.Equal("9000", UnitySingleton<NetworkTableHelper>.instance.GetGoods().money);
+	}
+
+	[Fact]
+	public void ATopLevelCardMergesWithAnotherOfItsStarForTheMaterialAndGold()
+	{
+		SignedIn();
+		UIInventoryPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.INVENTORY_PANEL) as UIInventoryPanel;
+		PlayerLoop.Frame(0.1f);
+		InventoryItem[] cards = panel.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).Where(s => s.GETItemInventoryType == InventoryType.CARD).ToArray();
+		UICamera.Tap(cards.Single(c => c.GETItemLevelNumber == 3).gameObject);
+		UICamera.Tap(panel.equipInfoPanel.cardUpgradeButton.gameObject);
+		PlayerLoop.Frame(0.1f);
+		UICamera.Tap(cards.Single(c => c.GETItemId == 6000003).gameObject);
+		UICamera.Tap(panel.cardUpgradePanel.cardUpgradeButton.gameObject);
+		string ret_code = null;
+		Singleton<NetworkTableController>.instance.UserInventoryList((r, d) => ret_code = r);
+		Until(() => ret_code != null);
+		Assert.Equal(new[] { "6000001:1", "6000002:1" }, Singleton<NetworkTableData>.instance.user_inven_list.Where(i => i.inven_type == "12").Select(i => i.item_id + ":" + i.level).OrderBy(x => x));
+		Assert.Equal("9", Singleton<NetworkTableData>.instance.user_inven_list.Single(i => i.item_id == "7300001").amount);
+		Assert.Equal("9000", UnitySingleton<NetworkTableHelper>.instance.GetGoods().money);
 	}
 }

@@ -101,6 +101,24 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void TheDaysEventCountIsOfClearedRunsByTheStagesNumberInItsChapter()
+	{
+		PlayerLoop.Reset();
+		Serve();
+		SignUpAndIn(Guid.NewGuid().ToString("N"));
+		NetworkTableController net = Singleton<NetworkTableController>.instance;
+		UnitySingleton<DataManager>.instance.GETGameMode = LANVAREX.GameMode.Guerrilla;
+		foreach (string flag in new[] { "1", "2" })
+		{
+			Assert.Equal("RET_OK", Call(cb => net.EventDungeonStart("21000002", cb)));
+			Assert.Equal("RET_OK", Call(cb => net.EventDungeonEnd(UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonStartStage().index, "0", "0", "0", flag, cb)));
+		}
+		Assert.Equal("RET_OK", Call(cb => net.EventDunGeonClearCount(cb)));
+		NetworkPacketProtocol.CEventDungeonDayStageCount count = Assert.Single(UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonDayCount().day_stage_count);
+		Assert.Equal(new[] { "2", "1" }, new[] { count.stage, count.game_count });
+	}
+
+	[Fact]
 	public void FirstTransportFailureRetriesSilentlyAndTheSecondShowsTheRetryPopup()
 	{
 		PlayerLoop.Reset();

@@ -50,7 +50,26 @@ public class StageTests
 	}
 
 	[Fact]
-	public void StageWithABoosterPausesResumesAndEndsWithStageEndOnTheResult()
+	public void AQuickClearOfAStageWithoutAllStarsIsRefusedAndAnInfinityRunTakesItsMandu()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			ToStageSelect(true);
+			StartTests.Tap("rightButton");
+			StartTests.Frames(10);
+			StartTests.Tap("fastDungeonButton");
+			Until(() => GameObject.Find("UIPopUpPanel/ExplanationLabel") != null);
+			Assert.Equal("#15000063", GameObject.Find("UIPopUpPanel/ExplanationLabel").GetComponent<UILabel>().text);
+			StartTests.Tap("UIPopUpPanel/OKButton");
+			StartTests.Tap("stageSelectInfinityButton");
+			StartTests.Tap("gameStartButton");
+			Until(() => UnitySingleton<NetworkTableHelper>.instance.GetInfinityStartStage().resources != null);
+			Assert.Equal("4", UnitySingleton<NetworkTableHelper>.instance.GetInfinityStartStage().resources.coin);
+		});
+	}
+
+	[Fact]
+	public void StageWithTwoBoostersPaysThemPausesResumesAndEndsWithStageEndOnTheResult()
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
@@ -60,9 +79,12 @@ public class StageTests
 			StartTests.Tap("slowDungeonButton");
 			StartTests.Frames(10);
 			StartTests.Tap("StageItem001");
+			StartTests.Tap("StageItem002");
 			StartTests.Tap("gameStartButton");
 			Until(() => Game.GETAllGameStateRun);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_MAINGAME, State);
+			// Two boosters of 500 gold each (Table_Market) paid at the start.
+			Assert.Equal("9000", UnitySingleton<NetworkTableHelper>.instance.GetStartStage().resources.money);
 			Assert.Equal(1, UnitySingleton<DataManager>.instance.Chapter);
 			StartTests.Tap("pauseButton");
 			Assert.Equal(0f, Time.timeScale);
