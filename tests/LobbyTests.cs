@@ -2,7 +2,9 @@
 // brought in by device transfer (the game's own way past the tutorial) buys a character booster; a player back after the
 // tutorial (its save point set) has a day of daily quests and the monthly-pass offer, takes mails, buys a hero and pets, and
 // makes, gifts and deletes a friend.
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static StartTests;
@@ -21,6 +23,8 @@ public class LobbyTests
 	// A new player whose tutorial is saved as cleared, back with the saved sign-in: the lobby with the server's goods.
 	static UIGoodsPanel PastTheTutorial()
 	{
+		// As in a new process: none of an earlier test's answers (a pet list, say) cached.
+		typeof(Singleton<NetworkTableData>).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		NewPlayer();
 		Lobby();
 		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
@@ -35,7 +39,11 @@ public class LobbyTests
 		Tap("gameLabel");
 		UIGoodsPanel goods = Lobby();
 		for (int i = 0; i < 3000 && goods.money.text != "10,000"; i++) Frames(1);
-		Frames(300);
+		// The goods' answer sends the day's own login (UIGoodsPanel.BeforeDayAndTodaySameConfirm), which opens the attendance board.
+		NetworkManager network = UnitySingleton<NetworkManager>.instance;
+		ICollection queue = (ICollection)typeof(NetworkManager).GetField("networkMessageQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(network);
+		for (int i = 0; i < 3000 && (queue.Count > 0 || network.IsQueueCalcState); i++) Frames(1);
+		Frames(30);
 		return goods;
 	}
 
@@ -95,9 +103,14 @@ public class LobbyTests
 		InOwnDataFolder(() =>
 		{
 			UIGoodsPanel goods = PastTheTutorial();
+			Panel<UIPetShopPanel>("eggButton");
+			Buy(goods, "petBuyRoot", "600");
+			Buy(goods, "petBuyRoot", "400");
+			Assert.Equal(2, UnitySingleton<NetworkTableHelper>.instance.GetUserPetList().Length);
+			Tap("UIPetShopPanel/closeButton");
 			Panel<UICashShopPanel>("shopButton");
 			Tap("CharacterTap");
-			Buy(goods, "LobbyShop_Item/buyButton", "600");
+			Buy(goods, "LobbyShop_Item/buyButton", "300");
 			Tap("UICashShopPanel/closeButton");
 			// The hero select's own steps (UIBuyCharacterPanel.UserCharacterChange and its answer).
 			string ret_code = null;
@@ -106,10 +119,6 @@ public class LobbyTests
 			Singleton<PlayerAccountManager>.instance.selectChar = LANVAREX.PlayerCharacterType.kuwan;
 			NetworkPacketProtocol.CUserCharList hero = UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter();
 			Assert.Equal("4020001", UnitySingleton<NetworkTableHelper>.instance.GetInventoryItem(hero.weapon_idx).item_id);
-			Panel<UIPetShopPanel>("eggButton");
-			Buy(goods, "petBuyRoot", "500");
-			Buy(goods, "petBuyRoot", "300");
-			Assert.Equal(2, UnitySingleton<NetworkTableHelper>.instance.GetUserPetList().Length);
 		});
 	}
 
@@ -148,10 +157,11 @@ public class LobbyTests
 		});
 	}
 
-	// Buy, confirm, wait for the jewels left, and close the notice.
+	// Buy, confirm (the popup with a cancel button), wait for the jewels left, and close the notice.
 	static void Buy(UIGoodsPanel goods, string button, string cashLeft)
 	{
 		Tap(button);
+		for (int i = 0; i < 3000 && GameObject.Find("UIPopUpPanel/CancelButton") == null; i++) Frames(1);
 		Tap("UIPopUpPanel/OKButton");
 		for (int i = 0; i < 3000 && goods.cash.text != cashLeft; i++) Frames(1);
 		Assert.Equal(cashLeft, goods.cash.text);
