@@ -86,17 +86,36 @@ public class ServerTests
 		Serve();
 		SignUpAndIn(Guid.NewGuid().ToString("N"));
 		NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
+		// The starting 700 jewels buy character003 and pet P03 (300 each); character002 (200) then costs more than is left.
+		Assert.Equal("RET_OK", Call(cb => Singleton<NetworkTableController>.instance.UserCharacterBuy("character003", cb)));
+		Assert.Equal("RET_OK", Call(cb => Singleton<NetworkTableController>.instance.PetBuy("P03", cb)));
 		string cash = helper.GetGoods().cash, money = helper.GetGoods().money;
 		int characters = Singleton<NetworkTableData>.instance.user_char_list.Count;
-
-		// character003 costs more jewels than a new player holds.
-		Assert.Equal("E_CASH_LACK", Call(cb => Singleton<NetworkTableController>.instance.UserCharacterBuy("character003", cb)));
+		Assert.Equal("E_CASH_LACK", Call(cb => Singleton<NetworkTableController>.instance.UserCharacterBuy("character002", cb)));
 		Assert.Equal(cash, helper.GetGoods().cash);
 		Assert.Equal(characters, Singleton<NetworkTableData>.instance.user_char_list.Count);
 
 		Assert.Equal("RET_OK", Call(cb => Singleton<NetworkTableController>.instance.UserChargeCoin(cb)));
 		Assert.Equal(cash, helper.GetGoods().cash);
 		Assert.Equal(money, helper.GetGoods().money);
+	}
+
+	[Fact]
+	public void TheDaysEventCountIsOfClearedRunsByTheStagesNumberInItsChapter()
+	{
+		PlayerLoop.Reset();
+		Serve();
+		SignUpAndIn(Guid.NewGuid().ToString("N"));
+		NetworkTableController net = Singleton<NetworkTableController>.instance;
+		UnitySingleton<DataManager>.instance.GETGameMode = LANVAREX.GameMode.Guerrilla;
+		foreach (string flag in new[] { "1", "2" })
+		{
+			Assert.Equal("RET_OK", Call(cb => net.EventDungeonStart("21000002", cb)));
+			Assert.Equal("RET_OK", Call(cb => net.EventDungeonEnd(UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonStartStage().index, "0", "0", "0", flag, cb)));
+		}
+		Assert.Equal("RET_OK", Call(cb => net.EventDunGeonClearCount(cb)));
+		NetworkPacketProtocol.CEventDungeonDayStageCount count = Assert.Single(UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonDayCount().day_stage_count);
+		Assert.Equal(new[] { "2", "1" }, new[] { count.stage, count.game_count });
 	}
 
 	[Fact]
