@@ -40,7 +40,9 @@ public class UICreateEquipmentInfoPanel : UIPanelBase
 	/// </summary>
 	bool SetInfo(object[] args)
 	{
-		invenType = (InventoryType)System.Enum.Parse(typeof(InventoryType), (string)args[0]);
+		// As CreateEquipmentItem takes its send key: any type but a weapon is an armour (the tutorial's
+		// copy of an item has lost its private type).
+		invenType = (string)args[0] == UtilManager.EnumToString<InventoryType>(InventoryType.WEAPON) ? InventoryType.WEAPON : InventoryType.ARMOR;
 		itemId = (int)args[1];
 		sendKey = (int)args[2];
 		itemIcon.spriteName = (string)args[3];

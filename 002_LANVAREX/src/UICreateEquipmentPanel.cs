@@ -32,6 +32,9 @@ public class UICreateEquipmentPanel : UIPanelBase
 	{
 		base.Init();
 		Singleton<NetworkTableController>.instance.UserInvenMerging((ret_code, data) => ShowStuff());
+		// As the gacha's opening does, the tutorial moves on to its next step.
+		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
 	}
 
 	bool SetCenterStuff(string invenType, int itemId)
@@ -107,9 +110,14 @@ public class UICreateEquipmentPanel : UIPanelBase
 		equipmentEventPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_EVENT_PANLL, false) as UICreateEquipmentEventPanel;
 		if (equipmentEventPanel)
 			equipmentEventPanel.Play(UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentEquipResult);
-		// The tutorial's next step points at the result's OK.
+		// In the tutorial the made armour joins the tutorial inventory (as the gacha's card does), and
+		// the next step points at the result's OK.
 		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+		{
+			CustomPlayerPrefs.SetBool(TutorialKey.tutorialArmor, true);
+			UnitySingleton<NetworkTableHelper>.instance.SetUserTutorialInvenAdd(UnitySingleton<NetworkTableHelper>.instance.GetCreateEquipmentEquipResult);
 			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
+		}
 	}
 
 	public override void OnDestroy()

@@ -122,6 +122,12 @@ public class UIInventoryEquipInfoPanel : UIPanelBase
 	void LevelUp(bool isAds)
 	{
 		UnitySingleton<UIManager>.instance.HidePanel(UI_PANEL.INVENTORY_POPUP_PANEL);
+		// As the gacha's draw does, the tutorial is hidden until the upgrade panel's close brings it back.
+		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+		{
+			Singleton<LobbyController>.instance.GETTutorialPanel.HidePreEventObject();
+			Singleton<LobbyController>.instance.GETTutorialPanel.gameObject.SetActive(false);
+		}
 		NetworkTableController net = Singleton<NetworkTableController>.instance;
 		InventoryType type = selectItem.GETItemInventoryType;
 		if (!isAds)

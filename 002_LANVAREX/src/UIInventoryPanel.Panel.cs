@@ -54,6 +54,16 @@ public class UIInventoryPanel : UIPanelBase
 	}
 
 	/// <summary>
+	/// As the gacha's opening does, the tutorial moves on to its next step.
+	/// </summary>
+	public override void Init()
+	{
+		base.Init();
+		if (CustomPlayerPrefs.GetIntData(TutorialKey.TutorialAllClear) == 0)
+			Singleton<LobbyController>.instance.GETTutorialPanel.ClickedFingerPoint();
+	}
+
+	/// <summary>
 	/// The bag widened (market_buy_service) or, short of jewels, the offer of the jewel shop as the cash shop makes it.
 	/// </summary>
 	void SlotAddCallBack(string ret_code, string data)
