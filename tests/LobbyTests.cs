@@ -1,6 +1,7 @@
 // Lobby jobs through the start's scene (StartTests' helpers): a new player opens attendance, skill info and quests, draws a
-// card and closes its result, and ends the tutorial from its last saved step; a player brought in by device transfer (the
-// game's own way past the tutorial) buys a character booster.
+// card and closes its result, merges a card and closes the merge screen, and ends the tutorial from its last saved step; a
+// player brought in by device transfer (the game's own way past the tutorial) buys a character booster.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,17 @@ public class LobbyTests
 		Tap(button);
 		for (int i = 0; i < 3000 && Object.FindObjectOfType<T>() == null; i++) Frames(1);
 		return Object.FindObjectOfType<T>();
+	}
+
+	// A new player in the lobby, past the tutorial. The first goods refresh past the tutorial signs in again for the day's
+	// quests; its attendance panel shows it done.
+	static void NewPlayerPastTheTutorial()
+	{
+		NewPlayer();
+		Lobby();
+		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
+		Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
+		for (int i = 0; i < 3000 && Object.FindObjectOfType<UIAttendancePanel>() == null; i++) Frames(1);
 	}
 
 	[Fact]
@@ -141,12 +153,7 @@ public class LobbyTests
 	{
 		InOwnDataFolder(() =>
 		{
-			NewPlayer();
-			Lobby();
-			UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
-			// The first goods refresh past the tutorial signs in again for the day's quests; its attendance panel shows it done.
-			Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
-			for (int i = 0; i < 3000 && Object.FindObjectOfType<UIAttendancePanel>() == null; i++) Frames(1);
+			NewPlayerPastTheTutorial();
 			UIInventoryPanel inventory = Panel<UIInventoryPanel>("inventoryButton");
 			UICamera.Tap(inventory.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).First(s => s.GETItemInventoryType == LANVAREX.InventoryType.WEAPON).gameObject);
 			NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
@@ -166,6 +173,36 @@ public class LobbyTests
 				Assert.Equal(after, level());
 			}
 			Assert.Contains(refusal().ExplanationLabel.text, new[] { "#15000053", "#13000102", "#13000013" });
+		});
+	}
+
+	[Fact]
+	public void ALevelThreeCardMergesWithACardOfItsStarAndTheMergeScreenCloses()
+	{
+		InOwnDataFolder(() =>
+		{
+			NewPlayerPastTheTutorial();
+			// A level-3 card, a second card of its star and the merge's material (Table_CardUpgrade; the gold is the start's).
+			Dictionary<string, string> card = ScreensTests.ServerGives(12, "6000001", 1)[0];
+			card["level"] = "3";
+			string src = card["inven_idx"];
+			ScreensTests.ServerGives(12, "6000003", 1);
+			ScreensTests.ServerGives(13, "7300001", 1);
+			UIInventoryPanel inventory = Panel<UIInventoryPanel>("inventoryButton");
+			InventoryItem[] slots = inventory.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).ToArray();
+			foreach (GameObject go in new[] { slots.Single(s => s.GETItemIndex.ToString() == src).gameObject, inventory.equipInfoPanel.cardUpgradeButton.gameObject,
+				slots.Last(s => s.GETItemInventoryType == LANVAREX.InventoryType.CARD).gameObject })
+			{
+				UICamera.Tap(go);
+				Frames(1);
+			}
+			UICamera.Tap(inventory.cardUpgradePanel.cardUpgradeButton.gameObject);
+			// The cards meet on the path, the white screen and the result card show; the background then closes it.
+			Tap("UICardUpgradePanel/BlurTexture");
+			for (int i = 0; i < 3000 && Object.FindObjectOfType<UICardUpgradePanel>() != null; i++) Frames(1);
+			Assert.Null(Object.FindObjectOfType<UICardUpgradePanel>());
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal("6000002", UnitySingleton<NetworkTableHelper>.instance.GetInventoryItem(src).item_id);
 		});
 	}
 

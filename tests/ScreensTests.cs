@@ -1,6 +1,7 @@
 // Tests of the lobby screens written from their callers: the inventory, its equip info panel, the smithy.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -54,14 +55,14 @@ public class ScreensTests
 		}
 	}
 
-	// Gives the signed-in player's record in the game-server stand-in an item, as the server's own rewards do.
-	static void ServerGives(long invenType, string id, long amount)
+	// Gives the signed-in player's record in the game-server stand-in an item, as the server's own rewards do; answers its rows.
+	internal static List<Dictionary<string, string>> ServerGives(long invenType, string id, long amount)
 	{
 		Type handlers = typeof(GameServer.Server).Assembly.GetType("GameServer.Handlers");
 		string idx = CustomPlayerPrefs.GetStringData(NetworkDataKey.user_idx);
 		object user = ((IEnumerable)handlers.GetField("users", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Cast<object>()
 			.Single(u => (string)u.GetType().GetField("idx").GetValue(u) == idx);
-		handlers.GetMethod("Give", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { user, invenType, id, amount });
+		return (List<Dictionary<string, string>>)handlers.GetMethod("Give", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { user, invenType, id, amount });
 	}
 
 	[Fact]

@@ -177,18 +177,18 @@ namespace UnityEngine
                         l.Add(Activator.CreateInstance(mt.GetGenericArguments()[0], handler, right.Substring(dot + 1)));
                         value = l;
                     }
-                    else if (index >= 0 && target != null)
+                    else if (index >= 0 && (target != null || mt.IsGenericType && VectorType(mt.GetGenericArguments()[0]) || mt.IsArray && VectorType(mt.GetElementType())))
                     {
                         Type et = mt.IsArray ? mt.GetElementType() : mt.GetGenericArguments()[0];
                         System.Collections.IList old = (System.Collections.IList)(f != null ? f.GetValue(c) : p.GetValue(c));
                         System.Collections.IList l = mt.IsArray ? Array.CreateInstance(et, Math.Max(index + 1, old == null ? 0 : old.Count)) : old ?? (System.Collections.IList)Activator.CreateInstance(mt);
                         for (int i = 0; mt.IsArray && old != null && i < old.Count; i++) l[i] = old[i];
-                        while (l.Count <= index) l.Add(null);
-                        l[index] = ObjectFor(target, et);
+                        while (l.Count <= index) l.Add(et.IsValueType ? Activator.CreateInstance(et) : null);
+                        l[index] = target != null ? ObjectFor(target, et) : VectorValue(right, et);
                         value = l;
                     }
                     else if (target != null) value = ObjectFor(target, mt);
-                    else value = mt.IsEnum ? Enum.Parse(mt, right) : mt == typeof(Vector2) || mt == typeof(Vector3) ? VectorValue(right, mt)
+                    else value = mt.IsEnum ? Enum.Parse(mt, right) : VectorType(mt) ? VectorValue(right, mt)
                         : Convert.ChangeType(right, mt, System.Globalization.CultureInfo.InvariantCulture);
                     if (f != null) f.SetValue(c, value); else p.SetValue(c, value);
                     return;
@@ -196,7 +196,9 @@ namespace UnityEngine
             Debug.LogError("Prefab " + file + ": bad reference " + left + " = " + right);
         }
 
-        // "x, y" or "x, y, z" (a collider's size, an offset).
+        static bool VectorType(Type t) { return t == typeof(Vector2) || t == typeof(Vector3); }
+
+        // "x, y" or "x, y, z" (a collider's size, an offset, a path's node "nodes[i]").
         static object VectorValue(string text, Type t)
         {
             float[] v = Array.ConvertAll(text.Trim('(', ')').Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
