@@ -1,8 +1,8 @@
 // Lobby jobs through the start's scene (StartTests' helpers): a new player opens attendance, skill info and quests, draws a
-// card and closes its result, levels up until refused, and ends the tutorial from its last saved step; a player brought in
-// by device transfer (the game's own way past the tutorial) buys a character booster; a player back after the tutorial (its
-// save point set) has a day of daily quests and the monthly-pass offer, takes mails, buys a hero and pets, and makes, gifts
-// and deletes a friend.
+// card and closes its result, levels up until refused, merges a card and closes the merge screen, and ends the tutorial
+// from its last saved step; a player brought in by device transfer (the game's own way past the tutorial) buys a character
+// booster; a player back after the tutorial (its save point set) has a day of daily quests and the monthly-pass offer, takes
+// mails, buys a hero and pets, and makes, gifts and deletes a friend.
 using System.Collections;
 using System.Linq;
 using System.Reflection;
@@ -294,12 +294,7 @@ public class LobbyTests
 	{
 		InOwnDataFolder(() =>
 		{
-			NewPlayer();
-			Lobby();
-			UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
-			// The first goods refresh past the tutorial signs in again for the day's quests; its attendance panel shows it done.
-			Singleton<CommandManager>.instance.Excute(UIGoodsPanel.goodsPanelFlush);
-			for (int i = 0; i < 3000 && Object.FindObjectOfType<UIAttendancePanel>() == null; i++) Frames(1);
+			PastTheTutorial();
 			UIInventoryPanel inventory = Panel<UIInventoryPanel>("inventoryButton");
 			UICamera.Tap(inventory.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).First(s => s.GETItemInventoryType == LANVAREX.InventoryType.WEAPON).gameObject);
 			NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
@@ -319,6 +314,34 @@ public class LobbyTests
 				Assert.Equal(after, level());
 			}
 			Assert.Contains(refusal().ExplanationLabel.text, new[] { "#15000053", "#13000102", "#13000013" });
+		});
+	}
+
+	[Fact]
+	public void ALevelThreeCardMergesWithACardOfItsStarAndTheMergeScreenCloses()
+	{
+		InOwnDataFolder(() =>
+		{
+			PastTheTutorial();
+			// The starting record's level-3 card, a second card of its star, the material (Table_CardUpgrade) and the gold.
+			UIInventoryPanel inventory = Panel<UIInventoryPanel>("inventoryButton");
+			InventoryItem[] slots = inventory.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).ToArray();
+			InventoryItem src = slots.Single(s => s.GETItemInventoryType == LANVAREX.InventoryType.CARD && s.GETItemLevelNumber == 3);
+			foreach (GameObject go in new[] { src.gameObject, inventory.equipInfoPanel.cardUpgradeButton.gameObject, slots.Single(s => s.GETItemId == 6000003).gameObject })
+			{
+				UICamera.Tap(go);
+				Frames(1);
+			}
+			UICamera.Tap(inventory.cardUpgradePanel.cardUpgradeButton.gameObject);
+			// The cards meet on the path, the white screen and the result card show; the background then closes it.
+			Tap("UICardUpgradePanel/BlurTexture");
+			for (int i = 0; i < 3000 && Object.FindObjectOfType<UICardUpgradePanel>() != null; i++) Frames(1);
+			Assert.Null(Object.FindObjectOfType<UICardUpgradePanel>());
+			Assert.Equal(1f, Time.timeScale);
+			NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
+			Assert.Equal("6000002:1", helper.GetInventoryItem(src.GETItemIndex.ToString()).item_id + ":" + helper.GetInventoryItem(src.GETItemIndex.ToString()).level);
+			Assert.Equal("9", Singleton<NetworkTableData>.instance.user_inven_list.Single(i => i.item_id == "7300001").amount);
+			Assert.Equal("9000", helper.GetGoods().money);
 		});
 	}
 
