@@ -7,6 +7,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -136,8 +137,21 @@ public static class Scene
     static GameObject Active(string name)
     {
         GameObject found = name != null ? GameObject.Find(name) : null;
+        int hash = name != null ? name.LastIndexOf('#') : -1, n;
+        GameObject root = GameObject.Find("UIRoot");
+        // "NAME#N": the N-th active object of that name or path under the UI root, in the order that screen prints them.
+        if (found == null && hash > 0 && int.TryParse(name.Substring(hash + 1), out n) && root != null)
+            found = root.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+                .Where(g => g.activeInHierarchy && Ends(g.transform, name.Substring(0, hash).Split('/'))).ElementAtOrDefault(n - 1);
         if (found == null) Console.WriteLine("no active object " + name);
         return found;
+    }
+
+    static bool Ends(Transform t, string[] parts)
+    {
+        for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+            if (t == null || t.name != parts[i]) return false;
+        return true;
     }
 
     /// <summary>The active objects under the UI root, with their labels' text, sprites' names and sliders' values; then what OnGUI drew.</summary>

@@ -342,6 +342,8 @@ public class LobbyTests
 			Assert.Equal("6000002:1", helper.GetInventoryItem(src.GETItemIndex.ToString()).item_id + ":" + helper.GetInventoryItem(src.GETItemIndex.ToString()).level);
 			Assert.Equal("9", Singleton<NetworkTableData>.instance.user_inven_list.Single(i => i.item_id == "7300001").amount);
 			Assert.Equal("9000", helper.GetGoods().money);
+			// The inventory's slots follow: the merged card shows, the spent one is gone.
+			Assert.Equal(new[] { 6000001, 6000002 }, inventory.inventoryAllItemList.Select(t => t.GetComponent<InventoryItem>()).Where(x => x.GETItemInventoryType == LANVAREX.InventoryType.CARD).Select(x => x.GETItemId).OrderBy(x => x));
 		});
 	}
 

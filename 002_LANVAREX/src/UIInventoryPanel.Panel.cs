@@ -82,24 +82,40 @@ public class UIInventoryPanel : UIPanelBase
 	}
 
 	/// <summary>
-	/// Each opening rebuilds the slots from the inventory cache and shows the character info.
+	/// Each opening brings the slots in line with the inventory cache and shows the character info.
 	/// </summary>
 	void OnEnable()
 	{
-		foreach (Transform slot in inventoryAllItemList)
+		FlushSlots();
+		SortSlots(sortState);
+		OpenCharacterPanel();
+	}
+
+	/// <summary>
+	/// Each item of the inventory cache shows in its slot (a new item gets one); a slot whose item
+	/// is gone is removed.
+	/// </summary>
+	void FlushSlots()
+	{
+		List<CUserInvenList> items = UnitySingleton<NetworkTableHelper>.instance.GetInventoryItems();
+		foreach (Transform slot in inventoryAllItemList.ToArray())
 		{
+			if (items.Exists(i => i.inven_idx == slot.GetComponent<InventoryItem>().GETItemIndex.ToString()))
+				continue;
+			inventoryAllItemList.Remove(slot);
 			slot.gameObject.SetActive(false);
 			Destroy(slot.gameObject);
 		}
-		inventoryAllItemList.Clear();
-		foreach (CUserInvenList info in UnitySingleton<NetworkTableHelper>.instance.GetInventoryItems())
+		foreach (CUserInvenList info in items)
 		{
-			GameObject go = UnitySingleton<ResourceManager>.instance.LoadPrefap(slotPath, inventorySlotTable.gameObject);
-			SetSlot(go.GetComponent<InventoryItem>(), info);
-			inventoryAllItemList.Add(go.transform);
+			InventoryItem slot = GetInventoryPanelItem(info.inven_idx);
+			if (slot == null)
+			{
+				slot = UnitySingleton<ResourceManager>.instance.LoadPrefap(slotPath, inventorySlotTable.gameObject).GetComponent<InventoryItem>();
+				inventoryAllItemList.Add(slot.transform);
+			}
+			SetSlot(slot, info);
 		}
-		SortSlots(sortState);
-		OpenCharacterPanel();
 	}
 
 	void SetSlot(InventoryItem slot, CUserInvenList info)
@@ -202,11 +218,12 @@ public class UIInventoryPanel : UIPanelBase
 		return order != 0 ? order : x.GETItemIndex.CompareTo(y.GETItemIndex);
 	}
 
-	public void ExternalInventoryAllSort() { SortSlots(InventoryType.ALL); }
-	public void ExternalInventoryWeaponSort() { SortSlots(InventoryType.WEAPON); }
-	public void ExternalInventoryArmorSort() { SortSlots(InventoryType.ARMOR); }
-	public void ExternalInventoryCardSort() { SortSlots(InventoryType.CARD); }
-	public void ExternalInventoryStuffSort() { SortSlots(InventoryType.STUFF); }
+	// inventorySortFlush: the slots follow the inventory cache (a merge, a level up), then the category's sort.
+	public void ExternalInventoryAllSort() { FlushSlots(); SortSlots(InventoryType.ALL); }
+	public void ExternalInventoryWeaponSort() { FlushSlots(); SortSlots(InventoryType.WEAPON); }
+	public void ExternalInventoryArmorSort() { FlushSlots(); SortSlots(InventoryType.ARMOR); }
+	public void ExternalInventoryCardSort() { FlushSlots(); SortSlots(InventoryType.CARD); }
+	public void ExternalInventoryStuffSort() { FlushSlots(); SortSlots(InventoryType.STUFF); }
 
 	public void OpenCharacterPanel()
 	{
