@@ -4,10 +4,13 @@ using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// Base of the stage bosses. The boss walks in to gameStartPosInMainGame, waits for the boss
-/// appear panel and the "BossGameStart" message, then runs its pattern table: each pattern ends
-/// with SetRevertStartPos, whose return to the start x runs the next pattern. Subclasses fill the
-/// hooks (the Custom*, Dash*, sound and super-attack members).
+/// Base of the stage bosses. The boss walks in to gameStartPosInMainGame; its entrance panel, then
+/// the stage's opening dialog, then its HP bar on the game panel, whose filling sends
+/// "BossGameStart". Then it runs its pattern table: each pattern ends with SetRevertStartPos, whose
+/// return to the start x runs the next pattern. The player's weapon hits it; its fall adds its score
+/// and experience to the run and plays the closing dialog (and, after stage 5-10, the ending comic)
+/// before the run ends as a clear. Subclasses fill the hooks (the Custom*, Dash*, sound and
+/// super-attack members).
 /// </summary>
 public class BossBehavior : CharacterBehavior
 {
@@ -22,6 +25,8 @@ public class BossBehavior : CharacterBehavior
 	public float lockOnMoveVelocity = 1f;
 	public float lockOnScaleVelocity = 1f;
 	public float lockOnLiveTime = 1f;
+	/// <summary>How far in front of the boss a summoned monster comes.</summary>
+	public float summonDistance = 2f;
 
 	public int patternCounter = -1;
 	List<int> patternList = new List<int>();
@@ -30,6 +35,8 @@ public class BossBehavior : CharacterBehavior
 
 	bool isGameStart = false;
 	bool isDashAttacking = false;
+	Coroutine revert;
+	NPCStat stat;
 
 	public Transform GetWeapon
 	{
@@ -50,9 +57,14 @@ public class BossBehavior : CharacterBehavior
 		BossAppearanceEvent();
 	}
 
+	/// <summary>
+	/// The stats of the stage's boss: by the chosen stage in the boss dungeon, else by the chapter
+	/// and stage.
+	/// </summary>
 	protected virtual void Initialize()
 	{
-		NPCStat stat = UnitySingleton<DataManager>.instance.GETBossStat();
+		DataManager data = UnitySingleton<DataManager>.instance;
+		stat = data.GETGameMode == GameMode.Boss ? data.GETBossStat(data.GETBossDungeonChapter, data.GETBossDungeonStage) : data.GETBossStat();
 		GETStatInfo.SetStat(stat.health, 0, stat.damage != null && stat.damage.Length > 0 ? stat.damage[0] : 0);
 		patternCounter = -1;
 		isGameStart = false;
@@ -118,7 +130,38 @@ public class BossBehavior : CharacterBehavior
 
 	public void FinalBossPanelEvent()
 	{
-		UIBossAppearPanel.ShowBossAppearPanel(null);
+		UIBossAppearPanel.ShowBossAppearPanel(() => BossDialog(BossDialogPlayingState.Begin, ShowBossBar));
+	}
+
+	/// <summary>
+	/// The stage's dialog (UIBossDialogPanel) for the given moment; when it ends (at once when the
+	/// stage has no lines for it) the panel closes and done runs.
+	/// </summary>
+	void BossDialog(BossDialogPlayingState state, System.Action done)
+	{
+		UIBossDialogPanel dialog = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.BOSSDIALOG_PANEL, false) as UIBossDialogPanel;
+		if (dialog == null)
+		{
+			done();
+			return;
+		}
+		dialog.StartDialog(state, () =>
+		{
+			UnitySingleton<UIManager>.instance.HidePanel(UI_PANEL.BOSSDIALOG_PANEL);
+			done();
+		});
+	}
+
+	/// <summary>
+	/// The game panel's boss HP bar: it fills up, then starts the fight.
+	/// </summary>
+	void ShowBossBar()
+	{
+		UIMainGamePanel panel = UnitySingleton<InGamePlayManager>.instance.GETMainGamePanel;
+		if (panel != null)
+		{
+			panel.bossHpBar.SetActive(true);
+		}
 	}
 
 	public void BossPanelEventComplete()
@@ -159,8 +202,11 @@ public class BossBehavior : CharacterBehavior
 	/// </summary>
 	public void SetRevertStartPos(float delay, float speed, bool isNextPattern)
 	{
-		StopCoroutine("RevertStartPos");
-		StartCoroutine(RevertStartPos(delay, speed, isNextPattern));
+		if (revert != null)
+		{
+			StopCoroutine(revert);
+		}
+		revert = StartCoroutine(RevertStartPos(delay, speed, isNextPattern));
 	}
 
 	IEnumerator RevertStartPos(float delay, float speed, bool isNextPattern)
@@ -188,6 +234,23 @@ public class BossBehavior : CharacterBehavior
 		{
 			AutoStateMachine();
 		}
+	}
+
+	/// <summary>
+	/// Started by name by a pattern: the summon clip, then one monster named SUMMON comes in front of
+	/// the boss, and the boss goes back to its place for the next pattern.
+	/// </summary>
+	IEnumerator PlaySummonNPC()
+	{
+		yield return null;
+		Action(CharacterAction.ACTION_BOSS_SUMMON, SummonComplete);
+	}
+
+	void SummonComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
+	{
+		MonsterMananger monsters = UnitySingleton<MonsterMananger>.instance;
+		monsters.ActiveObject(monsters.GetBreaksObject(SUMMON), new Vector3(transform.position.x - summonDistance, 0f, 0f));
+		SetRevertStartPos(dashAttackRevertDelay, dashAttackRevertSpeed, true);
 	}
 	#endregion
 
@@ -276,6 +339,11 @@ public class BossBehavior : CharacterBehavior
 	#endregion
 
 	#region Damage
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		PlayerWeaponHit(other);
+	}
+
 	public override void TakeDamaged(int damage)
 	{
 		if (isDashAttacking && CounterAttackSuccess())
@@ -321,7 +389,29 @@ public class BossBehavior : CharacterBehavior
 		StopAllCoroutines();
 		isDashAttacking = false;
 		Action(CharacterAction.ACTION_BOSS_DIE);
-		UnitySingleton<InGamePlayManager>.instance.GameEnd(true);
+		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+		manager.Score = stat.score;
+		manager.GETKillExp += stat.exp;
+		BossDialog(BossDialogPlayingState.End, BossClear);
+	}
+
+	/// <summary>
+	/// The run ends as a clear; after stage 5-10 its ending comic plays first.
+	/// </summary>
+	void BossClear()
+	{
+		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
+		DataManager data = UnitySingleton<DataManager>.instance;
+		if (data.GETGameMode == GameMode.Normal && data.Chapter == 5 && data.Stage == 10)
+		{
+			UIGameEnding0510Panel ending = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.GAME_ENDING_0510_PANEL, false) as UIGameEnding0510Panel;
+			if (ending != null)
+			{
+				ending.StartEnding(() => manager.GameEnd(true));
+				return;
+			}
+		}
+		manager.GameEnd(true);
 	}
 	#endregion
 }

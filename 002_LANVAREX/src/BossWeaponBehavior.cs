@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The weapon (a child) of a boss. Reaching the player hurts the player by the boss's attack,
-/// unless the player is in a super attack.
+/// unless the player is in a super attack; SuccessTriggerCollision is what a boss adds to the hit.
 /// </summary>
 public class BossWeaponBehavior : MonoBehaviour
 {
@@ -11,17 +11,17 @@ public class BossWeaponBehavior : MonoBehaviour
 		PCBehavior player = UnitySingleton<InGamePlayManager>.instance.GetPlayer;
 		if (player != null && !player.DieConfirm())
 		{
+			if (SuperAttackShadowConfirm())
+			{
+				BossBehavior boss = GetComponentInParent<BossBehavior>();
+				UtilManager.CallFunctionFromTarget(player.gameObject, "TakeDamaged", boss != null ? boss.GETStatInfo.GetAttack : 0);
+			}
 			SuccessTriggerCollision();
 		}
 	}
 
 	protected virtual void SuccessTriggerCollision()
 	{
-		if (SuperAttackShadowConfirm())
-		{
-			BossBehavior boss = GetComponentInParent<BossBehavior>();
-			UtilManager.CallFunctionFromTarget(UnitySingleton<InGamePlayManager>.instance.GetPlayer.gameObject, "TakeDamaged", boss != null ? boss.GETStatInfo.GetAttack : 0);
-		}
 	}
 
 	/// <summary>

@@ -87,6 +87,21 @@ public class CharacterBehavior : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A trigger contact of a monster or a boss: the player's weapon (a "Weapon" collider on the
+	/// weapon layer) hits for the player's attack.
+	/// </summary>
+	protected void PlayerWeaponHit(Collider2D other)
+	{
+		PCBehavior player = UnitySingleton<InGamePlayManager>.instance.GetPlayer;
+		if (player == null || DieConfirm() || !other.gameObject.name.Contains("Weapon") || other.gameObject.layer != LayerNumber.PCWeapoLayer)
+		{
+			return;
+		}
+		UnitySingleton<AudioManager>.instance.PlaySound(player.weapon.HitSound[MathHelper.GetProbability(0, 2)]);
+		TakeDamaged(player.GETAttackDamage);
+	}
+
+	/// <summary>
 	/// Hit by a pet or an effect (sent by name).
 	/// </summary>
 	public virtual void EffectAttackDamaged(int damage)

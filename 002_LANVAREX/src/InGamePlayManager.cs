@@ -26,6 +26,8 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 	}
 
 	public float resultDelay = 2f;
+	/// <summary>How long the warning shows before a boss stage's boss comes.</summary>
+	public float bossWarningTime = 3f;
 
 	PCBehavior player;
 	CharacterStatInfo playerInfo;
@@ -36,7 +38,7 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 	int money;
 	bool isGameEnd = false;
 	bool allGameStateRun;
-	bool isPetOut;
+	bool isRunStarted;
 
 	public PCBehavior GetPlayer
 	{
@@ -124,7 +126,24 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		}
 	}
 
-	public StageInfo GETCurrentStageInfo { get { return UnitySingleton<DataManager>.instance.CurrentStageInfo().GetValueOrDefault(); } }
+	/// <summary>
+	/// The stage played: the event dungeon's chosen stage in its modes, none in the infinity mode,
+	/// else the current chapter and stage.
+	/// </summary>
+	public StageInfo GETCurrentStageInfo
+	{
+		get
+		{
+			DataManager data = UnitySingleton<DataManager>.instance;
+			switch (data.GETGameMode)
+			{
+				case GameMode.Guerrilla: return data.GetStageInfo(data.GETGuerillaDungeonChapter, data.GETGuerillaDungeonStage).GetValueOrDefault();
+				case GameMode.Boss: return data.GetStageInfo(data.GETBossDungeonChapter, data.GETBossDungeonStage).GetValueOrDefault();
+				case GameMode.Infinity: return new StageInfo();
+				default: return data.CurrentStageInfo().GetValueOrDefault();
+			}
+		}
+	}
 
 	/// <summary>
 	/// A tutorial run: a chapter 0 stage played while the tutorial is not all cleared (it shows the tutorial
@@ -143,7 +162,8 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 	public GameResult GETGameResult { get; set; }
 
 	/// <summary>
-	/// True while the run goes on. Its first start (the map name's end) brings out the used pet.
+	/// True while the run goes on. Its first start (the map name's end) brings out the used pet and,
+	/// on a boss stage, the warning and then the stage's boss.
 	/// </summary>
 	public bool GETAllGameStateRun
 	{
@@ -151,10 +171,14 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		set
 		{
 			allGameStateRun = value;
-			if (value && !isPetOut)
+			if (value && !isRunStarted)
 			{
-				isPetOut = true;
+				isRunStarted = true;
 				StartCoroutine(PetOut());
+				if (GETCurrentStageInfo.MapType == StageSelectType.BOSS_MAP)
+				{
+					UIWarningPanel.ShowWarningPanel(bossWarningTime, BossOut);
+				}
 			}
 		}
 	}
@@ -228,6 +252,19 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		}
 	}
 
+	/// <summary>
+	/// The stage's boss (TK2DResourcesPath.CharacterBOSSPath + the stage's Boss) comes in.
+	/// </summary>
+	void BossOut()
+	{
+		string bossName = GETCurrentStageInfo.boss;
+		GameObject prefab = Resources.Load(TK2DResourcesPath.CharacterBOSSPath + bossName) as GameObject;
+		if (prefab != null)
+		{
+			(Instantiate(prefab) as GameObject).name = bossName;
+		}
+	}
+
 	#region Run end
 	/// <summary>
 	/// Ends the run once: a clear is a Victory (Tutorial in the tutorial), a death a Fail; an
@@ -276,7 +313,7 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		{
 			Destroy(GETPet);
 		}
-		if (bossBehavior != null)
+		if (GETBossBehavior != null)
 		{
 			Destroy(bossBehavior.gameObject);
 		}
@@ -295,7 +332,7 @@ public class InGamePlayManager : UnitySingleton<InGamePlayManager>
 		bossBehavior = null;
 		mainGamePanel = null;
 		isGameEnd = false;
-		isPetOut = false;
+		isRunStarted = false;
 		thumBoosterList.Clear();
 		GETThumBoosterHorseEvent = false;
 		GETThumBoosterAttackX2 = false;

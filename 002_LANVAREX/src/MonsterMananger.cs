@@ -3,10 +3,10 @@ using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// Pool of the stage's monsters. In a normal stage the layout Stage{chapter}_{stage}_Monster
-/// places them: one monster at each child's position, named after the child (up to a space, so
-/// "Rusher (2)" is a Rusher). Monsters in play are children of the NPC group, which moves with the
-/// stage's flow.
+/// Pool of the stage's monsters, from the mode's folder. A normal or guerrilla stage's Monster
+/// layout (ResourcesLoad.StageLayout) places them: one monster at each child's position, named
+/// after the child (up to a space, so "Rusher (2)" is a Rusher). An infinity run's waves come by WaveOut, a boss's summons by name. Monsters in play
+/// are children of the NPC group, which moves with the stage's flow.
 /// </summary>
 public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 {
@@ -21,7 +21,19 @@ public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 		base.BeginReset();
 		StartPosX = 20;
 		defaultPoolCount = 5;
-		CreatePool(TK2DResourcesPath.CharacterNpcForStagesPath, -1);
+		DataManager dataManager = UnitySingleton<DataManager>.instance;
+		switch (dataManager.GETGameMode)
+		{
+			case GameMode.Guerrilla:
+				CreatePool(TK2DResourcesPath.GuerrillaCharacterNpcForStagesPath, -1);
+				break;
+			case GameMode.Boss:
+				CreatePool(TK2DResourcesPath.BossCharacterNpcForStagesPath, -1);
+				break;
+			default:
+				CreatePool(TK2DResourcesPath.CharacterNpcForStagesPath, -1);
+				break;
+		}
 
 		GameObject group = Singleton<Groups>.instance.GETNPCGroup;
 		if (group.GetComponent<FlowScroll>() == null)
@@ -29,12 +41,7 @@ public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 			group.AddComponent<FlowScroll>();
 		}
 
-		DataManager dataManager = UnitySingleton<DataManager>.instance;
-		if (dataManager.GETGameMode != GameMode.Normal)
-		{
-			return;
-		}
-		GameObject layout = Resources.Load(string.Format("{0}Stage{1}_{2}_Monster", TK2DResourcesPath.MonstersInfoForStagesPath, dataManager.Chapter, dataManager.Stage)) as GameObject;
+		GameObject layout = ResourcesLoad.StageLayout(TK2DResourcesPath.MonstersInfoForStagesPath, "Monster");
 		if (layout != null)
 		{
 			GetCreatePosition(layout.transform);
@@ -51,6 +58,19 @@ public class MonsterMananger : ObjectPoolBase<MonsterMananger>
 		if (item != null)
 		{
 			item.transform.parent = Singleton<Groups>.instance.GETNPCGroup.transform;
+		}
+	}
+
+	/// <summary>
+	/// An infinity wave: one monster of each prefab path (under Character/NPC/), spacing units apart
+	/// from startX on the ground.
+	/// </summary>
+	public void WaveOut(List<string> prefabPaths, float startX, float spacing)
+	{
+		for (int i = 0; i < prefabPaths.Count; i++)
+		{
+			CreatePool(TK2DResourcesPath.CharacterNPCPath + prefabPaths[i], 0);
+			ActiveObject(GetBreaksObject(System.IO.Path.GetFileName(prefabPaths[i])), new Vector3(startX + spacing * i, 0f, 0f));
 		}
 	}
 

@@ -2,11 +2,13 @@ using UnityEngine;
 using LANVAREX;
 
 /// <summary>
-/// A monster of the stage, with its stats from the stage's NPC table by its name. It comes with the
-/// flow (its group moves); once it reaches strikeRange in front of the player it holds there and
-/// strikes every strikeDelay seconds with its first damage. The player's weapon hits it. On death it
-/// adds its score and experience to the run, counts toward the rush count (twice with the rush
-/// booster), drops its gold and silver coins, and goes back to its pool a second later.
+/// A monster of the stage, with its stats by its name from the mode's NPC table (the stage's, the
+/// event dungeon's chosen stage, or the infinity wave's). It comes with the flow (its group moves);
+/// once it reaches strikeRange in front of the player it holds there and strikes every strikeDelay
+/// seconds with its first damage. The player's weapon hits it. On death it adds its score and
+/// experience to the run, counts toward the rush count (twice with the rush booster), drops its
+/// gold and silver coins, and goes back to its pool a second later; in an infinity run it also
+/// gives its time.
 /// </summary>
 public class NPCBehavior : CharacterBehavior
 {
@@ -20,7 +22,22 @@ public class NPCBehavior : CharacterBehavior
 
 	void OnEnable()
 	{
-		stat = UnitySingleton<DataManager>.instance.GETNPCForStage(name);
+		DataManager data = UnitySingleton<DataManager>.instance;
+		switch (data.GETGameMode)
+		{
+			case GameMode.Guerrilla:
+				stat = data.GETNPCForStage(name, data.GETGuerillaDungeonChapter, data.GETGuerillaDungeonStage);
+				break;
+			case GameMode.Boss:
+				stat = data.GETNPCForStage(name, data.GETBossDungeonChapter, data.GETBossDungeonStage);
+				break;
+			case GameMode.Infinity:
+				stat = data.GetInfinityNPCStat(UnitySingleton<InfinityManager>.instance.GETTableWave, name).GetValueOrDefault();
+				break;
+			default:
+				stat = data.GETNPCForStage(name);
+				break;
+		}
 		GETStatInfo.SetStat(stat.health, 0, stat.damage != null ? stat.damage[0] : 0);
 		nextStrikeTime = 0f;
 		Action(CharacterAction.ACTION_RUN);
@@ -47,18 +64,9 @@ public class NPCBehavior : CharacterBehavior
 		}
 	}
 
-	/// <summary>
-	/// The player's weapon (a "Weapon" collider on the weapon layer) hits for the player's attack.
-	/// </summary>
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		PCBehavior player = UnitySingleton<InGamePlayManager>.instance.GetPlayer;
-		if (player == null || DieConfirm() || !other.gameObject.name.Contains("Weapon") || other.gameObject.layer != LayerNumber.PCWeapoLayer)
-		{
-			return;
-		}
-		UnitySingleton<AudioManager>.instance.PlaySound(player.weapon.HitSound[MathHelper.GetProbability(0, 2)]);
-		TakeDamaged(player.GETAttackDamage);
+		PlayerWeaponHit(other);
 	}
 
 	protected override void DieEventStart()
@@ -68,6 +76,10 @@ public class NPCBehavior : CharacterBehavior
 		manager.RushCount += 1 + manager.GETThumBoosterRushCountX2;
 		manager.Score = stat.score;
 		manager.GETKillExp += stat.exp;
+		if (UnitySingleton<DataManager>.instance.GETGameMode == GameMode.Infinity)
+		{
+			UnitySingleton<InfinityManager>.instance.Kill(stat.time);
+		}
 
 		NPCItemController items = GetComponent<NPCItemController>();
 		if (items != null)

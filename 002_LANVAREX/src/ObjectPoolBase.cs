@@ -41,8 +41,8 @@ public class ObjectPoolBase<T> : UnitySingleton<T> where T : ObjectPoolBase<T>
     }
 
     /// <summary>
-    /// Loads every prefab in the Resources folder path and makes count copies of each (a negative
-    /// count means defaultPoolCount).
+    /// Loads every prefab in the Resources folder path (or the prefab at path) and makes count copies
+    /// of each (a negative count means defaultPoolCount).
     /// </summary>
     protected void CreatePool(string path, int count)
     {

@@ -7,6 +7,8 @@ using LANVAREX;
 /// of BoosterItems named after their ThumBoosterType), the X mark, the global quest's progress, the
 /// run's score and gold, and the HP and SP bars (their StateBarControllers). A tap on the touch area
 /// is the player's normal attack; the super attack button and the skill buttons (Skill_N) attack too.
+/// An infinity run shows its time left (infinityTimer's InfinityTimeText); a boss's HP bar shows when
+/// its fight comes.
 /// </summary>
 public class UIMainGamePanel : UIPanelBase
 {
@@ -18,6 +20,9 @@ public class UIMainGamePanel : UIPanelBase
 	public UISkillAttackButton[] skillButtons;
 	public UILabel scoreLabel;
 	public UILabel moneyLabel;
+	public GameObject bossHpBar;
+	public InfinityDisplayDamaged infinityTimer;
+	public UILabel infinityTimeText;
 
 	Transform boosterItemRoot { get { return transform.Find("BoosterItems"); } }
 
@@ -60,6 +65,12 @@ public class UIMainGamePanel : UIPanelBase
 		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
 		scoreLabel.text = manager.GetScore().ToString();
 		moneyLabel.text = manager.GetMoney().ToString();
+		bool isInfinity = UnitySingleton<DataManager>.instance.GETGameMode == GameMode.Infinity;
+		infinityTimer.gameObject.SetActive(isInfinity);
+		if (isInfinity)
+		{
+			infinityTimeText.text = Math.Ceiling(UnitySingleton<InfinityManager>.instance.GETRemainTime).ToString();
+		}
 	}
 
 	public void BoosterItemDeActive(string itemName)

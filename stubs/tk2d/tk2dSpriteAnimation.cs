@@ -59,8 +59,9 @@ public class tk2dSpriteAnimationClip
 public class tk2dSpriteAnimation : MonoBehaviour
 {
     public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
-    // A placeholder's trigger frames, as its prefab writes them: "clip:frame:eventInfo" entries separated by ';'. Such a
-    // clip gets frames up to that one, which fires AnimationEventTriggered with its eventInfo when it plays.
+    // A placeholder's trigger frames, as its prefab writes them: "clip:frame:eventInfo" (or "clip:frame:eventInfo:eventInt")
+    // entries separated by ';'. Such a clip gets frames up to that one, which fires AnimationEventTriggered with its
+    // eventInfo (and eventInt) when it plays.
     public string eventFrames = "";
 
     // The clips that the game plays through TK2DHelper, which looks a clip up as "<animator name>_<clip>" in the library's
@@ -92,6 +93,7 @@ public class tk2dSpriteAnimation : MonoBehaviour
             while (frames.Count <= at) { tk2dSpriteAnimationFrame blank = new tk2dSpriteAnimationFrame(); blank.CopyFrom(frames[0]); blank.triggerEvent = false; frames.Add(blank); }
             frames[at].triggerEvent = true;
             frames[at].eventInfo = part.Length > 2 ? part[2] : "";
+            if (part.Length > 3) int.TryParse(part[3], out frames[at].eventInt);
             made.frames = frames.ToArray();
         }
         List<tk2dSpriteAnimationClip> list = new List<tk2dSpriteAnimationClip>(clips ?? new tk2dSpriteAnimationClip[0]);

@@ -1,0 +1,226 @@
+// The other runs played from stage select through the start's scene: an infinity run's waves, its end and its share, a
+// guerrilla run in its hours, a chapter's boss stage, the weekend boss dungeon (started as its event panel starts it),
+// stage 5-10's ending comic and the hero trial.
+using System;
+using LANVAREX;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+	static UIStateManager.UI_STATE State { get { return UnitySingleton<UIStateManager>.instance.GETCurrentState(); } }
+
+	static InGamePlayManager Game { get { return UnitySingleton<InGamePlayManager>.instance; } }
+
+	static void Until(Func<bool> done, int frames = 600)
+	{
+		for (int i = 0; i < frames && !done(); i++) StartTests.Frames(1);
+	}
+
+	static string Text(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		return go != null ? go.GetComponent<UILabel>().text : null;
+	}
+
+	// Taps the touch area (and the super attack) while the run goes on; a boss's dialog is tapped through.
+	static void Fight(bool superAttack, int frames = 1500)
+	{
+		for (int i = 0; i < frames && State == UIStateManager.UI_STATE.STATE_MAINGAME && Game.GETGameResult == GameResult.None; i++)
+		{
+			if (i % 3 == 0) Scene.Command("tap touchArea");
+			if (superAttack && i % 15 == 0) Scene.Command("tap superAttackButton");
+			if (i % 10 == 0 && GameObject.Find("touchBG") != null) Scene.Command("tap touchBG");
+			StartTests.Frames(1);
+		}
+	}
+
+	// A boss stage after stage select: the warning, the boss's entrance, then the fight, in which the boss hurts the player.
+	static void BossFight(bool superAttack)
+	{
+		Until(() => Game.GETAllGameStateRun);
+		Until(() => GameObject.Find("UIWarningPanel") != null);
+		Until(() => GameObject.Find("UIBossAppearPanel") != null);
+		Assert.Equal("MaengHoek", Game.GETBoss.name);
+		Until(() => GameObject.Find("bossHpBar") != null);
+		int health = Game.GetPlayerInfo.GetHealth;
+		Fight(superAttack);
+		Assert.True(Game.GETBossBehavior.DieConfirm());
+		Assert.True(Game.GetPlayerInfo.GetHealth < health);
+		Assert.Equal(GameResult.Victory, Game.GETGameResult);
+		Until(() => GameObject.Find("resultMainMoveButton") != null);
+	}
+
+	// A new player past the tutorial, in the lobby, with the given stage open as the result of the stage before opens it.
+	static void Lobby(int chapter, int stage)
+	{
+		StartTests.NewPlayer();
+		StartTests.Lobby();
+		DataManager data = UnitySingleton<DataManager>.instance;
+		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(TutorialKey.TutorialAllClear, 1);
+		data.StageClearStarAdd(data.GetChangedStageIndex(chapter, stage).ToString(), new[] { true, false, false, false, false });
+		CustomPlayerPrefs.SetIntData(DataKey.FinalClearStage, data.GetChangedStageIndex(chapter, stage));
+		StartTests.Frames(20);
+		StartTests.Tap("gameStartButton");
+		StartTests.Tap("revertButton");
+		StartTests.Lobby();
+		StartTests.Frames(20);
+	}
+
+	static void ToStage(int chapter, int stage)
+	{
+		Lobby(chapter, stage);
+		StartTests.Tap("gameStartButton");
+		StartTests.Frames(20);
+		StartTests.Tap(chapter + " - " + stage);
+		StartTests.Frames(10);
+		StartTests.Tap("gameStartButton");
+	}
+
+	[Fact]
+	public void InfinityRunComesInWavesUntilItsTimeRunsOutThenItsScoreIsRankedAndShared()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			StageTests.ToStageSelect(true);
+			StartTests.Tap("stageSelectInfinityButton");
+			StartTests.Tap("gameStartButton");
+			Until(() => Game.GETAllGameStateRun);
+			Assert.Equal(1, Game.GETCurrentInfinityWaveCount);
+			Assert.Equal(2, UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().Count);
+			for (int i = 0; i < 600 && Game.GETCurrentInfinityWaveCount < 2; i++)
+			{
+				if (i % 3 == 0) Scene.Command("tap touchArea");
+				StartTests.Frames(1);
+			}
+			Assert.Equal(3, UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().Count);
+			Assert.NotNull(GameObject.Find("UIWavePanel"));
+			Until(() => Game.GETGameResult != GameResult.None);
+			Assert.Equal(0f, UnitySingleton<InfinityManager>.instance.GETRemainTime);
+			Assert.False(Game.GetPlayer.DieConfirm());
+			Assert.Equal(GameResult.EventDungeon, Game.GETGameResult);
+			int score = Game.GetScore();
+			StartTests.Tap("resultNextStageButton");
+			StartTests.Tap("snsTwitterButton");
+			Until(() => Text("UIPopUpPanel/ExplanationLabel") != null);
+			Assert.Equal("#13001544", Text("UIPopUpPanel/ExplanationLabel"));
+			Assert.Equal(score, Game.GETInfinityScore);
+			StartTests.Tap("UIPopUpPanel/OKButton");
+			StartTests.Tap("infinityWarSnsPanel/closeButton");
+			StartTests.Tap("resultReplayButton");
+			Until(() => Text("rankPanelGrid/0/waveAndKillCount") == "WAVE : 2\nKILL : 2");
+			Assert.Equal("WAVE : 2\nKILL : 2", Text("rankPanelGrid/0/waveAndKillCount"));
+		});
+	}
+
+	[Fact]
+	public void GuerrillaRunInItsHoursIsPlayedToItsFlagAndEndsWithStageDayEnd()
+	{
+		// A time zone where it is now 12 o'clock, the first of the guerrilla hours.
+		string zone = Environment.GetEnvironmentVariable("TZ");
+		int offset = DungeonOpenCloseTime.guerrillaStartTime_1 - DateTime.UtcNow.Hour;
+		Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+		TimeZoneInfo.ClearCachedData();
+		try
+		{
+			StartTests.InOwnDataFolder(() =>
+			{
+				StageTests.ToStageSelect(true);
+				StartTests.Tap("stageSelectGuerrillaButton");
+				Until(() => GameObject.Find("UIStageSelectEventPanel").GetComponent<UIPanel>().alpha == 1f);
+				StartTests.Tap("selectButtons[1]");
+				StartTests.Tap("gameStartButton");
+				Until(() => Game.GETAllGameStateRun);
+				Assert.Equal(GameMode.Guerrilla, UnitySingleton<DataManager>.instance.GETGameMode);
+				Assert.Equal(3, UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().Count);
+				Fight(false);
+				Assert.Equal(GameResult.Victory, Game.GETGameResult);
+				Until(() => GameObject.Find("resultMainMoveButton") != null);
+				Assert.Equal("1", UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonEndStage().game_count);
+				Assert.Equal("200", Text("starRoots[1]/EventDungeon/eventDungeonRewardAmount"));
+			});
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TZ", zone);
+			TimeZoneInfo.ClearCachedData();
+		}
+	}
+
+	[Fact]
+	public void ChaptersBossStageIsFoughtToTheBossFallAndEndsWithStageEnd()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			ToStage(1, 5);
+			BossFight(false);
+			Assert.Equal(UnitySingleton<DataManager>.instance.GetChangedStageIndex(1, 5).ToString(), UnitySingleton<NetworkTableHelper>.instance.GetStartStage().index.Split('_')[1]);
+			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
+			Assert.Equal("text_victory_en", GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName);
+		});
+	}
+
+	[Fact]
+	public void WeekendBossDungeonStartedAsItsEventPanelStartsItTakesItsBossStatsAndEndsWithStageBossEnd()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			StageTests.ToStageSelect(true);
+			DataManager data = UnitySingleton<DataManager>.instance;
+			// What the event panel sets on a weekend day for its first stage.
+			data.GETGameMode = GameMode.Boss;
+			data.GETBossDungeonChapter = 10000;
+			data.GETBossDungeonStage = 1;
+			data.GETBossDungeonStageIndex = data.GetStageInfo(10000, 1).Value.StageID;
+			GameObject.Find("UIStageSelectPanel").GetComponent<BossDungeon>().GameStart(null);
+			BossFight(true);
+			Assert.Equal(data.GETBossStat(10000, 1).health, Game.GETBossBehavior.GETStatInfo.GetMaxHealth);
+			Assert.Equal("21100001", UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonStartStage().index.Split('_')[1]);
+			Assert.Equal("1", UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonEndStage().game_count);
+		});
+	}
+
+	[Fact]
+	public void ClearingStage5To10ShowsTheEndingComicThenTheResult()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			ToStage(5, 10);
+			Until(() => Game.GETBoss != null);
+			Until(() => GameObject.Find("bossHpBar") != null);
+			Game.GETBossBehavior.TakeDamaged(Game.GETBossBehavior.GETStatInfo.GetHealth);
+			Until(() => GameObject.Find("touchBG") != null);
+			StartTests.Tap("skipButton");
+			Until(() => Text("UIGameEnding0510Panel/textGo") == "#1", 1000);
+			Assert.Equal("#1", Text("UIGameEnding0510Panel/textGo"));
+			Assert.NotNull(GameObject.Find("UIGameEnding0510Panel/Ending_1"));
+			Assert.Equal(GameResult.None, Game.GETGameResult);
+			StartTests.Tap("UIGameEnding0510Panel/skipButton");
+			Until(() => GameObject.Find("resultSpriteName") != null);
+			Assert.Null(GameObject.Find("UIGameEnding0510Panel"));
+			Assert.Equal(GameResult.Victory, Game.GETGameResult);
+			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
+		});
+	}
+
+	[Fact]
+	public void HeroTrialPlaysItsBossStageWithTheChosenHeroToTheResult()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			Lobby(1, 1);
+			StartTests.Tap("characterButton");
+			StartTests.Frames(10);
+			StartTests.Tap("3020001");
+			StartTests.Frames(10);
+			StartTests.Tap("characterExperienceButton");
+			StartTests.Frames(10);
+			StartTests.Tap("UIPopUpPanel/OKButton");
+			Until(() => Game.GETAllGameStateRun);
+			Assert.Equal("kuwan", Game.GetPlayer.name);
+			BossFight(true);
+			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
+			Assert.Equal(GameMode.Experience, UnitySingleton<DataManager>.instance.GETGameMode);
+		});
+	}
+}
