@@ -4,11 +4,11 @@ using LANVAREX;
 /// <summary>
 /// A monster of the stage, with its stats by its name from the mode's NPC table (the stage's, the
 /// event dungeon's chosen stage, or the infinity wave's). It comes with the flow (its group moves);
-/// once it reaches strikeRange in front of the player it holds there and strikes every strikeDelay
-/// seconds with its first damage. The player's weapon hits it. On death it adds its score and
-/// experience to the run, counts toward the rush count (twice with the rush booster), drops its
-/// gold and silver coins, and goes back to its pool a second later; in an infinity run it also
-/// gives its time.
+/// once it reaches strikeRange in front of the player it holds there and, while the run goes on,
+/// strikes every strikeDelay seconds with its first damage. The player's weapon hits it. On death
+/// it adds its score and experience to the run, counts toward the rush count (twice with the rush
+/// booster), drops its gold and silver coins, and goes back to its pool a second later; in an
+/// infinity run it also gives its time.
 /// </summary>
 public class NPCBehavior : CharacterBehavior
 {
@@ -47,7 +47,7 @@ public class NPCBehavior : CharacterBehavior
 	{
 		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
 		PCBehavior player = manager.GetPlayer;
-		if (DieConfirm() || player == null || player.DieConfirm() || manager.GETIsSuperAttackState || manager.GETIsPlayerFlagEvent)
+		if (DieConfirm() || player == null || player.DieConfirm() || !manager.GETAllGameStateRun || manager.GETIsSuperAttackState || manager.GETIsPlayerFlagEvent)
 		{
 			return;
 		}
