@@ -55,12 +55,13 @@ namespace UnityEngine
 
         public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
-        // A folder's assets, or the asset at path when it names a file.
+        // A folder's assets, or the asset at path when it names a prefab or text file.
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             List<Object> found = new List<Object>();
             string dir = Path.Combine(Root, path);
-            Object single = Directory.Exists(dir) ? null : Load(path, systemTypeInstance);
+            bool file = File.Exists(dir + ".prefab") || Array.Exists(textExts, e => File.Exists(dir + e));
+            Object single = file && !Directory.Exists(dir) ? Load(path, systemTypeInstance) : null;
             if (single) found.Add(single);
             if (Directory.Exists(dir))
                 foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
