@@ -747,7 +747,9 @@ namespace GameServer
 					Dictionary<string, object> end = (Dictionary<string, object>)StageEnd(u, q, EventTables(kind), false);
 					// The day's count is of cleared runs (flag "1").
 					long count = u.eventCount[stage] = (u.eventCount.ContainsKey(stage) ? u.eventCount[stage] : 0) + (S(q, "flag") == "1" ? 1 : 0);
-					Row prize = S(q, "flag") == "1" ? Tables.Row("Table_EventDungeonReward", "stage", stage, "game_count", count.ToString()) : null;
+					// Table_EventDungeonReward names a stage by its number in its chapter, as the result reads it.
+					Row played = Tables.Row(EventTables(kind)[0], "ID", stage);
+					Row prize = S(q, "flag") == "1" && played != null ? Tables.Row("Table_EventDungeonReward", "stage", played["Stage"], "game_count", count.ToString()) : null;
 					if (prize != null) GiveOrMail(u, Tables.Num(prize, "inven_type"), prize["prize"], Tables.Num(prize, "amount"), (List<Row>)end["user_inven_list"], (List<Row>)end["msg_list"]);
 					end["day_prize"] = R("cnt", count, "inven_type", prize == null ? "0" : prize["inven_type"], "amount", prize == null ? "0" : prize["amount"], "prize", prize == null ? "0" : prize["prize"]);
 					end["game_count"] = count.ToString();
