@@ -54,12 +54,14 @@ public class PCBehavior : CharacterBehavior
 	/// <summary>
 	/// A normal hit's damage: the attack, doubled by the attack booster or the x2 item.
 	/// </summary>
-	public int GETAttackDamage
+	public int GETAttackDamage { get { return GETStatInfo.GetAttack * AttackX2; } }
+
+	int AttackX2
 	{
 		get
 		{
 			InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
-			return GETStatInfo.GetAttack * (manager.GETThumBoosterAttackX2 || manager.GETSkillAttackX2 ? 2 : 1);
+			return manager.GETThumBoosterAttackX2 || manager.GETSkillAttackX2 ? 2 : 1;
 		}
 	}
 
@@ -191,7 +193,7 @@ public class PCBehavior : CharacterBehavior
 		EffectDamageBase effect = UnitySingleton<EffectManager>.instance.ShowDamageEffect(skill.DamageEffect, Position + Vector3.right * skillEffectDistance);
 		if (effect != null)
 		{
-			effect.SetDamage((int)(GETStatInfo.GetAttack * skill.DamageMultiply) * (manager.GETSkillAttackX2 || manager.GETThumBoosterAttackX2 ? 2 : 1));
+			effect.SetDamage((int)(GETStatInfo.GetAttack * skill.DamageMultiply) * AttackX2);
 			StartCoroutine(HideLater(effect.gameObject, 0.5f));
 		}
 		if (skill.CameraShake && manager.GETCamera != null)
