@@ -34,11 +34,7 @@ public class LobbyTests
 
 	static UIGoodsPanel Back()
 	{
-		Scene.Command("quit");
-		PlayerLoop.Reset();
-		Scene.Build();
-		Tap("gameLabel");
-		UIGoodsPanel goods = Lobby();
+		UIGoodsPanel goods = Restart();
 		for (int i = 0; i < 3000 && goods.money.text != "10,000"; i++) Frames(1);
 		// The goods' answer sends the day's own login (UIGoodsPanel.BeforeDayAndTodaySameConfirm), which opens the attendance board.
 		NetworkManager network = UnitySingleton<NetworkManager>.instance;
@@ -267,11 +263,7 @@ public class LobbyTests
 			NewPlayer();
 			Lobby();
 			CustomPlayerPrefs.SetIntData(LANVAREX.TutorialKey.TutorialLatestPlayTextID, 99);
-			Scene.Command("quit");
-			PlayerLoop.Reset();
-			Scene.Build();
-			Tap("gameLabel");
-			Lobby();
+			Restart();
 			for (int i = 0; i < 100 && Object.FindObjectOfType<UIAttendancePanel>() == null; i++)
 			{
 				Frames(8);
@@ -279,11 +271,7 @@ public class LobbyTests
 				if (ground != null) UICamera.Tap(ground);
 			}
 			Assert.NotNull(Object.FindObjectOfType<UIAttendancePanel>());
-			Scene.Command("quit");
-			PlayerLoop.Reset();
-			Scene.Build();
-			Tap("gameLabel");
-			Lobby();
+			Restart();
 			Frames(40);
 			Assert.Null(GameObject.Find("UITutorial"));
 		});

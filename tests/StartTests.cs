@@ -37,6 +37,16 @@ public class StartTests
 		return GameObject.Find("UIGoodsPanel").GetComponent<UIGoodsPanel>();
 	}
 
+	// The app closed and started again, as far as the lobby with the saved sign-in.
+	internal static UIGoodsPanel Restart()
+	{
+		Scene.Command("quit");
+		PlayerLoop.Reset();
+		Scene.Build();
+		Tap("gameLabel");
+		return Lobby();
+	}
+
 	// Answers the nickname, new for each player, as the server takes a name once.
 	internal static string NewPlayer()
 	{
@@ -88,11 +98,7 @@ public class StartTests
 		{
 			string nickName = NewPlayer();
 			Lobby();
-			Scene.Command("quit");
-			PlayerLoop.Reset();
-			Scene.Build();
-			Tap("gameLabel");
-			UIGoodsPanel goods = Lobby();
+			UIGoodsPanel goods = Restart();
 			Assert.Equal("6", goods.mandoo.text);
 			Assert.Equal(nickName, GameObject.Find("nickNameName").GetComponent<UILabel>().text);
 		});
