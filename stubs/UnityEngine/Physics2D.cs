@@ -7,11 +7,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public static class Physics2D
-    {
-        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
-    }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
@@ -19,6 +14,7 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool fixedAngle { get; set; }
         internal float? ground;
+        const float Gravity = -9.81f;
 
         internal override void SetLive(bool live) { if (!live) ground = null; }
 
@@ -26,12 +22,12 @@ namespace UnityEngine
         {
             Vector3 p = transform.position;
             if (ground == null) ground = p.y;
-            Vector2 v = velocity + Physics2D.gravity * gravityScale * dt;
+            Vector2 v = velocity + new Vector2(0f, Gravity * gravityScale * dt);
             p += (Vector3)(v * dt);
             if (p.y <= ground.Value && v.y <= 0f)
             {
                 // On the ground: no fall, and the horizontal speed wears off as ground friction (0.4) takes it.
-                float slow = 0.4f * Mathf.Abs(Physics2D.gravity.y * gravityScale) * dt;
+                float slow = 0.4f * Mathf.Abs(Gravity * gravityScale) * dt;
                 p.y = ground.Value;
                 v = new Vector2(Mathf.Abs(v.x) <= slow ? 0f : v.x - Mathf.Sign(v.x) * slow, 0f);
             }
