@@ -66,10 +66,11 @@ public class LobbyTests
 			UnitySingleton<TodayQuestController>.instance.QuestStateCheck(quest, 99);
 			Tap("getButton");
 			for (int i = 0; i < 3000 && goods.money.text != "10,100"; i++) Frames(1);
-			string ret_code = null;
-			Singleton<NetworkTableController>.instance.UserTodayQuestClear(quest.ToString(), (r, d) => ret_code = d);
-			for (int i = 0; i < 3000 && ret_code == null; i++) Frames(1);
-			Assert.Equal("E_END_QUEST", ret_code);
+			// Claimed: the button is gray and a second tap pays nothing.
+			for (int i = 0; i < 3000 && quests.getButtonSprite.spriteName != "button_get_off"; i++) Frames(1);
+			Assert.Equal("button_get_off", quests.getButtonSprite.spriteName);
+			Scene.Command("tap getButton");
+			Frames(30);
 			Assert.Equal("10,100", goods.money.text);
 		});
 	}

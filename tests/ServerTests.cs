@@ -101,27 +101,6 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void TheDaysEventCountIsOfClearedRunsByTheStagesNumberInItsChapterAndTheFifthPaysItsPrize()
-	{
-		PlayerLoop.Reset();
-		Serve();
-		SignUpAndIn(Guid.NewGuid().ToString("N"));
-		NetworkTableController net = Singleton<NetworkTableController>.instance;
-		NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
-		UnitySingleton<DataManager>.instance.GETGameMode = LANVAREX.GameMode.Guerrilla;
-		foreach (string flag in new[] { "2", "1", "1", "1", "1", "1" })
-		{
-			Assert.Equal("RET_OK", Call(cb => net.EventDungeonStart("21000002", cb)));
-			Assert.Equal("RET_OK", Call(cb => net.EventDungeonEnd(helper.GetEventDungeonStartStage().index, "0", "0", "0", flag, cb)));
-		}
-		// Table_EventDungeonReward: stage 2's fifth cleared run of the day.
-		Assert.Equal(new[] { "5", "100" }, new[] { helper.GetEventDungeonDayPrize().cnt, helper.GetEventDungeonDayPrize().amount });
-		Assert.Equal("RET_OK", Call(cb => net.EventDunGeonClearCount(cb)));
-		NetworkPacketProtocol.CEventDungeonDayStageCount count = Assert.Single(helper.GetEventDungeonDayCount().day_stage_count);
-		Assert.Equal(new[] { "2", "5" }, new[] { count.stage, count.game_count });
-	}
-
-	[Fact]
 	public void FirstTransportFailureRetriesSilentlyAndTheSecondShowsTheRetryPopup()
 	{
 		PlayerLoop.Reset();

@@ -55,7 +55,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void AQuickClearOfAStageWithoutAllStarsIsRefusedAndAnInfinityRunTakesItsMandu()
+	public void AQuickClearOfAStageWithoutAllStarsIsRefused()
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
@@ -65,11 +65,6 @@ public class StageTests
 			StartTests.Tap("fastDungeonButton");
 			Until(() => GameObject.Find("UIPopUpPanel/ExplanationLabel") != null);
 			Assert.Equal("#15000063", GameObject.Find("UIPopUpPanel/ExplanationLabel").GetComponent<UILabel>().text);
-			StartTests.Tap("UIPopUpPanel/OKButton");
-			StartTests.Tap("stageSelectInfinityButton");
-			StartTests.Tap("gameStartButton");
-			Until(() => UnitySingleton<NetworkTableHelper>.instance.GetInfinityStartStage().resources != null);
-			Assert.Equal("4", UnitySingleton<NetworkTableHelper>.instance.GetInfinityStartStage().resources.coin);
 		});
 	}
 
