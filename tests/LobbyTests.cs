@@ -3,9 +3,7 @@
 // from its last saved step; a player brought in by device transfer (the game's own way past the tutorial) buys a character
 // booster; a player back after the tutorial (its save point set) has a day of daily quests and the monthly-pass offer, takes
 // mails, buys a hero and pets, and makes, gifts and deletes a friend.
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static StartTests;
@@ -19,29 +17,6 @@ public class LobbyTests
 		Tap(button);
 		for (int i = 0; i < 3000 && Object.FindObjectOfType<T>() == null; i++) Frames(1);
 		return Object.FindObjectOfType<T>();
-	}
-
-	// A new player whose tutorial is saved as cleared, back with the saved sign-in: the lobby with the server's goods.
-	static UIGoodsPanel PastTheTutorial()
-	{
-		// As in a new process: none of an earlier test's answers (a pet list, say) cached.
-		typeof(Singleton<NetworkTableData>).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		NewPlayer();
-		Lobby();
-		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
-		return Back();
-	}
-
-	static UIGoodsPanel Back()
-	{
-		UIGoodsPanel goods = Restart();
-		for (int i = 0; i < 3000 && goods.money.text != "10,000"; i++) Frames(1);
-		// The goods' answer sends the day's own login (UIGoodsPanel.BeforeDayAndTodaySameConfirm), which opens the attendance board.
-		NetworkManager network = UnitySingleton<NetworkManager>.instance;
-		ICollection queue = (ICollection)typeof(NetworkManager).GetField("networkMessageQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(network);
-		for (int i = 0; i < 3000 && (queue.Count > 0 || network.IsQueueCalcState); i++) Frames(1);
-		Frames(30);
-		return goods;
 	}
 
 	// The popup's text once it shows (the text expected, when given), closed with its OK button.
@@ -65,10 +40,9 @@ public class LobbyTests
 			int quest = CustomPlayerPrefs.GetIntData(LANVAREX.TodayQuestKey.todayPlayingQuestID);
 			UnitySingleton<TodayQuestController>.instance.QuestStateCheck(quest, 99);
 			Tap("getButton");
-			for (int i = 0; i < 3000 && goods.money.text != "10,100"; i++) Frames(1);
+			Until(() => goods.money.text == "10,100");
 			// Claimed: the button is gray and a second tap pays nothing.
-			for (int i = 0; i < 3000 && quests.getButtonSprite.spriteName != "button_get_off"; i++) Frames(1);
-			Assert.Equal("button_get_off", quests.getButtonSprite.spriteName);
+			Until(() => quests.getButtonSprite.spriteName == "button_get_off");
 			Scene.Command("tap getButton");
 			Frames(30);
 			Assert.Equal("10,100", goods.money.text);
@@ -341,8 +315,8 @@ public class LobbyTests
 	{
 		InOwnDataFolder(() =>
 		{
-			StageTests.ToStageSelect(true);
-			foreach (string name in new[] { "rightButton", "slowDungeonButton", "gameStartButton" }) Tap(name);
+			PastTheTutorial();
+			foreach (string name in new[] { "gameStartButton", "slowDungeonButton", "gameStartButton" }) Tap(name);
 			for (int i = 0; i < 3000 && !UnitySingleton<InGamePlayManager>.instance.GETAllGameStateRun; i++) Frames(1);
 			Tap("pauseButton");
 			Tap("exitButton");

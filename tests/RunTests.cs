@@ -12,11 +12,6 @@ public class RunTests
 
 	static InGamePlayManager Game { get { return UnitySingleton<InGamePlayManager>.instance; } }
 
-	static void Until(Func<bool> done, int frames = 600)
-	{
-		for (int i = 0; i < frames && !done(); i++) StartTests.Frames(1);
-	}
-
 	static string Text(string path)
 	{
 		GameObject go = GameObject.Find(path);
@@ -35,41 +30,35 @@ public class RunTests
 		}
 	}
 
+	// The boss's opening dialog tapped through, until its HP bar shows.
+	static void BossHpBar()
+	{
+		StartTests.Until(() =>
+		{
+			if (GameObject.Find("touchBG") != null) Scene.Command("tap touchBG");
+			return GameObject.Find("bossHpBar") != null;
+		});
+	}
+
 	// A boss stage after stage select: the warning, the boss's entrance, then the fight, in which the boss hurts the player.
 	static void BossFight(bool superAttack)
 	{
-		Until(() => Game.GETAllGameStateRun);
-		Until(() => GameObject.Find("UIWarningPanel") != null);
-		Until(() => GameObject.Find("UIBossAppearPanel") != null);
+		StartTests.Until(() => Game.GETAllGameStateRun);
+		StartTests.Until(() => GameObject.Find("UIWarningPanel") != null);
+		StartTests.Until(() => GameObject.Find("UIBossAppearPanel") != null);
 		Assert.Equal("MaengHoek", Game.GETBoss.name);
-		Until(() => GameObject.Find("bossHpBar") != null);
+		BossHpBar();
 		int health = Game.GetPlayerInfo.GetHealth;
 		Fight(superAttack);
 		Assert.True(Game.GETBossBehavior.DieConfirm());
 		Assert.True(Game.GetPlayerInfo.GetHealth < health);
 		Assert.Equal(GameResult.Victory, Game.GETGameResult);
-		Until(() => GameObject.Find("resultMainMoveButton") != null);
-	}
-
-	// A new player past the tutorial, in the lobby, with the given stage open as the result of the stage before opens it.
-	static void Lobby(int chapter, int stage)
-	{
-		StartTests.NewPlayer();
-		StartTests.Lobby();
-		DataManager data = UnitySingleton<DataManager>.instance;
-		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(TutorialKey.TutorialAllClear, 1);
-		data.StageClearStarAdd(data.GetChangedStageIndex(chapter, stage).ToString(), new[] { true, false, false, false, false });
-		CustomPlayerPrefs.SetIntData(DataKey.FinalClearStage, data.GetChangedStageIndex(chapter, stage));
-		StartTests.Frames(20);
-		StartTests.Tap("gameStartButton");
-		StartTests.Tap("revertButton");
-		StartTests.Lobby();
-		StartTests.Frames(20);
+		StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
 	}
 
 	static void ToStage(int chapter, int stage)
 	{
-		Lobby(chapter, stage);
+		StartTests.PastTheTutorial(chapter, stage);
 		StartTests.Tap("gameStartButton");
 		StartTests.Frames(20);
 		StartTests.Tap(chapter + " - " + stage);
@@ -82,10 +71,11 @@ public class RunTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			StageTests.ToStageSelect(true);
+			StartTests.PastTheTutorial();
+			StartTests.Tap("gameStartButton");
 			StartTests.Tap("stageSelectInfinityButton");
 			StartTests.Tap("gameStartButton");
-			Until(() => Game.GETAllGameStateRun);
+			StartTests.Until(() => Game.GETAllGameStateRun);
 			Assert.Equal(1, Game.GETCurrentInfinityWaveCount);
 			Assert.Equal(2, UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().Count);
 			for (int i = 0; i < 600 && Game.GETCurrentInfinityWaveCount < 2; i++)
@@ -95,20 +85,20 @@ public class RunTests
 			}
 			Assert.Equal(3, UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().Count);
 			Assert.NotNull(GameObject.Find("UIWavePanel"));
-			Until(() => Game.GETGameResult != GameResult.None);
+			StartTests.Until(() => Game.GETGameResult != GameResult.None);
 			Assert.Equal(0f, UnitySingleton<InfinityManager>.instance.GETRemainTime);
 			Assert.False(Game.GetPlayer.DieConfirm());
 			Assert.Equal(GameResult.EventDungeon, Game.GETGameResult);
 			int score = Game.GetScore();
 			StartTests.Tap("resultNextStageButton");
 			StartTests.Tap("snsTwitterButton");
-			Until(() => Text("UIPopUpPanel/ExplanationLabel") != null);
+			StartTests.Until(() => Text("UIPopUpPanel/ExplanationLabel") != null);
 			Assert.Equal("#13001544", Text("UIPopUpPanel/ExplanationLabel"));
 			Assert.Equal(score, Game.GETInfinityScore);
 			StartTests.Tap("UIPopUpPanel/OKButton");
 			StartTests.Tap("infinityWarSnsPanel/closeButton");
 			StartTests.Tap("resultReplayButton");
-			Until(() => Text("rankPanelGrid/0/waveAndKillCount") == "WAVE : 2\nKILL : 2");
+			StartTests.Until(() => Text("rankPanelGrid/0/waveAndKillCount") == "WAVE : 2\nKILL : 2");
 			Assert.Equal("WAVE : 2\nKILL : 2", Text("rankPanelGrid/0/waveAndKillCount"));
 		});
 	}
@@ -125,17 +115,18 @@ public class RunTests
 		{
 			StartTests.InOwnDataFolder(() =>
 			{
-				StageTests.ToStageSelect(true);
+				StartTests.PastTheTutorial();
+				StartTests.Tap("gameStartButton");
 				StartTests.Tap("stageSelectGuerrillaButton");
-				Until(() => GameObject.Find("UIStageSelectEventPanel").GetComponent<UIPanel>().alpha == 1f);
+				StartTests.Until(() => GameObject.Find("UIStageSelectEventPanel").GetComponent<UIPanel>().alpha == 1f);
 				StartTests.Tap("selectButtons[1]");
 				StartTests.Tap("gameStartButton");
-				Until(() => Game.GETAllGameStateRun);
+				StartTests.Until(() => Game.GETAllGameStateRun);
 				Assert.Equal(GameMode.Guerrilla, UnitySingleton<DataManager>.instance.GETGameMode);
 				Assert.Equal(3, UnitySingleton<MonsterMananger>.instance.GetActiveMonsterList().Count);
 				Fight(false);
 				Assert.Equal(GameResult.Victory, Game.GETGameResult);
-				Until(() => GameObject.Find("resultMainMoveButton") != null);
+				StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
 				Assert.Equal("1", UnitySingleton<NetworkTableHelper>.instance.GetEventDungeonEndStage().game_count);
 				Assert.Equal("200", Text("starRoots[1]/EventDungeon/eventDungeonRewardAmount"));
 			});
@@ -165,7 +156,9 @@ public class RunTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			StageTests.ToStageSelect(true);
+			StartTests.PastTheTutorial();
+			StartTests.Tap("gameStartButton");
+			StartTests.Frames(20);
 			DataManager data = UnitySingleton<DataManager>.instance;
 			// What the event panel sets on a weekend day for its first stage.
 			data.GETGameMode = GameMode.Boss;
@@ -186,17 +179,17 @@ public class RunTests
 		StartTests.InOwnDataFolder(() =>
 		{
 			ToStage(5, 10);
-			Until(() => Game.GETBoss != null);
-			Until(() => GameObject.Find("bossHpBar") != null);
+			StartTests.Until(() => Game.GETBoss != null);
+			BossHpBar();
 			Game.GETBossBehavior.TakeDamaged(Game.GETBossBehavior.GETStatInfo.GetHealth);
-			Until(() => GameObject.Find("touchBG") != null);
+			StartTests.Until(() => GameObject.Find("touchBG") != null);
 			StartTests.Tap("skipButton");
-			Until(() => Text("UIGameEnding0510Panel/textGo") == "#1", 1000);
+			StartTests.Until(() => Text("UIGameEnding0510Panel/textGo") == "#1", 1000);
 			Assert.Equal("#1", Text("UIGameEnding0510Panel/textGo"));
 			Assert.NotNull(GameObject.Find("UIGameEnding0510Panel/Ending_1"));
 			Assert.Equal(GameResult.None, Game.GETGameResult);
 			StartTests.Tap("UIGameEnding0510Panel/skipButton");
-			Until(() => GameObject.Find("resultSpriteName") != null);
+			StartTests.Until(() => GameObject.Find("resultSpriteName") != null);
 			Assert.Null(GameObject.Find("UIGameEnding0510Panel"));
 			Assert.Equal(GameResult.Victory, Game.GETGameResult);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
@@ -208,7 +201,7 @@ public class RunTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			Lobby(1, 1);
+			StartTests.PastTheTutorial();
 			StartTests.Tap("characterButton");
 			StartTests.Frames(10);
 			StartTests.Tap("3020001");
@@ -216,7 +209,7 @@ public class RunTests
 			StartTests.Tap("characterExperienceButton");
 			StartTests.Frames(10);
 			StartTests.Tap("UIPopUpPanel/OKButton");
-			Until(() => Game.GETAllGameStateRun);
+			StartTests.Until(() => Game.GETAllGameStateRun);
 			Assert.Equal("kuwan", Game.GetPlayer.name);
 			BossFight(true);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using LANVAREX;
 using NetworkPacketProtocol;
 using UnityEngine;
@@ -11,16 +10,6 @@ using Xunit;
 
 public class ScreensTests
 {
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++)
-		{
-			PlayerLoop.Frame(0.1f);
-			Thread.Sleep(2);
-		}
-		Assert.True(done());
-	}
-
 	static CUserInvenList Item(string idx, string type, string id, string level, string amount = "1")
 	{
 		return new CUserInvenList { inven_idx = idx, inven_type = type, item_id = id, level = level, amount = amount, flag = "0" };
@@ -49,7 +38,7 @@ public class ScreensTests
 		{
 			string ret_code = null;
 			send((r, d) => ret_code = r);
-			Until(() => ret_code != null);
+			StartTests.Until(() => ret_code != null);
 			Assert.Equal("RET_OK", ret_code);
 		}
 	}
@@ -95,10 +84,10 @@ public class ScreensTests
 		UICamera.Tap(armor.gameObject);
 		Assert.True(panel.equipInfoPanel.gameObject.activeSelf);
 		UICamera.Tap(panel.equipInfoPanel.equipButton.gameObject);
-		Until(() => !armor.GETIsEquiping);
+		StartTests.Until(() => !armor.GETIsEquiping);
 		Assert.Equal("0", UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter().armor_idx);
 		UICamera.Tap(panel.equipInfoPanel.equipButton.gameObject);
-		Until(() => armor.GETIsEquiping);
+		StartTests.Until(() => armor.GETIsEquiping);
 		Assert.Equal(armor.GETItemIndex.ToString(), UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter().armor_idx);
 	}
 
@@ -110,7 +99,7 @@ public class ScreensTests
 		NetworkManager network = UnitySingleton<NetworkManager>.instance;
 		ICollection queue = (ICollection)typeof(NetworkManager).GetField("networkMessageQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(network);
 		PlayerLoop.Frame(0.1f);
-		Until(() => queue.Count == 0 && !network.IsQueueCalcState);
+		StartTests.Until(() => queue.Count == 0 && !network.IsQueueCalcState);
 		string stack = Singleton<NetworkTableData>.instance.user_inven_list.First(i => i.item_id == "7300001").inven_idx;
 
 		UICamera.Tap(panel.equipmentListPanel.createEquipmentArmor);
@@ -124,7 +113,7 @@ public class ScreensTests
 		IDictionary materials = (IDictionary)packet[NetworkDataKey.indexs];
 		Assert.Single(materials);
 		Assert.Equal(Convert.ToInt32(stack), materials[NetworkDataKey.index + "1"]);
-		Until(() => queue.Count == 0 && !network.IsQueueCalcState);
+		StartTests.Until(() => queue.Count == 0 && !network.IsQueueCalcState);
 		Assert.Equal(2, Singleton<NetworkTableData>.instance.user_inven_list.Count(i => i.item_id == "5000001"));
 		Assert.Equal("9000", UnitySingleton<NetworkTableHelper>.instance.GetGoods().money);
 	}
@@ -137,14 +126,14 @@ public class ScreensTests
 		UICreateEquipmentPanel panel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.CREATE_EQUIP_PANEL) as UICreateEquipmentPanel;
 		PlayerLoop.Frame(0.1f);
 		UICamera.Tap(panel.equipmentListPanel.createEquipmentArmor);
-		Until(() => panel.stuffInfo.text.Contains(" 1/1"));
+		StartTests.Until(() => panel.stuffInfo.text.Contains(" 1/1"));
 		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
 		UICamera.Tap(Singleton<LobbyController>.instance.GETPopupPanel.OKButton.gameObject);
-		Until(() => panel.stuffInfo.text.Contains(" 0/1"));
+		StartTests.Until(() => panel.stuffInfo.text.Contains(" 0/1"));
 
 		UnitySingleton<UIManager>.instance.HidePanel(UI_PANEL.CREATE_EQUIP_POPUP_PANEL);
 		UICamera.Tap(panel.equipmentInfoPanel.createItemButton);
 		UICamera.Tap(Singleton<LobbyController>.instance.GETPopupPanel.OKButton.gameObject);
-		Until(() => Singleton<LobbyController>.instance.GETPopupPanel != null && Singleton<LobbyController>.instance.GETPopupPanel.ExplanationLabel.text == "#13000273");
+		StartTests.Until(() => Singleton<LobbyController>.instance.GETPopupPanel != null && Singleton<LobbyController>.instance.GETPopupPanel.ExplanationLabel.text == "#13000273");
 	}
 }

@@ -3,7 +3,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -25,27 +24,11 @@ public class ServerTests
 		return GameServer.Server.Start(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port);
 	}
 
-	static void Frames(int count)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			PlayerLoop.Frame(0.1f);
-			Thread.Sleep(2);
-		}
-	}
-
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 1000 && !done(); i++)
-			Frames(1);
-		Assert.True(done());
-	}
-
 	static string Call(Action<Action<string, string>> send)
 	{
 		string ret_code = null, data = null;
 		send((r, d) => { ret_code = r; data = d; });
-		Until(() => ret_code != null);
+		StartTests.Until(() => ret_code != null);
 		return ret_code == "RET_OK" ? ret_code : data;
 	}
 
@@ -112,19 +95,19 @@ public class ServerTests
 		{
 			GameServer.Server.Stop(port);
 			net.UserChk("offline", string.Empty, (r, d) => ret_code = r);
-			Frames(30);
+			StartTests.Frames(30);
 			Assert.Null(ret_code);
 			GameServer.Server.Start(port);
-			Until(() => ret_code != null);
+			StartTests.Until(() => ret_code != null);
 			Assert.Equal("RET_OK", ret_code);
 			Assert.False(ui.PanelActiveSelf(UI_PANEL.POPUP_PANEL));
 
 			GameServer.Server.Stop(port);
 			ret_code = null;
 			net.UserChk("offline", string.Empty, (r, d) => ret_code = r);
-			Frames(60);
+			StartTests.Frames(60);
 			Assert.False(ui.PanelActiveSelf(UI_PANEL.POPUP_PANEL));
-			Until(() => ui.PanelActiveSelf(UI_PANEL.POPUP_PANEL));
+			StartTests.Until(() => ui.PanelActiveSelf(UI_PANEL.POPUP_PANEL));
 			Assert.Null(ret_code);
 		}
 		finally

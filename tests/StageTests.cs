@@ -9,30 +9,9 @@ public class StageTests
 
 	static InGamePlayManager Game { get { return UnitySingleton<InGamePlayManager>.instance; } }
 
-	static void Until(System.Func<bool> done, int frames = 300)
-	{
-		for (int i = 0; i < frames && !done(); i++) StartTests.Frames(1);
-	}
-
 	static int Gold()
 	{
 		return int.Parse(GameObject.Find("UIGoodsPanel").GetComponent<UIGoodsPanel>().money.text, System.Globalization.NumberStyles.AllowThousands);
-	}
-
-	// tutorialCleared: as the tutorial's end saves it, with stage 1-1 open.
-	internal static void ToStageSelect(bool tutorialCleared)
-	{
-		StartTests.NewPlayer();
-		StartTests.Lobby();
-		if (tutorialCleared)
-		{
-			DataManager data = UnitySingleton<DataManager>.instance;
-			UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
-			data.StageClearStarAdd(data.GetChangedStageIndex(1, 1).ToString(), new[] { true, false, false, false, false });
-		}
-		StartTests.Frames(20);
-		StartTests.Tap("gameStartButton");
-		StartTests.Frames(20);
 	}
 
 	[Fact]
@@ -40,16 +19,19 @@ public class StageTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			ToStageSelect(false);
+			StartTests.NewPlayer();
+			StartTests.Lobby();
+			StartTests.Frames(20);
+			StartTests.Tap("gameStartButton");
 			StartTests.Tap("0 - 1");
 			StartTests.Tap("gameStartButton");
-			Until(() => Game.GETAllGameStateRun);
+			StartTests.Until(() => Game.GETAllGameStateRun);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_MAINGAME, State);
 			Assert.Equal("joun", Game.GetPlayer.name);
 			Assert.Null(GameObject.Find("UIStageSelectPanel"));
 			Assert.Null(GameObject.Find("UIMapNamePanel"));
 			Game.GetPlayer.GameClearVictoryEvent();
-			Until(() => GameObject.Find("UIGameResultPanel") != null);
+			StartTests.Until(() => GameObject.Find("UIGameResultPanel") != null);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
 		});
 	}
@@ -59,11 +41,10 @@ public class StageTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			ToStageSelect(true);
-			StartTests.Tap("rightButton");
-			StartTests.Frames(10);
+			StartTests.PastTheTutorial();
+			StartTests.Tap("gameStartButton");
 			StartTests.Tap("fastDungeonButton");
-			Until(() => GameObject.Find("UIPopUpPanel/ExplanationLabel") != null);
+			StartTests.Until(() => GameObject.Find("UIPopUpPanel/ExplanationLabel") != null);
 			Assert.Equal("#15000063", GameObject.Find("UIPopUpPanel/ExplanationLabel").GetComponent<UILabel>().text);
 		});
 	}
@@ -73,15 +54,14 @@ public class StageTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			ToStageSelect(true);
-			StartTests.Tap("rightButton");
-			StartTests.Frames(10);
+			StartTests.PastTheTutorial();
+			StartTests.Tap("gameStartButton");
 			StartTests.Tap("slowDungeonButton");
 			StartTests.Frames(10);
 			StartTests.Tap("StageItem001");
 			StartTests.Tap("StageItem002");
 			StartTests.Tap("gameStartButton");
-			Until(() => Game.GETAllGameStateRun);
+			StartTests.Until(() => Game.GETAllGameStateRun);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_MAINGAME, State);
 			// Two boosters of 500 gold each (Table_Market) paid at the start.
 			Assert.Equal("9000", UnitySingleton<NetworkTableHelper>.instance.GetStartStage().resources.money);
@@ -90,8 +70,8 @@ public class StageTests
 			Assert.Equal(0f, Time.timeScale);
 			Assert.NotNull(GameObject.Find("exitButton"));
 			StartTests.Tap("rePlayButton");
-			Until(() => Time.timeScale > 0f);
-			Until(() => GameObject.Find("resultSpriteName") != null && GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName == "text_defeat_en", 600);
+			StartTests.Until(() => Time.timeScale > 0f);
+			StartTests.Until(() => GameObject.Find("resultSpriteName") != null && GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName == "text_defeat_en");
 			Assert.True(Game.GetPlayer.DieConfirm());
 			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
 			Assert.Equal("text_defeat_en", GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName);
@@ -105,14 +85,13 @@ public class StageTests
 	{
 		StartTests.InOwnDataFolder(() =>
 		{
-			ToStageSelect(true);
+			StartTests.PastTheTutorial();
 			int goods = Gold();
-			StartTests.Tap("rightButton");
-			StartTests.Frames(10);
+			StartTests.Tap("gameStartButton");
 			StartTests.Tap("slowDungeonButton");
 			StartTests.Frames(10);
 			StartTests.Tap("gameStartButton");
-			Until(() => Game.GETAllGameStateRun);
+			StartTests.Until(() => Game.GETAllGameStateRun);
 			for (int i = 0; i < 600 && State == UIStateManager.UI_STATE.STATE_MAINGAME; i++)
 			{
 				if (i % 3 == 0) Scene.Command("tap touchArea");
@@ -121,10 +100,10 @@ public class StageTests
 			Assert.Equal(LANVAREX.GameResult.Victory, Game.GETGameResult);
 			Assert.True(Game.GetScore() > 0 && Game.GetMoney() > 0);
 			int money = Game.GetMoney();
-			Until(() => GameObject.Find("resultMainMoveButton") != null);
+			StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
 			StartTests.Tap("resultMainMoveButton");
 			StartTests.Lobby();
-			Until(() => Gold() == goods + money);
+			StartTests.Until(() => Gold() == goods + money);
 			Assert.Equal(goods + money, Gold());
 		});
 	}

@@ -1,7 +1,9 @@
 // The start's scene driven through the player loop in game time, with the game-server stand-in on loopback: a new player
 // from boot to the lobby (and to stage select and back), and a returning player from boot to the lobby with the saved sign-in.
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -22,6 +24,13 @@ public class StartTests
 	{
 		for (int i = 0; i < 3000 && !Tappable(GameObject.Find(name)); i++) Frames(1);
 		Scene.Command("tap " + name);
+	}
+
+	// Lets the game run a frame at a time until done (at most the given frames), and asserts that it came.
+	internal static void Until(Func<bool> done, int frames = 3000)
+	{
+		for (int i = 0; i < frames && !done(); i++) Frames(1);
+		Assert.True(done());
 	}
 
 	static bool Tappable(GameObject go)
@@ -45,6 +54,29 @@ public class StartTests
 		Scene.Build();
 		Tap("gameLabel");
 		return Lobby();
+	}
+
+	// A new player whose tutorial is saved as cleared, with the given stage open (and selected on stage select) as the
+	// result of the stage before opens it, back with the saved sign-in: the lobby with the server's goods, its entry
+	// requests answered.
+	internal static UIGoodsPanel PastTheTutorial(int chapter = 1, int stage = 1)
+	{
+		// As in a new process: none of an earlier test's answers (a pet list, say) cached.
+		typeof(Singleton<NetworkTableData>).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		NewPlayer();
+		Lobby();
+		DataManager data = UnitySingleton<DataManager>.instance;
+		UnitySingleton<TutorialSavePointController>.instance.SetSavePoint(LANVAREX.TutorialKey.TutorialAllClear, 1);
+		data.StageClearStarAdd(data.GetChangedStageIndex(chapter, stage).ToString(), new[] { true, false, false, false, false });
+		CustomPlayerPrefs.SetIntData(LANVAREX.DataKey.FinalClearStage, data.GetChangedStageIndex(chapter, stage));
+		UIGoodsPanel goods = Restart();
+		Until(() => goods.money.text == "10,000");
+		// The goods' answer sends the day's own login (UIGoodsPanel.BeforeDayAndTodaySameConfirm), which opens the attendance board.
+		NetworkManager network = UnitySingleton<NetworkManager>.instance;
+		ICollection queue = (ICollection)typeof(NetworkManager).GetField("networkMessageQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(network);
+		Until(() => queue.Count == 0 && !network.IsQueueCalcState);
+		Frames(30);
+		return goods;
 	}
 
 	// Answers the nickname, new for each player, as the server takes a name once.
