@@ -59,7 +59,7 @@ public class LobbyTests
 			foreach (string network in new[] { "1", "2" }) Singleton<NetworkTableController>.instance.UserSnsReward(network, (r, d) => answers++);
 			for (int i = 0; i < 3000 && answers < 2; i++) Frames(1);
 			UIPostBoxPanel box = Panel<UIPostBoxPanel>("messageButton");
-			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount < 3; i++) Frames(1);
+			Until(() => box.postBoxGrid.transform.childCount == 3);
 			Tap("postBoxItem1/rewardGet");
 			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount != 2; i++) Frames(1);
 			Tap("allRewardGetButton");
@@ -84,12 +84,14 @@ public class LobbyTests
 			Tap("CharacterTap");
 			Buy(goods, "LobbyShop_Item/buyButton", "300");
 			Tap("UICashShopPanel/closeButton");
-			// The hero select's own steps (UIBuyCharacterPanel.UserCharacterChange and its answer).
-			string ret_code = null;
-			Singleton<NetworkTableController>.instance.UserCharacterChange("3020001", (r, d) => ret_code = r);
-			for (int i = 0; i < 3000 && ret_code == null; i++) Frames(1);
-			Singleton<PlayerAccountManager>.instance.selectChar = LANVAREX.PlayerCharacterType.kuwan;
+			// The hero chosen on the hero select, which saves it as it closes.
+			Panel<UIBuyCharacterPanel>("characterButton");
+			Frames(20);
+			Tap("3020001");
+			Tap("UIBuyCharacterPanel/closeButton");
+			Until(() => GameObject.Find("nickNameCharacterIcon").GetComponent<UISprite>().spriteName == "icon_kuwanwoo_on");
 			NetworkPacketProtocol.CUserCharList hero = UnitySingleton<NetworkTableHelper>.instance.GetUseCharacter();
+			Assert.Equal("3020001", hero.char_id);
 			Assert.Equal("4020001", UnitySingleton<NetworkTableHelper>.instance.GetInventoryItem(hero.weapon_idx).item_id);
 		});
 	}
@@ -222,8 +224,12 @@ public class LobbyTests
 			Lobby();
 			CustomPlayerPrefs.SetIntData(LANVAREX.TutorialKey.TutorialAllClear, 1);
 			Panel<UIEquipItemPickPanel>("gachaButton");
-			foreach (string name in new[] { "tapCardNormal", "buttonCardBase/Sprite_Button", "UIPopUpPanel/OKButton", "BlurTexture", "UIEquipItemPickInfoPanel/closeButton" })
+			foreach (string name in new[] { "tapCardNormal", "buttonCardBase/Sprite_Button", "UIPopUpPanel/OKButton" })
 				Tap(name);
+			Until(() => Object.FindObjectOfType<UICardResultPanel>() != null);
+			Tap("BlurTexture");
+			Until(() => Object.FindObjectOfType<UIGachaResultPanel>() != null);
+			Tap("UIEquipItemPickInfoPanel/closeButton");
 			Frames(20);
 			Assert.Null(Object.FindObjectOfType<UICardResultPanel>());
 			Assert.Null(Object.FindObjectOfType<UIGachaResultPanel>());
@@ -247,6 +253,8 @@ public class LobbyTests
 			}
 			Assert.NotNull(Object.FindObjectOfType<UIAttendancePanel>());
 			Restart();
+			// The server kept the tutorial's end (user_tutorial), and its sign-in answer says so.
+			Assert.Equal("1", UnitySingleton<NetworkTableHelper>.instance.GetTutorialClear());
 			Frames(40);
 			Assert.Null(GameObject.Find("UITutorial"));
 		});
