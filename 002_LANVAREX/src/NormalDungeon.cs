@@ -4,7 +4,7 @@ using LANVAREX;
 
 /// <summary>
 /// Normal stages: the friend ranking and the one-use booster panel; the start spends the stage's
-/// mandu (stage_start) with the chosen boosters, which the run then applies.
+/// mandu (stage_start) with the bought boosters (not those won by an ad); the run applies all chosen.
 /// </summary>
 public class NormalDungeon : DungeonBase
 {
@@ -28,7 +28,7 @@ public class NormalDungeon : DungeonBase
             boosters.AddRange(boosterPanel.GETBoosterItemBuyList);
 
         DataManager dataManager = UnitySingleton<DataManager>.instance;
-        Singleton<NetworkTableController>.instance.StageStart(dataManager.GetChangedStageIndex(dataManager.Chapter, dataManager.Stage), boosters.ToArray(), "0", callBack);
+        Singleton<NetworkTableController>.instance.StageStart(dataManager.GetChangedStageIndex(dataManager.Chapter, dataManager.Stage), boosterPanel != null && boosterPanel.GETIsAdsState ? new string[0] : boosters.ToArray(), "0", callBack);
     }
 
     protected override void StartCallBack(string ret_code, string data)
