@@ -297,6 +297,9 @@ namespace GameServer
 				GiveOrMail(u, N(type), id, Math.Max(1, Tables.Num(stage, "Reward" + i + "_Amount")), items, mails);
 				prize.Add(R("reward", id, "inven_type", type));
 			}
+			// A win also pays the stage's clear reward (its Table_Stuff row: Type the goods, Value the amount), as the result lists it.
+			Row clear = victory && stage != null && stage.ContainsKey("ClearReward") ? Tables.Row("Table_Stuff", "Id", stage["ClearReward"]) : null;
+			if (clear != null) Give(u, Tables.Num(clear, "Type"), clear["Id"], Tables.Num(clear, "Value"));
 			string scoreKey = (infinity ? "infinity_" : string.Empty) + stage_idx;
 			u.scores[scoreKey] = Math.Max(u.scores.ContainsKey(scoreKey) ? u.scores[scoreKey] : 0, N(S(q, "score")));
 			if (victory && !infinity && stageTables[0] == "Table_NormalStage")
