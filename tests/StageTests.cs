@@ -106,6 +106,32 @@ public class StageTests
 	}
 
 	[Fact]
+	public void ABoosterWonByAnAdAfterItsPopupReachesTheRunFreeAndTheStartTakesOneMandu()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			ToStageSelect(true);
+			StartTests.Tap("rightButton");
+			StartTests.Frames(10);
+			StartTests.Tap("slowDungeonButton");
+			StartTests.Frames(10);
+			StartTests.Tap("moveAdsOrGoldBuyButton");
+			StartTests.Tap("StageItem002");
+			// The ad offer's popup (#15000001) hides all panels; the ad then finishes.
+			StartTests.Tap("UIPopUpPanel/OKButton");
+			Until(() => GameObject.Find("StageItem002/Selector") != null);
+			StartTests.Tap("gameStartButton");
+			Until(() => Game.GETAllGameStateRun);
+			Assert.Null(GameObject.Find("UIStageSelectBoosterPanel"));
+			Assert.Equal(new[] { LANVAREX.ThumBoosterType.StageItem002 }, Game.GETThumBoosterList);
+			Assert.True(Game.GETThumBoosterAttackX2);
+			NetworkPacketProtocol.CStageStart start = UnitySingleton<NetworkTableHelper>.instance.GetStartStage();
+			Assert.Equal("10000", start.resources.money);
+			Assert.Equal("5", start.resources.coin);
+		});
+	}
+
+	[Fact]
 	public void NormalStageIsPlayedByTapsToItsFlagAndItsGoldReachesTheGoods()
 	{
 		StartTests.InOwnDataFolder(() =>
