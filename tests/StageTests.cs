@@ -151,7 +151,8 @@ public class StageTests
 			}
 			Assert.Equal(LANVAREX.GameResult.Victory, Game.GETGameResult);
 			Assert.True(Game.GetScore() > 0 && Game.GetMoney() > 0);
-			int money = Game.GetMoney();
+			// The run's gold and the stage's clear reward (1-1: 7100010, 1000 gold), as the result lists it.
+			int money = Game.GetMoney() + int.Parse(UnitySingleton<DataManager>.instance.GetClearRewardInfo(1, 1).value);
 			Until(() => GameObject.Find("resultMainMoveButton") != null);
 			StartTests.Tap("resultMainMoveButton");
 			StartTests.Lobby();
