@@ -81,6 +81,31 @@ public class StageTests
 	}
 
 	[Fact]
+	public void ABoosterWonByAnAdAfterItsPopupReachesTheRunFreeAndTheStartTakesOneMandu()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			StartTests.PastTheTutorial();
+			StartTests.Tap("gameStartButton");
+			StartTests.Tap("slowDungeonButton");
+			StartTests.Frames(10);
+			StartTests.Tap("moveAdsOrGoldBuyButton");
+			StartTests.Tap("StageItem002");
+			// The ad offer's popup (#15000001) hides all panels; the ad then finishes.
+			StartTests.Tap("UIPopUpPanel/OKButton");
+			StartTests.Until(() => GameObject.Find("StageItem002/Selector") != null);
+			StartTests.Tap("gameStartButton");
+			StartTests.Until(() => Game.GETAllGameStateRun);
+			Assert.Null(GameObject.Find("UIStageSelectBoosterPanel"));
+			Assert.Equal(new[] { LANVAREX.ThumBoosterType.StageItem002 }, Game.GETThumBoosterList);
+			Assert.True(Game.GETThumBoosterAttackX2);
+			NetworkPacketProtocol.CStageStart start = UnitySingleton<NetworkTableHelper>.instance.GetStartStage();
+			Assert.Equal("10000", start.resources.money);
+			Assert.Equal("5", start.resources.coin);
+		});
+	}
+
+	[Fact]
 	public void NormalStageIsPlayedByTapsToItsFlagAndItsGoldReachesTheGoods()
 	{
 		StartTests.InOwnDataFolder(() =>
@@ -99,7 +124,8 @@ public class StageTests
 			}
 			Assert.Equal(LANVAREX.GameResult.Victory, Game.GETGameResult);
 			Assert.True(Game.GetScore() > 0 && Game.GetMoney() > 0);
-			int money = Game.GetMoney();
+			// The run's gold and the stage's clear reward (1-1: 7100010, 1000 gold), as the result lists it.
+			int money = Game.GetMoney() + int.Parse(UnitySingleton<DataManager>.instance.GetClearRewardInfo(1, 1).value);
 			StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
 			StartTests.Tap("resultMainMoveButton");
 			StartTests.Lobby();
