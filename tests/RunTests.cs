@@ -223,4 +223,24 @@ public class RunTests
 			Assert.Equal(GameMode.Experience, UnitySingleton<DataManager>.instance.GETGameMode);
 		});
 	}
+
+	[Fact]
+	public void WonStageGivesTheStarsOfTheGoalsItsRunMet()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			ToStage(1, 1);
+			Until(() => Game.GETAllGameStateRun);
+			Fight(true);
+			Assert.Equal(GameResult.Victory, Game.GETGameResult);
+			Until(() => GameObject.Find("resultMainMoveButton") != null);
+			// The kills (4 of 5 monsters) and the health left (80%) are met; the combo (30 hits in a row) is more than 1-1's
+			// monsters take.
+			Assert.Null(GameObject.Find("starRoots[0]/Star"));
+			Assert.NotNull(GameObject.Find("starRoots[1]/Star"));
+			Assert.NotNull(GameObject.Find("starRoots[2]/Star"));
+			DataManager data = UnitySingleton<DataManager>.instance;
+			Assert.Equal(new[] { true, false, true, true, false }, data.GetStageStarClearState(data.GetChangedStageIndex(1, 1)));
+		});
+	}
 }

@@ -88,7 +88,7 @@ public class CharacterBehavior : MonoBehaviour
 
 	/// <summary>
 	/// A trigger contact of a monster or a boss: the player's weapon (a "Weapon" collider on the
-	/// weapon layer) hits for the player's attack.
+	/// weapon layer) hits for the player's attack, and counts toward the player's combo.
 	/// </summary>
 	protected void PlayerWeaponHit(Collider2D other)
 	{
@@ -98,6 +98,7 @@ public class CharacterBehavior : MonoBehaviour
 			return;
 		}
 		UnitySingleton<AudioManager>.instance.PlaySound(player.weapon.HitSound[MathHelper.GetProbability(0, 2)]);
+		player.ComboHit();
 		TakeDamaged(player.GETAttackDamage);
 	}
 

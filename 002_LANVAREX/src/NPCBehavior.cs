@@ -7,8 +7,8 @@ using LANVAREX;
 /// once it reaches strikeRange in front of the player it holds there and, while the run goes on,
 /// strikes every strikeDelay seconds with its first damage. The player's weapon hits it. On death
 /// it adds its score and experience to the run, counts toward the rush count (twice with the rush
-/// booster), drops its gold and silver coins, and goes back to its pool a second later; in an
-/// infinity run it also gives its time.
+/// booster) and the stage's kill goal, drops its gold and silver coins, and goes back to its pool a
+/// second later; in an infinity run it also gives its time.
 /// </summary>
 public class NPCBehavior : CharacterBehavior
 {
@@ -76,6 +76,7 @@ public class NPCBehavior : CharacterBehavior
 		manager.RushCount += 1 + manager.GETThumBoosterRushCountX2;
 		manager.Score = stat.score;
 		manager.GETKillExp += stat.exp;
+		Singleton<QuestManager>.instance.QuestSuccessCheck(Quest_Type.MonsterKill);
 		if (UnitySingleton<DataManager>.instance.GETGameMode == GameMode.Infinity)
 		{
 			UnitySingleton<InfinityManager>.instance.Kill(stat.time);

@@ -31,6 +31,8 @@ public class PCBehavior : CharacterBehavior
 	float groundPosY;
 	int comboStep = 0;
 	float lastAttackTime = -100f;
+	int comboHits = 0;
+	float lastHitTime = -100f;
 	int specialDamage;
 
 	public Vector3 Position { get { return transform.position; } }
@@ -152,6 +154,17 @@ public class PCBehavior : CharacterBehavior
 		{
 			PlayRunAnimation();
 		}
+	}
+
+	/// <summary>
+	/// A weapon hit that lands: the hits in a row, each within comboTime of the last, go to the stage's
+	/// combo goal.
+	/// </summary>
+	public void ComboHit()
+	{
+		comboHits = Time.time - lastHitTime <= comboTime ? comboHits + 1 : 1;
+		lastHitTime = Time.time;
+		Singleton<QuestManager>.instance.QuestSuccessCheck(Quest_Type.MAXCombo, comboHits);
 	}
 
 	/// <summary>

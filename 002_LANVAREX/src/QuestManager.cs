@@ -253,11 +253,11 @@ public class QuestManager : Singleton<QuestManager>
     //-----------------------------------------------------------------------------
     private void LocalStartQuestInit(DataManager manager)
     {
-        // Stage goals are rebuilt from scratch on each initialization; outside Infinity mode the
+        // Stage goals are rebuilt from scratch on each initialization; in Infinity mode the
         // dictionary stays empty.
         QuestDictionary.Clear();
 
-        if(UnitySingleton<DataManager>.instance.GETGameMode == LANVAREX.GameMode.Infinity)
+        if(UnitySingleton<DataManager>.instance.GETGameMode != LANVAREX.GameMode.Infinity)
         {
             int uiNum = 13000051;
 
@@ -293,8 +293,8 @@ public class QuestManager : Singleton<QuestManager>
     //-----------------------------------------------------------------------------
     private void GlobalQuestInit(DataManager manager)
     {
-        // Infinity mode uses only the stage goals; other modes build the saved quest only when one
-        // is in progress, so globalQuestBase can stay null.
+        // Infinity mode keeps no saved quest (GlobalQueckCheck skips it too); other modes build the
+        // saved quest only when one is in progress, so globalQuestBase can stay null.
         if(UnitySingleton<DataManager>.instance.GETGameMode == LANVAREX.GameMode.Infinity)
         {
             return;
