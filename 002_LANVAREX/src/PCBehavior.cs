@@ -344,7 +344,7 @@ public class PCBehavior : CharacterBehavior
 
 	/// <summary>
 	/// A death: the red bird, when it is out and has not yet revived the player, revives; else the
-	/// run is lost.
+	/// resurrection booster, when it was chosen and not yet used, revives at once; else the run is lost.
 	/// </summary>
 	protected override void DieEventStart()
 	{
@@ -357,11 +357,17 @@ public class PCBehavior : CharacterBehavior
 			redBird.StartPlayerResurrection();
 			return;
 		}
+		if (UnitySingleton<InGamePlayManager>.instance.GETTIshumBoosterResurrection)
+		{
+			UnitySingleton<InGamePlayManager>.instance.GETTIshumBoosterResurrection = false;
+			ExternalCallResurrection();
+			return;
+		}
 		UnitySingleton<InGamePlayManager>.instance.GameEnd(false);
 	}
 
 	/// <summary>
-	/// Back to life with full health (the red bird pet); the resurrection is counted.
+	/// Back to life with full health (the red bird pet, the resurrection booster); the resurrection is counted.
 	/// </summary>
 	public void ExternalCallResurrection()
 	{
