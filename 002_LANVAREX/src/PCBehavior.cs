@@ -31,6 +31,8 @@ public class PCBehavior : CharacterBehavior
 	float groundPosY;
 	int comboStep = 0;
 	float lastAttackTime = -100f;
+	int comboHits = 0;
+	float lastHitTime = -100f;
 	int specialDamage;
 
 	public Vector3 Position { get { return transform.position; } }
@@ -152,6 +154,17 @@ public class PCBehavior : CharacterBehavior
 		{
 			PlayRunAnimation();
 		}
+	}
+
+	/// <summary>
+	/// A weapon hit that lands: the hits in a row, each within comboTime of the last, go to the stage's
+	/// combo goal.
+	/// </summary>
+	public void ComboHit()
+	{
+		comboHits = Time.time - lastHitTime <= comboTime ? comboHits + 1 : 1;
+		lastHitTime = Time.time;
+		Singleton<QuestManager>.instance.QuestSuccessCheck(Quest_Type.MAXCombo, comboHits);
 	}
 
 	/// <summary>
@@ -331,7 +344,7 @@ public class PCBehavior : CharacterBehavior
 
 	/// <summary>
 	/// A death: the red bird, when it is out and has not yet revived the player, revives; else the
-	/// run is lost.
+	/// resurrection booster, when it was chosen and not yet used, revives at once; else the run is lost.
 	/// </summary>
 	protected override void DieEventStart()
 	{
@@ -344,11 +357,17 @@ public class PCBehavior : CharacterBehavior
 			redBird.StartPlayerResurrection();
 			return;
 		}
+		if (UnitySingleton<InGamePlayManager>.instance.GETTIshumBoosterResurrection)
+		{
+			UnitySingleton<InGamePlayManager>.instance.GETTIshumBoosterResurrection = false;
+			ExternalCallResurrection();
+			return;
+		}
 		UnitySingleton<InGamePlayManager>.instance.GameEnd(false);
 	}
 
 	/// <summary>
-	/// Back to life with full health (the red bird pet); the resurrection is counted.
+	/// Back to life with full health (the red bird pet, the resurrection booster); the resurrection is counted.
 	/// </summary>
 	public void ExternalCallResurrection()
 	{
