@@ -227,6 +227,9 @@ namespace GameServer
 		// Characters sold as character001..006 (004..006 the same three at a sale price), in the client's order.
 		static readonly string[] MarketCharacters = { "3020001", "3030001", "3040001" };
 
+		// The card sets and the single card draw each is priced against (Table_Gacha): a set is as many draws as its price buys of that draw.
+		static readonly Dictionary<string, string> CardSets = new Dictionary<string, string> { { "booster_05", "booster_03" }, { "booster_06", "booster_04" } };
+
 		static Row Gacha(User u, string code, bool free, bool rebuy)
 		{
 			Row g = Tables.Row("Table_Gacha", "booster_code", code);
@@ -593,7 +596,16 @@ namespace GameServer
 				u.monthDays = (int)Tables.Num(StoreBuy(q, u, true), "amount");
 				return new { resources = Res(u), month_remain_day = R("remain_day", u.monthDays), month_chk = "1" };
 			};
-			table["market_buy_booster"] = (q, u) => new { booster_log = new[] { Gacha(u, S(q, "product_code"), false, S(q, "re_buy") != "0") }, resources = Res(u) };
+			table["market_buy_booster"] = (q, u) =>
+			{
+				// A card set is paid once and answers each of its draws, one booster_log entry a card.
+				string code = S(q, "product_code"), price = S(q, "re_buy") != "0" ? "price2" : "price1";
+				long draws = CardSets.ContainsKey(code) ? Tables.Num(Tables.Row("Table_Gacha", "booster_code", code), price) / Tables.Num(Tables.Row("Table_Gacha", "booster_code", CardSets[code]), price) : 1;
+				if (u.inven.Count + draws > u.g["max_inven"]) throw new Fail("E_MAX_INVEN");
+				List<Row> log = new List<Row> { Gacha(u, code, false, price == "price2") };
+				while (log.Count < draws) log.Add(Gacha(u, code, true, false));
+				return new { booster_log = log, resources = Res(u) };
+			};
 			table["free_buy_booster"] = (q, u) => { Free(u, "1"); Row log = Gacha(u, "booster_01", true, false); return new { resources = Res(u), booster_log = log, free_contents_time = FreeTimes(u) }; };
 			table["free_buy_coin"] = (q, u) => { Free(u, "3"); u.g["plus_coin"] += Tables.Num(Tables.Row("Table_Market", "product_code", "stage_coin_005"), "amount"); return new { resources = Res(u), free_contents_time = FreeTimes(u) }; };
 			table["free_buy_upstone"] = (q, u) => { Free(u, "5"); u.g["up_stone"] += Tables.Num(Tables.Row("Table_Market", "product_code", "up_stone_005"), "amount"); return new { resources = Res(u), free_contents_time = FreeTimes(u) }; };
