@@ -223,17 +223,20 @@ public class RunTests
 		StartTests.InOwnDataFolder(() =>
 		{
 			ToStage(1, 1);
-			Until(() => Game.GETAllGameStateRun);
-			Fight(true);
+			StartTests.Until(() => Game.GETAllGameStateRun);
+			// Taps quick enough that each hit comes within a second of the last, through 1-1's stream of monsters.
+			for (int i = 0; i < 1500 && Game.GETGameResult == GameResult.None; i++)
+			{
+				if (i % 2 == 0) Scene.Command("tap touchArea");
+				StartTests.Frames(1);
+			}
 			Assert.Equal(GameResult.Victory, Game.GETGameResult);
-			Until(() => GameObject.Find("resultMainMoveButton") != null);
-			// The kills (4 of 5 monsters) and the health left (80%) are met; the combo (30 hits in a row) is more than 1-1's
-			// monsters take.
-			Assert.Null(GameObject.Find("starRoots[0]/Star"));
-			Assert.NotNull(GameObject.Find("starRoots[1]/Star"));
-			Assert.NotNull(GameObject.Find("starRoots[2]/Star"));
+			StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
+			// The combo (30 hits in a row), the kills (90% of the monsters) and the health left (80%): all clear.
+			foreach (string star in new[] { "starRoots[0]/Star", "starRoots[1]/Star", "starRoots[2]/Star" })
+				Assert.NotNull(GameObject.Find(star));
 			DataManager data = UnitySingleton<DataManager>.instance;
-			Assert.Equal(new[] { true, false, true, true, false }, data.GetStageStarClearState(data.GetChangedStageIndex(1, 1)));
+			Assert.Equal(new[] { true, true, true, true, true }, data.GetStageStarClearState(data.GetChangedStageIndex(1, 1)));
 		});
 	}
 }
