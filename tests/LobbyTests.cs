@@ -63,8 +63,7 @@ public class LobbyTests
 			Tap("postBoxItem1/rewardGet");
 			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount != 2; i++) Frames(1);
 			Tap("allRewardGetButton");
-			for (int i = 0; i < 3000 && box.postBoxGrid.transform.childCount != 0; i++) Frames(1);
-			Assert.Equal(0, box.postBoxGrid.transform.childCount);
+			Until(() => box.postBoxGrid.transform.childCount == 0);
 			Assert.Null(GameObject.Find("UIPopUpPanel/ExplanationLabel"));
 		});
 	}
@@ -137,8 +136,7 @@ public class LobbyTests
 		Tap(button);
 		for (int i = 0; i < 3000 && GameObject.Find("UIPopUpPanel/CancelButton") == null; i++) Frames(1);
 		Tap("UIPopUpPanel/OKButton");
-		for (int i = 0; i < 3000 && goods.cash.text != cashLeft; i++) Frames(1);
-		Assert.Equal(cashLeft, goods.cash.text);
+		Until(() => goods.cash.text == cashLeft);
 		PopupText();
 		Frames(20);
 	}
@@ -201,16 +199,14 @@ public class LobbyTests
 				foreach (string name in new[] { "changeDeviceOkButton", "touchScreen", "touchScreen", "touchScreen" }) Tap(name);
 				UIGoodsPanel goods = Lobby();
 				Assert.Equal(1, CustomPlayerPrefs.GetIntData(LANVAREX.TutorialKey.TutorialAllClear));
-				for (int i = 0; i < 3000 && goods.cash.text != "700"; i++) Frames(1);
-				Assert.Equal("700", goods.cash.text);
+				Until(() => goods.cash.text == "700");
 				Panel<UICharacterBoosterPanel>("characterBoosterButton");
 				Frames(20);
 				Assert.Equal("10", GameObject.Find("characterBoosterPackages[1]/boostPriceOrAdsLabel").GetComponent<UILabel>().text);
 				Tap("characterBoosterPackages[1]/buyButton");
 				Frames(20);
 				Tap("UIPopUpPanel/OKButton");
-				for (int i = 0; i < 3000 && goods.cash.text != "690"; i++) Frames(1);
-				Assert.Equal("690", goods.cash.text);
+				Until(() => goods.cash.text == "690");
 			});
 		});
 	}
@@ -306,8 +302,7 @@ public class LobbyTests
 			UICamera.Tap(inventory.cardUpgradePanel.cardUpgradeButton.gameObject);
 			// The cards meet on the path, the white screen and the result card show; the background then closes it.
 			Tap("UICardUpgradePanel/BlurTexture");
-			for (int i = 0; i < 3000 && Object.FindObjectOfType<UICardUpgradePanel>() != null; i++) Frames(1);
-			Assert.Null(Object.FindObjectOfType<UICardUpgradePanel>());
+			Until(() => Object.FindObjectOfType<UICardUpgradePanel>() == null);
 			Assert.Equal(1f, Time.timeScale);
 			NetworkTableHelper helper = UnitySingleton<NetworkTableHelper>.instance;
 			Assert.Equal("6000002:1", helper.GetInventoryItem(src.GETItemIndex.ToString()).item_id + ":" + helper.GetInventoryItem(src.GETItemIndex.ToString()).level);
