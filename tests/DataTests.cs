@@ -33,6 +33,7 @@ public class DataTests
         Assert.Equal(1100, dm.GetMarketTableInfo(MarketProductType.product_001).krw);
         Assert.Equal(6, dm.GetMarketTablesInfo(MarketyType.Jewel).Length);
         Assert.Equal(30, dm.GetGachaTableInfo("booster_04").price1);
+        Assert.Equal(1000, dm.GetGachaTableInfo("booster_01").price2);
     }
 
     [Fact]

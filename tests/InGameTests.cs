@@ -94,11 +94,15 @@ public class InGameTests
         Singleton<NetworkTableData>.instance.user_pet_list.Add(new CPetList { pet_id = "P03", level = "1", use_chk = "1" });
         Object.Instantiate(Resources.Load(TK2DResourcesPath.CharacterPath + "Pet/P03"));
         PlayerLoop.Run(2);
+        FlowSpeed.flowSpeedMultiple = 1f;
 
         player.TakeDamaged(100);
         Assert.True(player.DieConfirm());
+        // The run stands still while the player is down, and runs on once the bird has revived him.
+        Assert.Equal(0f, FlowSpeed.flowSpeedMultiple);
         PlayerLoop.Run(10 * 30);
         Assert.Equal(100, player.GETStatInfo.GetHealth);
+        Assert.Equal(1f, FlowSpeed.flowSpeedMultiple);
         Assert.Equal(GameResult.None, UnitySingleton<InGamePlayManager>.instance.GETGameResult);
         PlayerLoop.Run(30);
         player.TakeDamaged(100);

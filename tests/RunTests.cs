@@ -41,13 +41,16 @@ public class RunTests
 	}
 
 	// A boss stage after stage select: the warning, the boss's entrance, then the fight, in which the boss hurts the player.
-	static void BossFight(bool superAttack)
+	// Standing still first (frames), the boss's axes hurt only the player: its summoned monster does not fall to them.
+	static void BossFight(bool superAttack, int standStill = 0)
 	{
 		StartTests.Until(() => Game.GETAllGameStateRun);
 		StartTests.Until(() => GameObject.Find("UIWarningPanel") != null);
 		StartTests.Until(() => GameObject.Find("UIBossAppearPanel") != null);
 		Assert.Equal("MaengHoek", Game.GETBoss.name);
 		BossHpBar();
+		StartTests.Frames(standStill);
+		Assert.Equal(0, Game.GetScore());
 		int health = Game.GetPlayerInfo.GetHealth;
 		Fight(superAttack);
 		Assert.True(Game.GETBossBehavior.DieConfirm());
@@ -144,7 +147,7 @@ public class RunTests
 		StartTests.InOwnDataFolder(() =>
 		{
 			ToStage(1, 5);
-			BossFight(false);
+			BossFight(false, 160);
 			Assert.Equal(UnitySingleton<DataManager>.instance.GetChangedStageIndex(1, 5).ToString(), UnitySingleton<NetworkTableHelper>.instance.GetStartStage().index.Split('_')[1]);
 			Assert.Equal(UIStateManager.UI_STATE.STATE_RESULT, State);
 			Assert.Equal("text_victory_en", GameObject.Find("resultSpriteName").GetComponent<UISprite>().spriteName);
@@ -188,6 +191,8 @@ public class RunTests
 			Assert.Equal("#1", Text("UIGameEnding0510Panel/textGo"));
 			Assert.NotNull(GameObject.Find("UIGameEnding0510Panel/Ending_1"));
 			Assert.Equal(GameResult.None, Game.GETGameResult);
+			// The player never struck: the run's gold is the boss's coins, taken while the comic plays.
+			Assert.True(Game.GetMoney() > 0);
 			StartTests.Tap("UIGameEnding0510Panel/skipButton");
 			StartTests.Until(() => GameObject.Find("resultSpriteName") != null);
 			Assert.Null(GameObject.Find("UIGameEnding0510Panel"));
@@ -237,6 +242,10 @@ public class RunTests
 				Assert.NotNull(GameObject.Find(star));
 			DataManager data = UnitySingleton<DataManager>.instance;
 			Assert.Equal(new[] { true, true, true, true, true }, data.GetStageStarClearState(data.GetChangedStageIndex(1, 1)));
+			// The star rewards are paid: the third star's and the all-star reward are 45 jewels each, on the starting 700.
+			StartTests.Tap("resultMainMoveButton");
+			UIGoodsPanel goods = StartTests.Lobby();
+			StartTests.Until(() => goods.cash.text == "790");
 		});
 	}
 }

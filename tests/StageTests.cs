@@ -124,8 +124,10 @@ public class StageTests
 			}
 			Assert.Equal(LANVAREX.GameResult.Victory, Game.GETGameResult);
 			Assert.True(Game.GetScore() > 0 && Game.GetMoney() > 0);
-			// The run's gold and the stage's clear reward (1-1: 7100010, 1000 gold), as the result lists it.
-			int money = Game.GetMoney() + int.Parse(UnitySingleton<DataManager>.instance.GetClearRewardInfo(1, 1).value);
+			// The run's gold, the stage's clear reward (1-1: 7100010, 1000 gold), as the result lists it, and the first goal's star reward
+			// (the same row) when the run met that goal.
+			DataManager data = UnitySingleton<DataManager>.instance;
+			int money = Game.GetMoney() + int.Parse(data.GetClearRewardInfo(1, 1).value) + (QuestManager.instance.ExactCalculation()[1] ? int.Parse(data.GetStarRewardInfo(1, 1, 0).value) : 0);
 			StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
 			StartTests.Tap("resultMainMoveButton");
 			StartTests.Lobby();

@@ -7,10 +7,11 @@ using LANVAREX;
 /// Base of the stage bosses. The boss walks in to gameStartPosInMainGame; its entrance panel, then
 /// the stage's opening dialog, then its HP bar on the game panel, whose filling sends
 /// "BossGameStart". Then it runs its pattern table: each pattern ends with SetRevertStartPos, whose
-/// return to the start x runs the next pattern. The player's weapon hits it; its fall adds its score
-/// and experience to the run and plays the closing dialog (and, after stage 5-10, the ending comic)
-/// before the run ends as a clear. Subclasses fill the hooks (the Custom*, Dash*, sound and
-/// super-attack members).
+/// return to the start x runs the next pattern until the run ends. The player's weapon hits it; its
+/// fall adds its score and experience to the run, drops its gold coins (ClearCoin..ClearGold) on the
+/// ground below it and plays the closing dialog (and, after stage 5-10, the ending comic) before the
+/// run ends as a clear.
+/// Subclasses fill the hooks (the Custom*, Dash*, sound and super-attack members).
 /// </summary>
 public class BossBehavior : CharacterBehavior
 {
@@ -222,7 +223,7 @@ public class BossBehavior : CharacterBehavior
 			transform.position = pos;
 			yield return null;
 		}
-		if (DieConfirm())
+		if (DieConfirm() || UnitySingleton<InGamePlayManager>.instance.GETGameResult != GameResult.None)
 		{
 			yield break;
 		}
@@ -392,6 +393,11 @@ public class BossBehavior : CharacterBehavior
 		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
 		manager.Score = stat.score;
 		manager.GETKillExp += stat.exp;
+		NPCItemController items = GetComponent<NPCItemController>();
+		if (items != null)
+		{
+			UnitySingleton<ItemManager>.instance.GetItem(items, "Item_GCoin", new Vector3(transform.position.x, 0f, 0f), true, MathHelper.GetProbability(stat.gCoinL, stat.gCoinH));
+		}
 		BossDialog(BossDialogPlayingState.End, BossClear);
 	}
 

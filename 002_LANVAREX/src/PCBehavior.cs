@@ -354,6 +354,9 @@ public class PCBehavior : CharacterBehavior
 		PetRedBirdBehavior redBird = pet != null ? pet.GetComponent<PetRedBirdBehavior>() : null;
 		if (redBird != null && redBird.GETIsResurrectionPossible)
 		{
+			// The run stands still while the player is down: the monsters not yet beaten are still
+			// there when the bird revives him.
+			UnitySingleton<UtilManager>.instance.GameBackGroundFlowStop(true);
 			redBird.StartPlayerResurrection();
 			return;
 		}
@@ -367,7 +370,7 @@ public class PCBehavior : CharacterBehavior
 	}
 
 	/// <summary>
-	/// Back to life with full health (the red bird pet, the resurrection booster); the resurrection is counted.
+	/// Back to life with full health (the red bird pet, the resurrection booster), running on; the resurrection is counted.
 	/// </summary>
 	public void ExternalCallResurrection()
 	{
@@ -376,6 +379,7 @@ public class PCBehavior : CharacterBehavior
 		isActionSwitch = true;
 		StartInvincible();
 		PlayRunAnimation();
+		UnitySingleton<UtilManager>.instance.GameBackGroundFlowStart(true);
 	}
 	#endregion
 

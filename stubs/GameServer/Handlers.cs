@@ -21,7 +21,7 @@ namespace GameServer
 		public long booster;
 		public Dictionary<string, long> g = new Dictionary<string, long>();
 		public List<Row> chars = new List<Row>(), inven = new List<Row>(), pets = new List<Row>(), msgs = new List<Row>(), stages = new List<Row>(), endQuests = new List<Row>(), dayQuests = new List<Row>();
-		public List<string> friends = new List<string>(), asks = new List<string>(), prized = new List<string>(), sns = new List<string>(), firstCash = new List<string>();
+		public List<string> friends = new List<string>(), asks = new List<string>(), prized = new List<string>(), sns = new List<string>(), firstCash = new List<string>(), starPaid = new List<string>();
 		public Dictionary<string, long> cool = new Dictionary<string, long>(), eventCount = new Dictionary<string, long>(), scores = new Dictionary<string, long>();
 		public Dictionary<string, Row> infinity = new Dictionary<string, Row>();
 	}
@@ -312,6 +312,15 @@ namespace GameServer
 				if (s == null) u.stages.Add(s = R("user_idx", u.idx, "stage_idx", stage_idx, "star", 0));
 				s["star"] = Math.Max(N(s["star"]), star).ToString();
 				s["log_date"] = Date();
+				// Each goal star (star1..star3) pays its StarReward, and star4 (all three) the AllStarReward, the first time it is sent for the stage.
+				for (int i = 1; i <= 4; i++)
+				{
+					string key = stage_idx + "_" + i;
+					Row reward = Tables.Row("Table_Stuff", "Id", stage[i < 4 ? "StarReward" + i : "AllStarReward"]);
+					if (S(q, "star" + i) != "1" || u.starPaid.Contains(key) || reward == null) continue;
+					u.starPaid.Add(key);
+					Give(u, Tables.Num(reward, "Type"), reward["Id"], Tables.Num(reward, "Value"));
+				}
 			}
 			return new Dictionary<string, object> { { "drop_clear_ticket", "0" }, { "stage_prize", prize }, { "resources", Res(u) }, { "msg_list", mails }, { "user_inven_list", items }, { "user_char_list", u.chars } };
 		}
