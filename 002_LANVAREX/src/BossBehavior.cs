@@ -393,11 +393,7 @@ public class BossBehavior : CharacterBehavior
 		InGamePlayManager manager = UnitySingleton<InGamePlayManager>.instance;
 		manager.Score = stat.score;
 		manager.GETKillExp += stat.exp;
-		NPCItemController items = GetComponent<NPCItemController>();
-		if (items != null)
-		{
-			UnitySingleton<ItemManager>.instance.GetItem(items, "Item_GCoin", new Vector3(transform.position.x, 0f, 0f), true, MathHelper.GetProbability(stat.gCoinL, stat.gCoinH));
-		}
+		DropItems("Item_GCoin", new Vector3(transform.position.x, 0f, 0f), MathHelper.GetProbability(stat.gCoinL, stat.gCoinH));
 		BossDialog(BossDialogPlayingState.End, BossClear);
 	}
 

@@ -103,6 +103,19 @@ public class CharacterBehavior : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A fallen monster's or boss's drop: count items named key at pos, through its NPCItemController
+	/// (none without one).
+	/// </summary>
+	protected void DropItems(string key, Vector3 pos, int count)
+	{
+		NPCItemController items = GetComponent<NPCItemController>();
+		if (items != null)
+		{
+			UnitySingleton<ItemManager>.instance.GetItem(items, key, pos, true, count);
+		}
+	}
+
+	/// <summary>
 	/// Hit by a pet or an effect (sent by name).
 	/// </summary>
 	public virtual void EffectAttackDamaged(int damage)

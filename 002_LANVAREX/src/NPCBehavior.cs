@@ -82,13 +82,8 @@ public class NPCBehavior : CharacterBehavior
 			UnitySingleton<InfinityManager>.instance.Kill(stat.time);
 		}
 
-		NPCItemController items = GetComponent<NPCItemController>();
-		if (items != null)
-		{
-			ItemManager itemManager = UnitySingleton<ItemManager>.instance;
-			itemManager.GetItem(items, "Item_GCoin", transform.position, true, MathHelper.GetProbability(stat.gCoinL, stat.gCoinH));
-			itemManager.GetItem(items, "Item_SCoin", transform.position, true, MathHelper.GetProbability(stat.sCoinL, stat.sCoinH));
-		}
+		DropItems("Item_GCoin", transform.position, MathHelper.GetProbability(stat.gCoinL, stat.gCoinH));
+		DropItems("Item_SCoin", transform.position, MathHelper.GetProbability(stat.sCoinL, stat.sCoinH));
 		Invoke("Disappear", 1f);
 	}
 

@@ -300,9 +300,8 @@ namespace GameServer
 				GiveOrMail(u, N(type), id, Math.Max(1, Tables.Num(stage, "Reward" + i + "_Amount")), items, mails);
 				prize.Add(R("reward", id, "inven_type", type));
 			}
-			// A win also pays the stage's clear reward (its Table_Stuff row: Type the goods, Value the amount), as the result lists it.
-			Row clear = victory && stage != null && stage.ContainsKey("ClearReward") ? Tables.Row("Table_Stuff", "Id", stage["ClearReward"]) : null;
-			if (clear != null) Give(u, Tables.Num(clear, "Type"), clear["Id"], Tables.Num(clear, "Value"));
+			// A win also pays the stage's clear reward, as the result lists it.
+			if (victory && stage != null && stage.ContainsKey("ClearReward")) GiveStuff(u, stage["ClearReward"]);
 			string scoreKey = (infinity ? "infinity_" : string.Empty) + stage_idx;
 			u.scores[scoreKey] = Math.Max(u.scores.ContainsKey(scoreKey) ? u.scores[scoreKey] : 0, N(S(q, "score")));
 			if (victory && !infinity && stageTables[0] == "Table_NormalStage")
@@ -316,13 +315,19 @@ namespace GameServer
 				for (int i = 1; i <= 4; i++)
 				{
 					string key = stage_idx + "_" + i;
-					Row reward = Tables.Row("Table_Stuff", "Id", stage[i < 4 ? "StarReward" + i : "AllStarReward"]);
-					if (S(q, "star" + i) != "1" || u.starPaid.Contains(key) || reward == null) continue;
+					if (S(q, "star" + i) != "1" || u.starPaid.Contains(key)) continue;
 					u.starPaid.Add(key);
-					Give(u, Tables.Num(reward, "Type"), reward["Id"], Tables.Num(reward, "Value"));
+					GiveStuff(u, stage[i < 4 ? "StarReward" + i : "AllStarReward"]);
 				}
 			}
 			return new Dictionary<string, object> { { "drop_clear_ticket", "0" }, { "stage_prize", prize }, { "resources", Res(u) }, { "msg_list", mails }, { "user_inven_list", items }, { "user_char_list", u.chars } };
+		}
+
+		/// <summary>Gives the goods of a Table_Stuff row (Type the goods, Value the amount), when the id names one.</summary>
+		static void GiveStuff(User u, string id)
+		{
+			Row stuff = Tables.Row("Table_Stuff", "Id", id);
+			if (stuff != null) Give(u, Tables.Num(stuff, "Type"), stuff["Id"], Tables.Num(stuff, "Value"));
 		}
 
 		/// <summary>Gives an item, or with the bag full sends it to the mailbox and lists that mail.</summary>
