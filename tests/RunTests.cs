@@ -242,6 +242,7 @@ public class RunTests
 				Assert.NotNull(GameObject.Find(star));
 			DataManager data = UnitySingleton<DataManager>.instance;
 			Assert.Equal(new[] { true, true, true, true, true }, data.GetStageStarClearState(data.GetChangedStageIndex(1, 1)));
+			Assert.Equal("45", GameObject.Find("starRewardPanel/starAllRewardRoot/starAllRewardAmount").GetComponent<UILabel>().text);
 			// The star rewards are paid: the third star's and the all-star reward are 45 jewels each, on the starting 700.
 			StartTests.Tap("resultMainMoveButton");
 			UIGoodsPanel goods = StartTests.Lobby();
