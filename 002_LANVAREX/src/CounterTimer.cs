@@ -57,6 +57,8 @@ public class CounterTimer : MonoBehaviour
         // Reset here so that starting again counts from the full time rather than from what is
         // left.
         currentCounterTime = counterTime;
+        StopCoroutine("CounterStartPosCheck");
+        StopCoroutine("CountDown");
 
         // Started by name because the coroutines are later stopped by name. StopCoroutine with a
         // string only reaches coroutines that were started with a string.
