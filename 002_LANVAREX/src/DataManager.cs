@@ -787,13 +787,13 @@ public class DataManager : UnitySingleton<DataManager>
             // Must stay the same length and order as tableFullPath.
             InfinityWarDifficulty[] infinityDifficulty = new InfinityWarDifficulty[] { InfinityWarDifficulty.Normal, InfinityWarDifficulty.Hard };
 
-            // A single list instance is created once and cleared at the top of each table pass.
+            // A new list instance is created at the top of each table pass.
             List<InfinityWarBarricadeInfo> barricadeInfoList = new List<InfinityWarBarricadeInfo>();
             barricadeInfoList.Clear();
 
             for (int tableIndex = 0; tableIndex < tableFullPath.Length; tableIndex++)
             {
-                barricadeInfoList.Clear();
+                barricadeInfoList = new List<InfinityWarBarricadeInfo>();
 
                 // 테이블 전체 노드
                 XmlNodeList barricadeNode = XMLReader.LoadXMLSelectNode(TablePath.Table + tableFullPath[tableIndex], "rows/row");
@@ -2560,11 +2560,11 @@ public class DataManager : UnitySingleton<DataManager>
         int difficulty = DataManager.instance.GETInfinityDifficulty;
         switch (difficulty)
         {
-            // Normal drops 20 rows from index 21; this needs at least 41 rows in the list and
+            // Normal drops 20 rows from index 20; this needs at least 40 rows in the list and
             // assumes enumeration follows load order (Normal rows first).
             case 0:
                 {
-                    rewardInfoList.RemoveRange(21, 20);
+                    rewardInfoList.RemoveRange(20, 20);
                 }
                 break;
 
