@@ -82,6 +82,10 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 	private PCStat AddArmorEffect(PCStat pcStat)
 	{
 		TableArmor equipingArmor = this.GetEquipingArmor();
+		this.AddSprintTime = 0f;
+		this.StartRushCount = 0;
+		this.MoreGetMoneyPercent = 1f;
+		this.MoreGetSocrePercent = 1f;
 		if (equipingArmor.id == 0)
 		{
 			return pcStat;
@@ -107,8 +111,7 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 			pcStat.RecoverySP = ThePercentage;
 			break;
 		// This and the sprint, money and score effects write to fields on this manager, not to
-		// pcStat. They are set here and only changed by another armor effect or, for sprint time
-		// and rush count, by AwakeInit.
+		// pcStat. They are reset to their defaults at the start of this method and then set here.
 		case EquippedArmorEffect.StartRushCount:
 			this.StartRushCount = (int)ThePercentage;
 			break;
