@@ -139,10 +139,14 @@ public class FacebookManager : UnitySingleton<FacebookManager>
     {	
         Time.timeScale = 1.0f;
 		AutoOrientToLandScape();
-        // On an error neither callback is invoked, but both are still cleared below.
+        // On an error the fail callback is invoked, and both are cleared below.
         if (result.Error != null)
         {
             Debug.Log("Facebook Login Error is = " + result.Error);
+            if (facebookLoginFailCallBack != null)
+            {
+                facebookLoginFailCallBack();
+            }
         }
         else
         {
@@ -179,13 +183,16 @@ public class FacebookManager : UnitySingleton<FacebookManager>
         wwwForm.AddField("message", contents);
         string textureName = string.Empty;
 
-		// Only Korean and English map to a texture; any other language leaves textureName empty.
+		// Korean maps to its own texture; any other language uses the English texture.
 		switch (UnitySingleton<CountryController>.instance.Language)
         {
 			case CountryController.LanguageType.KOREAN:
                        textureName = "title_ko";
                 break;
 			case CountryController.LanguageType.ENGLISH:
+                       textureName = "title_en";
+                            break;
+			default:
                        textureName = "title_en";
                             break;
         }
