@@ -41,6 +41,8 @@ public class LineManager : UnitySingleton<LineManager> {
 		isLineFeeding = true;
 
 	    string url = "line://msg/text/?" + (string.Format(UnitySingleton<DataManager>.instance.GetText(15000073), CustomPlayerPrefs.GetStringData(LANVAREX.NetworkDataKey.user_idx)));
+
+		UnityEngine.Application.OpenURL(url);
     }
 
 	/// <summary>
