@@ -324,7 +324,7 @@ public class MaengHoekBehavior : BossBehavior
 		{
 			// The 0.5 rise threshold keeps the check from firing while the body is still near the
 			// ground right after the first kick.
-			if(transform.position.y > rollingAttackBaseYPos + .5f)
+			if(!isThirdBound && transform.position.y > rollingAttackBaseYPos + .5f)
 			{
 				isSecondBound = true;
 			}
