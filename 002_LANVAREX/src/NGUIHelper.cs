@@ -646,8 +646,8 @@ public class NGUIHelper : Singleton<NGUIHelper>
 
 	public int GetSecondFromHour(int hour)
     {
-		// Returns the input unchanged, with no conversion to seconds.
-		int sec = hour;
+		// Converts hours to seconds.
+		int sec = hour * 60 * 60;
 		return sec;
     }
 
