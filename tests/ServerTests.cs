@@ -90,16 +90,20 @@ public class ServerTests
 		int port = Serve();
 		UIManager ui = UnitySingleton<UIManager>.instance;
 		NetworkTableController net = Singleton<NetworkTableController>.instance;
-		string ret_code = null;
+		string ret_code = null, queued = null;
 		try
 		{
 			GameServer.Server.Stop(port);
 			net.UserChk("offline", string.Empty, (r, d) => ret_code = r);
+			// A request queued behind the failing one waits for the retry and is then sent, not dropped.
+			net.UserChk("offline", string.Empty, (r, d) => queued = r);
 			StartTests.Frames(30);
 			Assert.Null(ret_code);
 			GameServer.Server.Start(port);
 			StartTests.Until(() => ret_code != null);
 			Assert.Equal("RET_OK", ret_code);
+			StartTests.Until(() => queued != null);
+			Assert.Equal("RET_OK", queued);
 			Assert.False(ui.PanelActiveSelf(UI_PANEL.POPUP_PANEL));
 
 			GameServer.Server.Stop(port);

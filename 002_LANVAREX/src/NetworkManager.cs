@@ -237,7 +237,7 @@ public class NetworkManager : UnitySingleton<NetworkManager>
     private void NetworkMessageContainer()
     {
         // Only one request is in flight at a time. The flag is set when a message is dequeued and
-        // cleared only by SendPOST, either at its end or in its error branch.
+        // cleared only by SendPOST at its end, once a request gets a transport success.
         if (isQueueCalcState == true)
             return;
 
@@ -303,12 +303,11 @@ public class NetworkManager : UnitySingleton<NetworkManager>
 
         if (www.isDone == false || string.IsNullOrEmpty(www.error) == false)
         {
-            // On a transport error every queued request is dropped, not only the failed one. Only
-            // the failed request is kept for a retry.
-            networkMessageQueue.Clear();
-            // Cleared before the 6 s wait, so requests queued during the wait start while the
-            // error is still being handled.
-            isQueueCalcState = false;
+            // On a transport error the queued requests stay in the queue. The failed request is
+            // kept for a retry.
+            // Kept set through the 6 s wait and the retry, so queued requests wait until the
+            // retry ends.
+            isQueueCalcState = true;
 
             Debug.LogError(string.Format("www error is\n{0}", www.error));
             // Wait 6 seconds before the automatic retry or the popup, so a dropped connection is
@@ -339,9 +338,10 @@ public class NetworkManager : UnitySingleton<NetworkManager>
                 UnitySingleton<UIManager>.instance.LoadingPanelHide();
             }
 
-            // Kept false on the error path so the shared hide step below does not close the
-            // loading panel.
+            // Kept false on the error path so the loading panel is not closed here. The queue stays
+            // held, and the retry's own SendPOST releases it.
             IsConnecting = false;
+            yield break;
         }
         else
         {
