@@ -1865,8 +1865,12 @@ public class NetworkTableHelper : UnitySingleton<NetworkTableHelper>
                 // and C become the pairs A+B and then A+C.
                 invenStuffCalcInfoTable[stuffKey].RemoveAt(1);
             }
-            // For a group with fewer than two stacks, no request is sent and nothing ever sets
-            // isStuffPlusResult. This loop then keeps yielding for that group.
+            else
+            {
+                // For a group with fewer than two stacks, no request is sent, so the group is
+                // finished at once.
+                isStuffPlusResult = true;
+            }
             while (!isStuffPlusResult)
             {
                 yield return null;
@@ -1878,8 +1882,8 @@ public class NetworkTableHelper : UnitySingleton<NetworkTableHelper>
     }
 
     /// <summary>
-    /// Only a reply containing RET_OK moves the chain forward. On any other reply isStuffPlusResult
-    /// is never set, and InventoryStuffPlus keeps waiting.
+    /// Only a reply containing RET_OK continues merging this group. On any other reply the group is
+    /// marked finished, and InventoryStuffPlus moves on.
     /// </summary>
     void InventoryStuffPlusCallBack(string ret_code, string data)
     {
@@ -1888,6 +1892,10 @@ public class NetworkTableHelper : UnitySingleton<NetworkTableHelper>
             // The string overload of StartCoroutine passes stuffKey as the single argument and
             // allows StopCoroutine by the same name.
             StartCoroutine("InventoryStuffThumPlus", stuffKey);
+        }
+        else
+        {
+            isStuffPlusResult = true;
         }
     }
 
@@ -1914,8 +1922,8 @@ public class NetworkTableHelper : UnitySingleton<NetworkTableHelper>
     }
 
     /// <summary>
-    /// Continues the merge chain for the group in stuffKey. The group is marked finished only on a
-    /// RET_OK reply when fewer than two stacks remain.
+    /// Continues the merge chain for the group in stuffKey. The group is marked finished on a
+    /// RET_OK reply when fewer than two stacks remain, and on any other reply.
     /// </summary>
     void InventoryStuffThumPlusCallBack(string ret_code, string data)
     {
@@ -1930,6 +1938,10 @@ public class NetworkTableHelper : UnitySingleton<NetworkTableHelper>
                 StopCoroutine("InventoryStuffThumPlus");
                 isStuffPlusResult = true;
             }
+        }
+        else
+        {
+            isStuffPlusResult = true;
         }
     }
     #endregion
