@@ -132,11 +132,10 @@ public class NewMarkController : UnitySingleton<NewMarkController>
                             string.Format(NewMarkInventoryInfo.InventoryItemNewMarkConfirm, itemList[i].inven_idx));
                     }
 
-                    // Earlier items may have set the badge true; this false is overwritten only if
-                    // a later item sets it true again, and the check below clears it anyway when
-                    // none did.
+                    // Earlier items may have set the badge true; that state is kept here, and the
+                    // check below clears it when none did.
                     CustomPlayerPrefs.SetBool(
-                        NewMarkInventoryInfo.InventoryNew, false);
+                        NewMarkInventoryInfo.InventoryNew, isWeapon_Item_Active);
                 }
             }
         }
