@@ -32,7 +32,7 @@ public class ParticleWeaponController : ParticleControllerBase
 	protected override void OnThisEnable()
 	{
 		base.OnThisEnable();
-        // The emitter values captured here are set to 60% of what the emitters hold at enable.
+        // The emitter values captured at the first enable are set here to 60% of those values.
         // FireWallSlowBig later grows them back only to about 0.5.
         scale = 0.6f;
 		particleEmitters = gameObject.GetComponentsInChildren<ParticleEmitter>(true);
@@ -54,22 +54,29 @@ public class ParticleWeaponController : ParticleControllerBase
 			}
 			
 			int Count = particleEmitters.Length;
+			bool captureEmitters = minsize == null || minsize.Length != Count;
 			
-			minsize = new float[Count];
-			maxsize = new float[Count];
-			worldvelocity = new Vector3[Count];
-			localvelocity = new Vector3[Count];
-			rndvelocity = new Vector3[Count];
-			scaleBackUp = new Vector3[Count];
+			if(captureEmitters)
+			{
+				minsize = new float[Count];
+				maxsize = new float[Count];
+				worldvelocity = new Vector3[Count];
+				localvelocity = new Vector3[Count];
+				rndvelocity = new Vector3[Count];
+				scaleBackUp = new Vector3[Count];
+			}
 			
 			for (int i=0; i<particleEmitters.Length; i++)
 			{
-				minsize[i] = particleEmitters[i].minSize;
-				maxsize[i] = particleEmitters[i].maxSize;
-				worldvelocity[i] = particleEmitters[i].worldVelocity;
-				localvelocity[i] = particleEmitters[i].localVelocity;
-				rndvelocity[i] = particleEmitters[i].rndVelocity;
-				scaleBackUp[i] = particleEmitters[i].transform.localScale;
+				if(captureEmitters)
+				{
+					minsize[i] = particleEmitters[i].minSize;
+					maxsize[i] = particleEmitters[i].maxSize;
+					worldvelocity[i] = particleEmitters[i].worldVelocity;
+					localvelocity[i] = particleEmitters[i].localVelocity;
+					rndvelocity[i] = particleEmitters[i].rndVelocity;
+					scaleBackUp[i] = particleEmitters[i].transform.localScale;
+				}
 				
 				particleEmitters[i].minSize = minsize[i] * scale;
 				particleEmitters[i].maxSize = maxsize[i] * scale;
@@ -84,7 +91,11 @@ public class ParticleWeaponController : ParticleControllerBase
 		particleSystems = gameObject.GetComponentsInChildren<ParticleSystem>(true);
 		if(particleSystems != null && particleSystems.Length > 0)
 		{
-			particleScale = new float[particleSystems.Length];
+			bool captureSystems = particleScale == null || particleScale.Length != particleSystems.Length;
+			if(captureSystems)
+			{
+				particleScale = new float[particleSystems.Length];
+			}
 			
 			int particleSystemsCount =  particleSystems.Length;
 			for (int i=0; i<particleSystemsCount; i++)
@@ -93,7 +104,14 @@ public class ParticleWeaponController : ParticleControllerBase
 				{
 					// Saved so ParticleSystemActive can restore the start size after it has been
 					// set to 0.
-					particleScale[i] = particleSystems[i].startSize;
+					if(captureSystems)
+					{
+						particleScale[i] = particleSystems[i].startSize;
+					}
+					else
+					{
+						particleSystems[i].startSize = particleScale[i];
+					}
 				}
 			}
 			
