@@ -276,8 +276,12 @@ public class PostBoxItem : MonoBehaviour {
 	
 	private void UserMessageGetCallBack(string ret_code, string data)
 	{
-		// The count is read after the claim, whatever ret_code says. When it is zero, the
-		// inventory refresh is skipped and a popup is shown instead.
+		// On failure the entry stays in the list. After a successful claim the count is read; when
+		// it is zero, the inventory refresh is skipped and a popup is shown instead.
+		if(ret_code != "RET_OK")
+		{
+			return;
+		}
 		int messageCount = Convert.ToInt32(UnitySingleton<NetworkTableHelper>.instance.GetMessageCount()); //Message Count를 가져옴.
 		// The entry is removed only if the inventory reload succeeds. With zero messages it stays
 		// until the list is rebuilt.
