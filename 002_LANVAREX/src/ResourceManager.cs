@@ -40,8 +40,8 @@ public class ResourceManager : UnitySingleton<ResourceManager>
 	{
 		try
 		{
-			// The caller's scale is replaced by zero here, so scale is never applied on this path.
-			return BasicLoasProcess(UnityEngine.Object.Instantiate(original) as GameObject, Group, pos, new Vector3( 0f, 0f, 0f ));
+			// The caller's scale is passed through; a zero scale leaves the object's scale as is.
+			return BasicLoasProcess(UnityEngine.Object.Instantiate(original) as GameObject, Group, pos, scale);
 		}
 		catch 
 		{
@@ -75,7 +75,7 @@ public class ResourceManager : UnitySingleton<ResourceManager>
     {
         try
         {
-            GameObject loadObject = LoadPrefap(Resources.Load(path + ".prefab", typeof(UnityEngine.Object)), Group, pos, scale);
+            GameObject loadObject = LoadPrefap(Resources.Load(path, typeof(UnityEngine.Object)), Group, pos, scale);
 
             return loadObject;
         }
@@ -124,15 +124,15 @@ public class ResourceManager : UnitySingleton<ResourceManager>
 			        
 			UnityEngine.Object[] tempObject = Resources.LoadAll(path);
 	
-			// Assets of other types are unloaded right away so only the matching ones stay in
-			// memory.
+			// Assets of other types, except GameObjects and components, are unloaded right away so
+			// only the matching ones stay in memory.
 			for (int i = 0; i < tempObject.Length; i++)
 			{
 				if (tempObject[i] is T)
 				{
 					tempList.Add(tempObject[i]);
 				}
-                else
+                else if (!(tempObject[i] is GameObject) && !(tempObject[i] is Component))
                 {
                     Resources.UnloadAsset(tempObject[i]);
                 }
