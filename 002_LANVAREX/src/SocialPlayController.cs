@@ -69,7 +69,14 @@ public class SocialPlayController : UnitySingleton<SocialPlayController>
 
         if(!isLogin)
         {
-            Login();
+            Login((bool isLoginResult) =>
+            {
+                if (isLoginResult)
+                    SetUnLockingAchievement(achievementID, callBack);
+                else if (callBack != null)
+                    callBack(false);
+            });
+            return;
         }
 
 		Social.ReportProgress(achievementID, 100.0f, (bool isResult) =>
@@ -117,10 +124,13 @@ public class SocialPlayController : UnitySingleton<SocialPlayController>
         }
         else if (!CustomPlayerPrefs.GetBoolData(googleKey + "Complete"))
         {
-            CustomPlayerPrefs.SetBool(googleKey + "Complete", true);
             CustomPlayerPrefs.SetIntData(playerPrefKey, valueCount);
 
-            SetUnLockingAchievement(googleKey);
+            SetUnLockingAchievement(googleKey, (bool isReported) =>
+            {
+                if (isReported)
+                    CustomPlayerPrefs.SetBool(googleKey + "Complete", true);
+            });
         }
     }
 
@@ -132,10 +142,13 @@ public class SocialPlayController : UnitySingleton<SocialPlayController>
         
         if(!CustomPlayerPrefs.GetBoolData(googleKey + "Complete"))
         {
-            CustomPlayerPrefs.SetBool(googleKey + "Complete", true);
             CustomPlayerPrefs.SetBool(playerPrefKey, isResult);
 
-            SetUnLockingAchievement(googleKey);
+            SetUnLockingAchievement(googleKey, (bool isReported) =>
+            {
+                if (isReported)
+                    CustomPlayerPrefs.SetBool(googleKey + "Complete", true);
+            });
         }
     }
 }
