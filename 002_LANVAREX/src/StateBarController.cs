@@ -20,6 +20,8 @@ public class StateBarController : MonoBehaviour
 	private UISlider mSlider;
 	private CharacterStatInfo m_info;
 	private bool isQuestMinusHPEvent = false;
+	private bool isQuestMinusHP30Event = false;
+	private bool isQuestMinusHP20Event = false;
 
 	private int m_PreValue = 0;
 	private float colorR = 1.0f;
@@ -322,26 +324,26 @@ public class StateBarController : MonoBehaviour
 	void Update()
 	{
 		#region ### QUEST_CHECK ####
-		// One shared flag: whichever threshold fires first in a frame blocks the others later,
-		// though a single frame at or under 20% reports all three.
-		if (isQuestMinusHPEvent == false)
+		// One flag per threshold: each is reported once, and a single frame at or under 20%
+		// reports all three.
+		if (userType == BarUserType.Pc && type == BarType.HPBar)
 		{
-			if (Slider.value <= 0.5f)
+			if (Slider.value <= 0.5f && isQuestMinusHPEvent == false)
 			{
 				Singleton<QuestManager>.instance.GlobalQueckCheck(24000008, 50);
 				isQuestMinusHPEvent = true;
 			}
 
-			if(Slider.value <= 0.3f)
+			if(Slider.value <= 0.3f && isQuestMinusHP30Event == false)
 			{
 				Singleton<QuestManager>.instance.GlobalQueckCheck(24000021, 30);
-				isQuestMinusHPEvent = true;
+				isQuestMinusHP30Event = true;
 			}
 			
-			if(Slider.value <= 0.2f)
+			if(Slider.value <= 0.2f && isQuestMinusHP20Event == false)
 			{
 				Singleton<QuestManager>.instance.GlobalQueckCheck(24000034, 10);
-				isQuestMinusHPEvent = true;
+				isQuestMinusHP20Event = true;
 			}
 		}
 		#endregion
