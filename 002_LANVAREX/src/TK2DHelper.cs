@@ -566,7 +566,7 @@ public class TK2DHelper : UnitySingleton<TK2DHelper>
         targetAnimator.Library = targetAnimator.gameObject.AddComponent<tk2dSpriteAnimation>();
 
         // The array is sized for all source clips, but only the Weapon clips are filled, so
-        // trailing entries stay null.
+        // it is trimmed to their count after the copy.
         targetAnimator.Library.clips = new tk2dSpriteAnimationClip[spriteAnimator.Library.clips.Length];
         targetAnimator.Sprite.Collection = spriteCollectionData;
 
@@ -600,11 +600,15 @@ public class TK2DHelper : UnitySingleton<TK2DHelper>
 
                     #region 인덱스 검출
 
-                    // When the frame name does not contain oldSpriteName, resultName stays empty
-                    // and the fallbacks below work on an empty string.
+                    // When the frame name does not contain oldSpriteName, the frame keeps its
+                    // copied source sprite.
                     if (targetName.Contains(oldSpriteName))
                     {
                         resultName = targetName.Replace(oldSpriteName, newSpriteName);
+                    }
+                    else
+                    {
+                        continue;
                     }
                     
 
@@ -662,6 +666,8 @@ public class TK2DHelper : UnitySingleton<TK2DHelper>
 
         #endregion
 
+
+        System.Array.Resize(ref targetAnimator.Library.clips, clipLen);
 
         // 셰이더 적용
         Shader shader1 = Resources.Load("BlendVertexColor", typeof(Shader)) as Shader;
