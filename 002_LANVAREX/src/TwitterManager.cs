@@ -120,10 +120,12 @@ public class TwitterManager : UnitySingleton<TwitterManager> {
     {
 		if(isInfinitySns == true)
 		{
+			isInfinitySns = false;
 			InfinityScoreSuccessfully();
 		}
 		else
 		{
+			isTwitterFeeding = false;
 			Singleton<NetworkTableController>.instance.UserSnsReward("2", TwitterFeedComplete);
 		}
     }
@@ -132,10 +134,12 @@ public class TwitterManager : UnitySingleton<TwitterManager> {
     {
 		if(isInfinitySns == true)
 		{
+			isInfinitySns = false;
 			InfinityScoreFailed();
 		}
 		else
 		{
+			isTwitterFeeding = false;
 			UnitySingleton<PopupController>.instance.ShowPopup(POPUP_BUTTON_TYPE.SINGLE, RewardGetYes, null, 0, 13001460);
 		}
     }
