@@ -27,6 +27,7 @@ public class UICashShopPanel : UIPanelBase {
 
    private MarketItemType openMarketType = MarketItemType.NONE;
    private Action actionFromInGame = null;
+   private float? cashGridBaseX = null;
    public UIScrollBar scrollBar;
    public UISprite jewelSaleSprite;
 
@@ -118,6 +119,10 @@ public class UICashShopPanel : UIPanelBase {
                cashShopTapButtons[i].transform.FindChild("Label").GetComponent<UILabel>().effectColor = new Color(99 / 255.0f, 99 / 255.0f, 99 / 255.0f, 255 / 255.0f);
             }
          }
+      }
+      else {
+         for (var i = 0; i < cashShopTapButtons.Length; i++)
+            cashShopTapButtons[i].SetActive(true);
       }
    }
 
@@ -313,8 +318,11 @@ public class UICashShopPanel : UIPanelBase {
       // Cleared so this reposition does not call SortComplete and reopen the tab in a loop.
       cashGrid.onReposition = null;
       cashGrid.repositionNow = true;
-      // Shifts the grid 60 units left on every fill, after the reposition request.
-      if (cashGrid != null) cashGrid.transform.localPosition = Vector3.right * (cashGrid.transform.localPosition.x - 60) + Vector3.up * cashGrid.transform.localPosition.y;
+      // Places the grid 60 units left of its starting x on every fill, after the reposition request.
+      if (cashGrid != null) {
+         if (cashGridBaseX == null) cashGridBaseX = cashGrid.transform.localPosition.x;
+         cashGrid.transform.localPosition = Vector3.right * (cashGridBaseX.Value - 60) + Vector3.up * cashGrid.transform.localPosition.y;
+      }
       if (scrollBar != null) scrollBar.value = 0.0f;
       GetComponent<UIPanel>().alpha = 1.0f;
    }
