@@ -72,9 +72,8 @@ public class UICreditPanel : UIPanelBase
             this.initMousePos.z = 10.0f;
             this.initMousePos = UIManager.instance.GETCaemra.ScreenToWorldPoint(this.initMousePos);
 
-            // Mathf.Clamp(0, v, 0) takes 0 as the value and v as the minimum, so the result is
-            // always 0 or v.
-            this.cachedCreditTransfom.position = new Vector3(this.cachedCreditTransfom.position.x, Mathf.Clamp(0.0f, this.cachedCreditTransfom.position.y + moveVec.y, 0.0f), this.cachedCreditTransfom.position.z);
+            // The credits follow the drag; SetOriginPosition wraps them between the bounds.
+            this.cachedCreditTransfom.position = new Vector3(this.cachedCreditTransfom.position.x, this.cachedCreditTransfom.position.y + moveVec.y, this.cachedCreditTransfom.position.z);
             this.SetOriginPosition();
         }
         else if (Input.GetMouseButtonUp(0))
