@@ -81,6 +81,26 @@ public class StageTests
 	}
 
 	[Fact]
+	public void ALostStageClosedOnItsResultOpensNoNextStage()
+	{
+		StartTests.InOwnDataFolder(() =>
+		{
+			StartTests.PastTheTutorial();
+			StartTests.Tap("gameStartButton");
+			StartTests.Tap("slowDungeonButton");
+			StartTests.Frames(10);
+			StartTests.Tap("gameStartButton");
+			StartTests.Until(() => Game.GETAllGameStateRun);
+			StartTests.Until(() => GameObject.Find("resultMainMoveButton") != null);
+			Assert.Equal(LANVAREX.GameResult.Fail, Game.GETGameResult);
+			// The app is closed while the defeat's result shows.
+			StartTests.Restart();
+			DataManager data = UnitySingleton<DataManager>.instance;
+			Assert.False(CustomPlayerPrefs.GetBoolData(string.Format(LANVAREX.DataKey.GetStarStage, data.GetChangedStageIndex(1, 2), 0)));
+		});
+	}
+
+	[Fact]
 	public void ABoosterWonByAnAdAfterItsPopupReachesTheRunFreeAndTheStartTakesOneMandu()
 	{
 		StartTests.InOwnDataFolder(() =>

@@ -3118,7 +3118,7 @@ public class UIGameResultPanel : UIPanelBase
     /// </summary>
     private void OnApplicationQuit()
     {
-        if (isStageClearConfirm == true)
+        if (isStageClearConfirm == true && UnitySingleton<InGamePlayManager>.instance.GETGameResult != LANVAREX.GameResult.Fail)
         {
             if (CustomPlayerPrefs.GetIntData(LANVAREX.TutorialKey.TutorialAllClear) == 1)
             {
