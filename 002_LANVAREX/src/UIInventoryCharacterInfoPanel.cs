@@ -102,6 +102,7 @@ public class UIInventoryCharacterInfoPanel : UIPanelBase
         else
         {
             Singleton<NGUIHelper>.instance.EquipmentNoEquip("icon_mini_weapon", ref equipingWeapon, ref equipingWeaponGrade, ref equipingWeaponStarGrade, ref equipingWeaponLevel);
+            weaponIdx = null;
         }
 
         // 갑옷 장착
