@@ -231,7 +231,7 @@ public class UIManager : UnitySingleton<UIManager>
         }
 
         // GetPanel is called even when the panel is not in the table. It then searches the camera
-        // children by name and may call ShowPanel again.
+        // children by name and may load the panel.
         return GetPanel(panel);
 
 
@@ -644,12 +644,12 @@ public class UIManager : UnitySingleton<UIManager>
             }  
         }
 
-        // If nothing is found, the panel is shown, but this call still returns null; ShowPanel
-        // itself calls GetPanel again after loading, so the caller needs to call once more to get
-        // the script.
-        if (script == null)
+        // If nothing is found, a registered panel is loaded without hiding others, and its
+        // script is returned if it has one.
+        if (script == null && panelTable.ContainsKey(panel))
         {
-            ShowPanel(panel);
+            LoadPanel(panel);
+            activePanel.TryGetValue(panel, out script);
         }
         return script;
     }
