@@ -329,7 +329,7 @@ public class UIMapNamePanel : UIPanelBase
 				case LANVAREX.ThumBoosterType.StageItem001:
 					UnitySingleton<InGamePlayManager>.instance.GETThumBoosterHorseEvent = true;
 					
-					UnitySingleton<InGamePlayManager>.instance.GetPlayer.SendMessage("BeginHorseEvent",SendMessageOptions.DontRequireReceiver);
+					pcBehavior.SendMessage("BeginHorseEvent",SendMessageOptions.DontRequireReceiver);
 					break;
 					
 				case LANVAREX.ThumBoosterType.StageItem002:
@@ -356,7 +356,7 @@ public class UIMapNamePanel : UIPanelBase
 				case LANVAREX.ThumBoosterType.StageItem004:
 					UnitySingleton<InGamePlayManager>.instance.GETIsThumBoosterMagnet = true;
 					
-					UnitySingleton<InGamePlayManager>.instance.GetPlayer.SendMessage("ExternalMagnetEventStart",SendMessageOptions.DontRequireReceiver);
+					pcBehavior.SendMessage("ExternalMagnetEventStart",SendMessageOptions.DontRequireReceiver);
 					break;
 					
 				case LANVAREX.ThumBoosterType.StageItem005:
