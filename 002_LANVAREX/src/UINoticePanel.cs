@@ -158,8 +158,8 @@ public class UINoticePanel : UIPanelBase
     }
     
     void OnLoadComplete(UniWebView webView, bool success, string errorMessage) {
-        // On failure the loader is still hidden but the view is never shown and any timeout keeps
-        // running.
+        // On failure the loader is still hidden but the view is never shown. The close button is
+        // shown, except for CustomerCenter, whose timeout closes the panel.
         UnitySingleton<UIManager>.instance.LoadingPanelHide();
         if (success) {
             switch(noticeWindowType)
@@ -204,6 +204,11 @@ public class UINoticePanel : UIPanelBase
             }
         } else {
             Debug.Log("Something wrong in webview loading: " + errorMessage);
+            if (noticeWindowType != NoticeWindowType.CustomerCenter)
+            {
+                closeButton.SetActive(true);
+                topSprite.SetActive(true);
+            }
         }
     }
     
