@@ -17,6 +17,7 @@ public class UIPetShopPanel : UIPanelBase
 
 	private string petShopItemPath = LANVAREX.NGUIResourcesPath.NGUILobbyPanelPath + "LobbyPetShop_Item";
 	private List<PetShopItem> petShopItemList = new List<PetShopItem>();
+	private float? petGridBaseX = null;
 
 	protected override void PopupClose(GameObject go)
 	{}
@@ -129,8 +130,12 @@ public class UIPetShopPanel : UIPanelBase
 
 		if(petGrid != null)
 		{
-			// Shifts the grid 60 units left on every fill while keeping its y.
-			petGrid.transform.localPosition = Vector3.right * (petGrid.transform.localPosition.x - 60.0f) +  Vector3.up*petGrid.transform.localPosition.y;
+			// Places the grid 60 units left of its first position while keeping its y.
+			if(!petGridBaseX.HasValue)
+			{
+				petGridBaseX = petGrid.transform.localPosition.x;
+			}
+			petGrid.transform.localPosition = Vector3.right * (petGridBaseX.Value - 60.0f) +  Vector3.up*petGrid.transform.localPosition.y;
 		}
 
 		if(petScrollBar != null)
