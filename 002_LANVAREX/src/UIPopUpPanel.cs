@@ -118,7 +118,8 @@ public class UIPopUpPanel : UIPanelBase {
             }
 
             // Argument count picks the content: title, explanation, goods sprite name, amount.
-            // With fewer than four, goodsValue keeps its previous text.
+            // With fewer than four, goodsValue is left empty.
+            goodsValue.text = string.Empty;
             switch (popupInfo.Length)
             {
                 case 1:                    
@@ -171,8 +172,12 @@ public class UIPopUpPanel : UIPanelBase {
 
 
             // goodsValue.text decides whether the amount and dark background show; with fewer than
-            // four arguments it is whatever the last popup left there.
+            // four arguments it is empty.
             NetworkPopup(_type, popupPanelType == PopupPanelType.Network  ? true : false, goodsValue.text);
+            if (popupInfo.Length < 3)
+            {
+                iconGoods.gameObject.SetActive(false);
+            }
 
             // This button setup is repeated at the end of NetworkPopup, which runs just before.
             switch (_type)
