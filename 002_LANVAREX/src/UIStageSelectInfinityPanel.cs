@@ -93,8 +93,8 @@ public class UIStageSelectInfinityPanel : UIPanelBase
 			CancelInvoke("NextRankRemainderTimer");
 		InvokeRepeating("NextRankRemainderTimer",0,1);
 
-		// Resets rankDifficultyState to ALL_NORMAL but requests with infinityCurrentIndex, so the
-		// list follows the saved difficulty while reward icons use the normal table.
+		// Sets rankDifficultyState from infinityCurrentIndex, so the list and the reward icons
+		// both follow the saved difficulty.
 		AllRankingClicked(null);
 	}
 
@@ -183,7 +183,7 @@ public class UIStageSelectInfinityPanel : UIPanelBase
 	/// </summary>
 	public void AllRankingClicked(GameObject go)
 	{
-		rankDifficultyState	= LANVAREX.RankingDifficulty.ALL_NORMAL;
+		rankDifficultyState	= infinityCurrentIndex == 0 ? LANVAREX.RankingDifficulty.ALL_NORMAL : LANVAREX.RankingDifficulty.ALL_HARD;
 		
 		SetRankingShow();
 	}
