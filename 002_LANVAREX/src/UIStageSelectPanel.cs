@@ -221,43 +221,17 @@ public class UIStageSelectPanel : UIPanelBase
 						StageNextPlay();
 
 						// isChildLock is set by FirstSelect, which StageNextPlay only schedules
-						// with Invoke; at this point it still holds the value from before.
-						if(!isChildLock)
-								StartNormalGame(null);
-						else
-						{
-								lockStageClickPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.MINIPOPUP_PANEL, false);
-								if(lockStageClickPanel)
-										lockStageClickPanel.SendMessage("SetText",13100097, SendMessageOptions.DontRequireReceiver);
-								CancelInvoke("LockStagePopupDelayHide");
-								Invoke("LockStagePopupDelayHide",1f);
-
-								// When the stage is locked, the view falls back to the stage taken
-								// from the last cleared index rather than the next stage.
-								selectedChapter = UnitySingleton<DataManager>.instance.GetChangedChapter(UnitySingleton<DataManager>.instance.GETStageClearIndex);
-								UnitySingleton<DataManager>.instance.Stage = UnitySingleton<DataManager>.instance.GetChangedStage(UnitySingleton<DataManager>.instance.GETStageClearIndex);
-								Invoke("FirstSelect",0f);
-						}
+						// with Invoke; the lock check therefore runs in ResultPlayStart after it.
+						CancelInvoke("FirstSelect");
+						Invoke("ResultPlayStart",0f);
 			}
 			   break;
 				
 			case DataManager.SelectResultButtonState.StuffGetPlay:
 				StageGetStuffPlay();
 
-				if(!isChildLock)
-						StartNormalGame(null);
-				else
-				{
-						lockStageClickPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.MINIPOPUP_PANEL, false);
-						if(lockStageClickPanel)
-								lockStageClickPanel.SendMessage("SetText",13100097, SendMessageOptions.DontRequireReceiver);
-						CancelInvoke("LockStagePopupDelayHide");
-						Invoke("LockStagePopupDelayHide",1f);
-
-						selectedChapter = UnitySingleton<DataManager>.instance.GetChangedChapter(UnitySingleton<DataManager>.instance.GETStageClearIndex);
-						UnitySingleton<DataManager>.instance.Stage = UnitySingleton<DataManager>.instance.GetChangedStage(UnitySingleton<DataManager>.instance.GETStageClearIndex);
-						Invoke("FirstSelect",0f);
-				}
+				CancelInvoke("FirstSelect");
+				Invoke("ResultPlayStart",0f);
 
 				break;
 				
@@ -683,6 +657,28 @@ public class UIStageSelectPanel : UIPanelBase
 		if(lockStageClickPanel != null && lockStageClickPanel.gameObject != null && lockStageClickPanel.gameObject.activeSelf)
 		{
 			lockStageClickPanel.gameObject.SetActive(false);
+		}
+	}
+
+	private void ResultPlayStart()
+	{
+		FirstSelect();
+
+		if(!isChildLock)
+				StartNormalGame(null);
+		else
+		{
+				lockStageClickPanel = UnitySingleton<UIManager>.instance.ShowPanel(UI_PANEL.MINIPOPUP_PANEL, false);
+				if(lockStageClickPanel)
+						lockStageClickPanel.SendMessage("SetText",13100097, SendMessageOptions.DontRequireReceiver);
+				CancelInvoke("LockStagePopupDelayHide");
+				Invoke("LockStagePopupDelayHide",1f);
+
+				// When the stage is locked, the view falls back to the stage taken
+				// from the last cleared index rather than the next stage.
+				selectedChapter = UnitySingleton<DataManager>.instance.GetChangedChapter(UnitySingleton<DataManager>.instance.GETStageClearIndex);
+				UnitySingleton<DataManager>.instance.Stage = UnitySingleton<DataManager>.instance.GetChangedStage(UnitySingleton<DataManager>.instance.GETStageClearIndex);
+				Invoke("FirstSelect",0f);
 		}
 	}
 
