@@ -145,6 +145,7 @@ public class UISuperAttackButton : MonoBehaviour
     public void CoolDownEventStart()
     {
 		mIsAvailable = false;
+		StopAllCoroutines();
 		StartCoroutine( WaitingCoolTime() );
 		mGraySprite.fillAmount = 1.0f;
     }
