@@ -668,7 +668,9 @@ public class UITitlePanel : UIPanelBase
         }
         else
         {
-            // Only a connection error gets a message. Other errors leave the buttons as they are.
+            // Only a connection error gets a message. Any error turns the login button's collider
+            // back on so sign-in can be retried.
+            faceBookLogin.GetComponent<BoxCollider>().enabled = true;
             if ( data.Contains( "E_TB_CONNECTION" ) == true )
             {
                 UnitySingleton<PopupController>.instance.ShowPopup(
@@ -1086,6 +1088,7 @@ public class UITitlePanel : UIPanelBase
             }
             else if ( data.Contains( "E_TB_CONNECTION" ) == true )
             {
+                nickNameOkButton.collider.enabled = true;
                 UnitySingleton<PopupController>.instance.ShowPopup(
                     POPUP_BUTTON_TYPE.SINGLE, null, null, 22, 23 );
             }
