@@ -598,33 +598,23 @@ public class UITutorialPanel : UIPanelBase
 	}
 	
 	/// <summary>
-	/// Undoes SetSpecialFingerPosition. It removes the depth offset from direct children, then puts
-	/// the object back under its old parent at its saved local position.
+	/// Undoes SetSpecialFingerPosition. It removes the depth offset from the object and all its
+	/// children, then puts the object back under its old parent at its saved local position.
 	/// </summary>
 	public void SetSpecialIconRevert()
 	{
 		if( targetParentGo != null && targetGo != null )
 		{
-			if( targetGo.transform.childCount > 0 )
+			int depth = tutorialBackGround.GetComponent< UISprite >().depth + 1;
+			UISprite[] sprites = targetGo.GetComponentsInChildren< UISprite >( true );
+			for( int j = 0;j < sprites.Length;++j )
 			{
-				int depth = tutorialBackGround.GetComponent< UISprite >().depth + 1;
-				for( int j = 0;j < targetGo.transform.childCount;++j )
-				{
-					Transform child = targetGo.transform.GetChild( j );
-					if( child )
-					{
-						UISprite sprite = child.transform.GetComponent< UISprite >();
-						if( sprite )
-						{
-							sprite.depth -= depth;
-						}
-						UILabel label = child.transform.GetComponent< UILabel >();
-						if( label )
-						{
-							label.depth -= depth;
-						}
-					}
-				}
+				sprites[ j ].depth -= depth;
+			}
+			UILabel[] labels = targetGo.GetComponentsInChildren< UILabel >( true );
+			for( int j = 0;j < labels.Length;++j )
+			{
+				labels[ j ].depth -= depth;
 			}
 			targetGo = NGUITools.NotInstantiateAddChild( targetParentGo, targetGo, originalPos );
 			targetGo.SetActive( true );
@@ -660,11 +650,11 @@ public class UITutorialPanel : UIPanelBase
 			int depth = tutorialBackGround.GetComponent< UISprite >().depth + 1;
 			if( iconCopy.GetComponent< UISprite >() )
 			{
-				iconCopy.GetComponent< UISprite >().depth = depth;
+				iconCopy.GetComponent< UISprite >().depth = 0;
 			}
 			else if( iconCopy.GetComponent< UILabel >() )
 			{
-				iconCopy.GetComponent< UILabel >().depth = depth;
+				iconCopy.GetComponent< UILabel >().depth = 0;
 			}
 			UISprite[] sprites = iconCopy.GetComponentsInChildren< UISprite >( true );
 			if( sprites != null && sprites.Length > 0 )
