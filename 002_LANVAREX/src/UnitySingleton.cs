@@ -62,7 +62,7 @@ public class UnitySingleton<T> : MonoBehaviour where T : UnitySingleton<T> {
 
     protected virtual void Init() {
         //No Instance or Gameobject Changed.... 
-        if(m_Instance == null || InstanceID == 0) {
+        if(m_Instance == null || (m_Instance == this && InstanceID == 0)) {
             transform = base.transform;
             gameObject = base.gameObject;
             InstanceID = base.GetInstanceID();
