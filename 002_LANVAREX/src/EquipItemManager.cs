@@ -101,11 +101,11 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 		{
 		case EquippedArmorEffect.IncreaseHPTimes:
 			// The result is truncated toward zero. For example, 333 health times 1.5 gives 499.
-			pcStat.health = (int)((float)pcStat.health * ThePercentage);
+			pcStat.health = (int)(pcStat.health * ThePercentage);
 			break;
 		case EquippedArmorEffect.IncreaseAttackTimes:
-			pcStat.damage1 = (int)((float)pcStat.damage1 * ThePercentage);
-			pcStat.specialDamage = (int)((float)pcStat.specialDamage * ThePercentage);
+			pcStat.damage1 = (int)(pcStat.damage1 * ThePercentage);
+			pcStat.specialDamage = (int)(pcStat.specialDamage * ThePercentage);
 			break;
 		case EquippedArmorEffect.FiveSeconds_RecoverySP:
 			pcStat.RecoverySP = ThePercentage;
@@ -168,21 +168,17 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 		{
 		case EquippedArmorEffect.IncreaseHPTimes:
 		{
-			int health = pcStat.health;
 			// Shows only the gain from the multiplier. For example, 1000 health with a factor of
 			// 1.2 gives 1200 - 1000 = 200.
-			int num = (int)((float)pcStat.health * armour_Value);
-			num -= health;
-			displayText += string.Format(UnitySingleton<DataManager>.instance.GetText(13001484), num);
+			int healthGain = (int)(pcStat.health * armour_Value) - pcStat.health;
+			displayText += string.Format(UnitySingleton<DataManager>.instance.GetText(13001484), healthGain);
 			break;
 		}
 		case EquippedArmorEffect.IncreaseAttackTimes:
 		{
-			int damage = pcStat.damage1;
 			// Only damage1 is reflected here, even though the stat step also scales specialDamage.
-			int num2 = (int)((float)pcStat.damage1 * armour_Value);
-			num2 -= damage;
-			displayText += string.Format(UnitySingleton<DataManager>.instance.GetText(13001485), num2);
+			int damageGain = (int)(pcStat.damage1 * armour_Value) - pcStat.damage1;
+			displayText += string.Format(UnitySingleton<DataManager>.instance.GetText(13001485), damageGain);
 			break;
 		}
 		case EquippedArmorEffect.FiveSeconds_RecoverySP:
@@ -271,13 +267,13 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 		case BoostType.ADS:
 			// The health boost is a percentage of the health reached so far, so it includes the
 			// armor and element multipliers. The other boosts are flat amounts.
-			pcStat.health += (int)((float)pcStat.health * 0.1f);
+			pcStat.health += (int)(pcStat.health * 0.1f);
 			pcStat.damage1 += 10;
 			pcStat.specialDamage += 10;
 			pcStat.mana += 30;
 			break;
 		case BoostType.BUY:
-			pcStat.health += (int)((float)pcStat.health * 0.3f);
+			pcStat.health += (int)(pcStat.health * 0.3f);
 			pcStat.damage1 += 20;
 			pcStat.specialDamage += 20;
 			pcStat.mana += 50;
@@ -307,20 +303,19 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 	/// </summary>
 	public ItemElementsType GetElement()
 	{
-		int num = 0;
+		int matchedType = 0;
 		int weaponType = this.GetEquipingWeapon().type;
 		int skillCardType = this.GetEquipingSkillCard().type;
 		if (weaponType == skillCardType)
 		{
-			num = weaponType;
+			matchedType = weaponType;
 		}
 		else
 		{
-			num = 0;
+			matchedType = 0;
 		}
 		ItemElementsType result = ItemElementsType.None;
-		ItemElementsType itemElementsType = (ItemElementsType)num;
-		switch (itemElementsType)
+		switch ((ItemElementsType)matchedType)
 		{
 		case ItemElementsType.Fire:
 			result = ItemElementsType.Fire;
@@ -346,9 +341,8 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 
 	public ItemElementsType GetElement(int elementNumber)
 	{
-		int num = elementNumber;
 		ItemElementsType result;
-		switch ((ItemElementsType)num)
+		switch ((ItemElementsType)elementNumber)
 		{
 		case ItemElementsType.Fire:
 			result = ItemElementsType.Fire;
@@ -421,8 +415,7 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 	/// </summary>
 	public PCStat SpMultiply(PCStat pcStat, float multValue)
 	{
-		float num = (float)pcStat.mana * multValue;
-		pcStat.mana = (int)num;
+		pcStat.mana = (int)(pcStat.mana * multValue);
 		return pcStat;
 	}
 
@@ -435,24 +428,21 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 
 	public PCStat AttackMultiply(PCStat pcStat, float multValue)
 	{
-		float num = (float)pcStat.damage1 * multValue;
-		pcStat.damage1 = (int)num;
-		float num2 = (float)pcStat.specialDamage * multValue;
-		pcStat.specialDamage = (int)num2;
+		pcStat.damage1 = (int)(pcStat.damage1 * multValue);
+		pcStat.specialDamage = (int)(pcStat.specialDamage * multValue);
 		return pcStat;
 	}
 
 	public PCStat ElementsHealth(PCStat pcStat)
 	{
 		// A 10% increase, truncated. For example, 1005 health gives 1105.
-		pcStat.health = (int)((float)pcStat.health * 1.1f);
+		pcStat.health = (int)(pcStat.health * 1.1f);
 		return pcStat;
 	}
 
 	public PCStat HpMultiply(PCStat pcStat, float multValue)
 	{
-		float num = (float)pcStat.health * multValue;
-		pcStat.health = (int)num;
+		pcStat.health = (int)(pcStat.health * multValue);
 		return pcStat;
 	}
 
@@ -483,20 +473,20 @@ public class EquipItemManager : UnitySingleton<EquipItemManager>
 	/// </summary>
 	public string GetArmorStatValue(LANVAREX.TableArmor armorTable, string armorTextType)
 	{
-		int num = 0;
+		int statValue = 0;
 		if (armorTextType == "11000001")
 		{
-			num = armorTable.health;
+			statValue = armorTable.health;
 		}
 		else if (armorTextType == "11000002")
 		{
-			num = armorTable.mana;
+			statValue = armorTable.mana;
 		}
 		else if (armorTextType == "11000003")
 		{
-			num = armorTable.damage1;
+			statValue = armorTable.damage1;
 		}
-		return num.ToString();
+		return statValue.ToString();
 	}
 
 	/// <summary>
