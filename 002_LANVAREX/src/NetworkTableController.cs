@@ -957,8 +957,8 @@ public class NetworkTableController : Singleton<NetworkTableController>
 					}
 					// The new-message value is read back through the helper after SetNewMessage.
 					// Any positive count turns on the MsgNew flag, and it is never cleared here.
-					int num = Convert.ToInt32(UnitySingleton<NetworkTableHelper>.instance.GetNewMessage());
-					if (num > 0)
+					int newMessageCount = Convert.ToInt32(UnitySingleton<NetworkTableHelper>.instance.GetNewMessage());
+					if (newMessageCount > 0)
 					{
 						CustomPlayerPrefs.SetBool(LANVAREX.DataKey.MsgNew, true);
 					}
@@ -966,16 +966,16 @@ public class NetworkTableController : Singleton<NetworkTableController>
 					// Each stage's star value must be in 0..4, because it indexes a five-slot
 					// array. Slot 0 is always true. For example, star "3" gives
 					// {true,false,false,true,false}.
-					if (cUserLogin.stage_list != null && (int)cUserLogin.stage_list.Length > 0)
+					if (cUserLogin.stage_list != null && cUserLogin.stage_list.Length > 0)
 					{
-						for (int i = 0; i < (int)cUserLogin.stage_list.Length; i++)
+						for (int i = 0; i < cUserLogin.stage_list.Length; i++)
 						{
 							if (cUserLogin.stage_list[i] != null)
 							{
-								bool[] flag = new bool[] { true, false, false, false, false };
-								int num1 = Convert.ToInt32(cUserLogin.stage_list[i].star);
-								flag[num1] = true;
-								UnitySingleton<DataManager>.instance.StageClearStarAdd(cUserLogin.stage_list[i].stage_idx, flag);
+								bool[] clearStars = new bool[] { true, false, false, false, false };
+								int star = Convert.ToInt32(cUserLogin.stage_list[i].star);
+								clearStars[star] = true;
+								UnitySingleton<DataManager>.instance.StageClearStarAdd(cUserLogin.stage_list[i].stage_idx, clearStars);
 							}
 						}
 					}
@@ -2175,11 +2175,11 @@ public class NetworkTableController : Singleton<NetworkTableController>
 					// already been applied.
 					try
 					{
-						int num = int.Parse(cUserTodayQuest.bonus_reward.reward_type);
-						int num1 = int.Parse(cUserTodayQuest.bonus_reward.amount);
+						int rewardType = int.Parse(cUserTodayQuest.bonus_reward.reward_type);
+						int rewardAmount = int.Parse(cUserTodayQuest.bonus_reward.amount);
 						// The bonus is stored only when both the reward type and the amount are
 						// non-zero. For example, type "2" with amount "0" stores nothing.
-						if (cUserTodayQuest.bonus_reward != null && num != 0 && num1 != 0)
+						if (cUserTodayQuest.bonus_reward != null && rewardType != 0 && rewardAmount != 0)
 						{
 							UnitySingleton<NetworkTableHelper>.instance.SetTodayQuestCompleteBonus(cUserTodayQuest.bonus_reward);
 						}

@@ -219,10 +219,10 @@ public class UIMapNamePanel : UIPanelBase
 				
 				pcBehavior.PlayRunAnimation();
 				
-				int num = UnitySingleton<DataManager>.instance.GETBossDungeonChapter;
+				int bossDungeonChapter = UnitySingleton<DataManager>.instance.GETBossDungeonChapter;
 				// Only chapter 10000 is remapped to 1; other boss chapters keep the value read in
 				// Awake_Init.
-				if (num == 10000)
+				if (bossDungeonChapter == 10000)
 				{
 					chapter = 1;
 				}

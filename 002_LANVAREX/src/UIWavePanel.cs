@@ -180,16 +180,16 @@ public class UIWavePanel : UIPanelBase
 	{
 		// The count picks the digit group: 0-9 uses one sprite, 10-99 uses two, and anything from
 		// 100 up uses three. For example, 57 goes to WaveCount_10.
-		int num = UnitySingleton<InGamePlayManager>.instance.GETCurrentInfinityWaveCount;
+		int waveCount = UnitySingleton<InGamePlayManager>.instance.GETCurrentInfinityWaveCount;
 
 		// 1 Wave
-		if (num < 10)
+		if (waveCount < 10)
 		{
 			if (callBack != null)
 				callBack(WaveCountType.WaveCount_1);
 		}
 		// 10 Wave
-		else if (num >= 10 && num <= 99)
+		else if (waveCount >= 10 && waveCount <= 99)
 		{
 			if (callBack != null)
 				callBack(WaveCountType.WaveCount_10);
@@ -256,16 +256,16 @@ public class UIWavePanel : UIPanelBase
 	/// <param name="waveSprites">Wave UISprite GameObject</param>
 	public void SetWave(UISprite[] waveSprites)
 	{
-		int num = UnitySingleton<InGamePlayManager>.instance.GETCurrentInfinityWaveCount;
+		int waveCount = UnitySingleton<InGamePlayManager>.instance.GETCurrentInfinityWaveCount;
 
-		string waveIndex = num.ToString();
+		string waveIndex = waveCount.ToString();
 
-		if (num < 10)
+		if (waveCount < 10)
 		{
 			waveSprites[0].spriteName = string.Format("wave_0{0}", waveIndex);
 			waveSprites[0].MakePixelPerfect();
 		}
-		else if (num >= 10 && num <= 99)
+		else if (waveCount >= 10 && waveCount <= 99)
 		{
 			// Each character of the decimal string selects one digit sprite. For example, 42 gives
 			// "wave_04" and "wave_02".
@@ -274,7 +274,7 @@ public class UIWavePanel : UIPanelBase
 			waveSprites[0].MakePixelPerfect();
 			waveSprites[1].MakePixelPerfect();
 		}
-		else if (num >= 100 && num <= 999)
+		else if (waveCount >= 100 && waveCount <= 999)
 		{
 			waveSprites[0].spriteName = string.Format("wave_0{0}", waveIndex[0]);
 			waveSprites[1].spriteName = string.Format("wave_0{0}", waveIndex[1]);

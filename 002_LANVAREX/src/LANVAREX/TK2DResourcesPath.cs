@@ -100,23 +100,23 @@ namespace LANVAREX
 		{
 			get
 			{
-				int num = 0;
+				int stageNumber = 0;
 				// Maps a guerrilla chapter code to a stage folder. 1000 gives Stage1, 1001 gives
 				// Stage4, 1002 stays 1002, and any other code gives Stage0. The same mapping
 				// appears in two other properties and must stay identical.
 				switch (UnitySingleton<DataManager>.instance.GETGuerillaDungeonChapter)
 				{
 				case 1000:
-					num = 1;
+					stageNumber = 1;
 					break;
 				case 1001:
-					num = 4;
+					stageNumber = 4;
 					break;
 				case 1002:
-					num = 1002;
+					stageNumber = 1002;
 					break;
 				}
-				return string.Format("{0}Stage{1}/", TK2DResourcesPath.CharacterNPCPath, num);
+				return string.Format("{0}Stage{1}/", TK2DResourcesPath.CharacterNPCPath, stageNumber);
 			}
 		}
 
@@ -124,21 +124,21 @@ namespace LANVAREX
 		{
 			get
 			{
-				int num = 0;
+				int stageNumber = 0;
 				// Uses the same mapping as the guerrilla NPC path, but adds a Boss suffix.
 				switch (UnitySingleton<DataManager>.instance.GETGuerillaDungeonChapter)
 				{
 				case 1000:
-					num = 1;
+					stageNumber = 1;
 					break;
 				case 1001:
-					num = 4;
+					stageNumber = 4;
 					break;
 				case 1002:
-					num = 1002;
+					stageNumber = 1002;
 					break;
 				}
-				return string.Format("{0}Stage{1}Boss/", TK2DResourcesPath.CharacterNPCPath, num);
+				return string.Format("{0}Stage{1}Boss/", TK2DResourcesPath.CharacterNPCPath, stageNumber);
 			}
 		}
 
@@ -146,14 +146,14 @@ namespace LANVAREX
 		{
 			get
 			{
-				int num = 0;
+				int stageNumber = 0;
 				int getBossDungeonChapter = UnitySingleton<DataManager>.instance.GETBossDungeonChapter;
 				// Only boss chapter 10000 maps to Stage1; every other value falls back to Stage0.
 				if (getBossDungeonChapter == 10000)
 				{
-					num = 1;
+					stageNumber = 1;
 				}
-				return string.Format("{0}Stage{1}/", TK2DResourcesPath.CharacterNPCPath, num);
+				return string.Format("{0}Stage{1}/", TK2DResourcesPath.CharacterNPCPath, stageNumber);
 			}
 		}
 
@@ -161,13 +161,13 @@ namespace LANVAREX
 		{
 			get
 			{
-				int num = 0;
+				int stageNumber = 0;
 				int getBossDungeonChapter = UnitySingleton<DataManager>.instance.GETBossDungeonChapter;
 				if (getBossDungeonChapter == 10000)
 				{
-					num = 1;
+					stageNumber = 1;
 				}
-				return string.Format("{0}Stage{1}Boss/", TK2DResourcesPath.CharacterNPCPath, num);
+				return string.Format("{0}Stage{1}Boss/", TK2DResourcesPath.CharacterNPCPath, stageNumber);
 			}
 		}
 
@@ -306,22 +306,22 @@ namespace LANVAREX
 		{
 			get
 			{
-				int num = 0;
+				int stageNumber = 0;
 				// Uses the same chapter mapping as the guerrilla character paths; keep all three
 				// switches in sync.
 				switch (UnitySingleton<DataManager>.instance.GETGuerillaDungeonChapter)
 				{
 				case 1000:
-					num = 1;
+					stageNumber = 1;
 					break;
 				case 1001:
-					num = 4;
+					stageNumber = 4;
 					break;
 				case 1002:
-					num = 1002;
+					stageNumber = 1002;
 					break;
 				}
-				return string.Format("{0}Stage{1}/", TK2DResourcesPath.NpcEffectPath, num);
+				return string.Format("{0}Stage{1}/", TK2DResourcesPath.NpcEffectPath, stageNumber);
 			}
 		}
 
