@@ -34,6 +34,14 @@ public class DataTests
         Assert.Equal(6, dm.GetMarketTablesInfo(MarketyType.Jewel).Length);
         Assert.Equal(30, dm.GetGachaTableInfo("booster_04").price1);
         Assert.Equal(1000, dm.GetGachaTableInfo("booster_01").price2);
+
+        // A table saved to a file that does not exist yet is written whole.
+        string saved = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".xml");
+        XMLReader.SaveXML(saved, XMLReader.LoadXML(TablePath.Table + "Table_GameEnding"));
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        doc.Load(saved);
+        System.IO.File.Delete(saved);
+        Assert.Equal(2, doc.SelectNodes("rows/row").Count);
     }
 
     [Fact]

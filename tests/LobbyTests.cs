@@ -268,14 +268,16 @@ public class LobbyTests
 			System.Func<string> level = () => helper.GetInventoryItem(helper.GetUseCharacter().weapon_idx).level;
 			// Until the server refuses (the top level, or the gold or stones run out), each level up's result reaches the inventory data.
 			System.Func<UIPopUpPanel> refusal = () => Object.FindObjectsOfType<UIPopUpPanel>().FirstOrDefault(p => p.ExplanationLabel.text != string.Empty);
-			for (int i = 0, panels = 0; i < 12 && refusal() == null; i++)
+			UIInventoryUpgradePanel shown = null;
+			for (int i = 0; i < 12 && refusal() == null; i++)
 			{
 				string before = level();
 				Tap("upGradeButton");
 				Tap("UIInventoryPopupPanel/okButton");
-				for (int j = 0; j < 3000 && refusal() == null && Object.FindObjectsOfType<UIInventoryUpgradePanel>().Length == panels; j++) Frames(1);
+				for (int j = 0; j < 3000 && refusal() == null && Object.FindObjectsOfType<UIInventoryUpgradePanel>().All(p => p == shown); j++) Frames(1);
 				if (refusal() != null) break;
-				panels++;
+				// Each level up's panel takes the place of the one before it.
+				shown = Object.FindObjectsOfType<UIInventoryUpgradePanel>().Single();
 				string after = (System.Convert.ToInt32(before) + (helper.GetEquipmentLevelUpResult() ? 1 : 0)).ToString();
 				for (int j = 0; j < 3000 && level() != after; j++) Frames(1);
 				Assert.Equal(after, level());

@@ -503,7 +503,7 @@ public class UIGameEnding0510Panel : UIPanelBase
 						isRollingComic03_3_2 = true;
 						// Moving comictext_02 under the same parent makes it move together with
 						// this panel.
-						cartoonsSpriteTable["comictext_02"].transform.parent = cartoonsSpriteTable[target].transform.parent;
+						cartoonsSpriteTable["5_10_comictext_02"].transform.parent = cartoonsSpriteTable[target].transform.parent;
 					}
 					
 					Singleton<NGUIHelper>.instance.Shake( CameraShakeType.Roll, cartoonsSpriteTable[target].transform );

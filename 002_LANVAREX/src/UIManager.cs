@@ -246,7 +246,7 @@ public class UIManager : UnitySingleton<UIManager>
     {
         GameObject gameObject = null;
         // Every call instantiates a new copy. A second show of the same panel replaces the tracked
-        // script, and the old object is not removed.
+        // script, and the old object is destroyed.
         gameObject = UnitySingleton<ResourceManager>.instance.LoadPrefap(panelTable[args]);		
         UtilManager.ObjectCloneDestroy(gameObject);
         if (gameObject != null)
@@ -261,6 +261,7 @@ public class UIManager : UnitySingleton<UIManager>
             }
             if (activePanel.ContainsKey(args))
             {
+                if (activePanel[args] != null) Destroy(activePanel[args].gameObject);
                 activePanel[args] = script;         
             }
             else

@@ -25,8 +25,6 @@ public class XMLReader : MonoBehaviour {
     }
 
     public static void SaveXML(string filepath, XmlDocument xmlDoc) {
-        //already exists 
-        if(File.Exists(filepath))
         using(TextWriter txtWriter = new StreamWriter(filepath, false, Encoding.UTF8)) {
             xmlDoc.Save(txtWriter);
         }
